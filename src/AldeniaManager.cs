@@ -508,7 +508,7 @@ public class AldeniaManager
         if (LPayment.Instance.paySDK.IsCTCard
             || LSDK.LChannelID.IsCT
             || !GetIsHaveInternet()
-            || (LMonthGiftManager.MonthGiftType == LMonthGiftManager.MonthGiftTypeEnum.NO)
+            || (LMonthGiftManager.MonthGiftType == MonthGiftTypeEnum.NO)
             || LMonthGiftManager.GetIsMonthGiftHasBuy()
             ||!MonthGiftManager.self.isMonthCharge(cagrfeID)
             || !LMonthGiftManager.GetHasMonthGift()

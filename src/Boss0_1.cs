@@ -189,7 +189,7 @@ public class Boss0_1 : Enemy
             }
             if (_Dead[i].isShakeCamera)
             {
-                CameraMgr.self.shakeScreen();   
+                CameraMgr.self.shakeScreen(ShakeType.shakeType1);   
             }
             // The body is hidden together with the last effect, before its EffectCD wait runs.
             if (i == _Dead.Length - 1)

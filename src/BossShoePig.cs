@@ -313,7 +313,7 @@ public class BossShoePig : Enemy
 
                 if (hp <= 0.9f && !IsUseRobotTank)
                 {
-                    PanelTryUseRole.OpenPanel(RoleType.T_Tank, 4);
+                    PanelTryUseRole.OpenPanel(RoleType.T_Tank, 4, false, false, null);
                     IsUseRobotTank = true;
                 }
             }

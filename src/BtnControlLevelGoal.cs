@@ -37,7 +37,7 @@ public class BtnControlLevelGoal : MonoBehaviour
         {
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
 
-            panelLevelGoal.BtnStart(true);
+            panelLevelGoal.BtnStart(true, true);
             return;
         }
 

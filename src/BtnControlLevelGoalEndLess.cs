@@ -43,7 +43,7 @@ public class BtnControlLevelGoalEndLess : MonoBehaviour
         {
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
 
-            panelLevelGoal.BtnStart(true);
+            panelLevelGoal.BtnStart(true, true);
             return;
         }
 

@@ -114,7 +114,7 @@ public class DiamondScrollView : MonoBehaviour
         if ((!AldeniaManager.GetInstance.IsForceValidateUIChannel() && Payment.GetInstance.GetIsSpecialUser())
                 || Data.self.isSimulateSpecialUser)
         {
-            PanelGiftNoNormal.OpenPanel((int)diamondBuyDatas[index].buyItemEnum);
+            PanelGiftNoNormal.OpenPanel((int)diamondBuyDatas[index].buyItemEnum, RoleType.T_Tank, 0, null);
         }
         else
         {

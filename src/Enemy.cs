@@ -830,7 +830,7 @@ public class Enemy : Biont
 	public void TurnBody()
 	{
         // Facing only updates in attack mode with Meet spawning.
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == LevelCreate.CreateType.Meet)
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.Meet)
         {
             if (attackTargetObj == null || isDead)
                 return;

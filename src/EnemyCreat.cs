@@ -141,7 +141,7 @@ public class EnemyCreat : MonoBehaviour
                     GamePanel.self.showGameWin();
 
                     StartSetPlayerCanControl();
-                    CameraMgr.self.SetCameraMove(true);
+                    CameraMgr.self.SetCameraMove(true, 0, 0, 0, 0.5f);
                 }
                 else if ((ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].chapterType != ChapterTargetType.Limit_Time) && !isEndAttackRoom)
                 {
@@ -329,7 +329,7 @@ public class EnemyCreat : MonoBehaviour
     int GetMonsterAniByName(EnemyClass property)
     {
         int j = 0;
-        if (property.enemyName == EnemyClass.EnemyName.普通士兵)
+        if (property.enemyName == MonsterAni.EnemyName.普通士兵)
         {
             j = (int)property.putongshibingWalk;
         }
@@ -339,7 +339,7 @@ public class EnemyCreat : MonoBehaviour
     int GetAttackTypeByName(EnemyClass property)
     {
         int v = 0;
-        if (property.enemyName == EnemyClass.EnemyName.普通士兵)
+        if (property.enemyName == MonsterAni.EnemyName.普通士兵)
         {
             v = (int)property.putongshibingAttack;
         }
@@ -391,7 +391,7 @@ public class EnemyCreat : MonoBehaviour
         boss.gameObject.SetActive(true);
         if (boss.GetComponent<Enemy>())
         {
-            boss.GetComponent<Enemy>().SpawnInit();
+            boss.GetComponent<Enemy>().SpawnInit(false, IdleType.Idle0);
         }
         BossFly flyCom = boss.GetComponent<BossFly>();
         if (flyCom)
@@ -413,7 +413,7 @@ public class EnemyCreat : MonoBehaviour
         // After a win the camera stays put, and it is freed only in Normal mode.
         if (!Data.self.isGameWin&&enemyCreateType == EnemyCreatType.Normal)
         {
-            CameraMgr.self.SetCameraMove(true);
+            CameraMgr.self.SetCameraMove(true, 0, 0, 0, 0.5f);
         }
         Player.self.SetRotation(true);
         Data.self.isAttackMode = false;//直接退出战斗模式
@@ -470,7 +470,7 @@ public class EnemyCreat : MonoBehaviour
         {
             // The camera is held between the two doors, each pushed out by fixPos along z.
             CameraMgr.self.SetDoor(Player.self.isOnPlane, DoorTFs[0].position - fixPos, DoorTFs[1].position + fixPos);
-            CameraMgr.self.SetCameraMove(false, CameraMgr.self.Orideepth, CameraMgr.self.Oriheigh);
+            CameraMgr.self.SetCameraMove(false, CameraMgr.self.Orideepth, CameraMgr.self.Oriheigh, CameraMgr.self.Oriwide, 0.5f);
         }
         for (int i = 0; i < DoorTFs.Length; i++)
         {

@@ -136,7 +136,7 @@ public class GameDataSave
         LItemManager.Instance.AddItem(roleItemID, 1);
 
         //当角色变化时，更新飞机血量
-        Data.self.UpdateLvRoleHp(roleType, roleI);
+        Data.self.UpdateLvRoleHp(roleType, roleI, false);
         Data.self.ShowUpdateUI();
     }
 

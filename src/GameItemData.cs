@@ -30,6 +30,11 @@ public class ItemID
     public const int Role3_P = 22;
     public const int Role4_P = 23;
     public const int Role5_P = 24;
+    //GameDataSave用的别名：体力、通关数、默认飞机(FollowC)、默认坦克
+    public const int G_Energy = Physical;
+    public const int G_PassChapterNum = GameLevel;
+    public const int G_SummonC = Role1_P;
+    public const int G_TankBullet = Role1_T;
 
     //角色角色碎片
     public const int SuiPian_RoleT_3 = 30;

@@ -34,7 +34,7 @@ public class GamePanel : MonoBehaviour
     [CNName("移动通知摇杆")]
     public Joystick joystick;
     [CNName("展示连击数脚本")]
-    public GameDoubleHit gameDoubleHit;
+    public HitAni gameDoubleHit;
     [CNName("前进标识")]
     public GoRight goRightAni;
     [CNName("Boss血条")]

@@ -131,7 +131,7 @@ public class GoldScrollView : MonoBehaviour
             if ((!AldeniaManager.GetInstance.IsForceValidateUIChannel() && Payment.GetInstance.GetIsSpecialUser())
                 || Data.self.isSimulateSpecialUser)
             {
-                PanelGiftNoNormal.OpenPanel((int)goldBuyDatas[index].buyItemEnum);
+                PanelGiftNoNormal.OpenPanel((int)goldBuyDatas[index].buyItemEnum, RoleType.T_Tank, 0, null);
             }
             else
             {

@@ -10,6 +10,7 @@ public class MonsterAni : MonoBehaviour
     public enum EnemyName
     {
         普通士兵,
+        PuTongShiBing = 普通士兵,
         旗子士兵,
         未区分动画,
     }

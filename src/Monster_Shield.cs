@@ -188,7 +188,7 @@ public class MoveAttackShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType != ObjectBase.StateEnum.MoveAttack)
+        if (target.curStateType != Enemy.StateEnum.MoveAttack)
         {
             return;
         }
@@ -240,7 +240,7 @@ public class ShieldBreakShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType != ObjectBase.StateEnum.ShieldBreak)
+        if (target.curStateType != Enemy.StateEnum.ShieldBreak)
         {
             return;
         }
@@ -269,7 +269,7 @@ public class ShieldDoubltShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType != ObjectBase.StateEnum.ShieldDoublt)
+        if (target.curStateType != Enemy.StateEnum.ShieldDoublt)
         {
             return;
         }
@@ -332,7 +332,7 @@ public class WalkShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType != ObjectBase.StateEnum.Walk)
+        if (target.curStateType != Enemy.StateEnum.Walk)
         {
             return;
         }

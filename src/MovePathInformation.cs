@@ -12,6 +12,8 @@ public class MovePathInformation
     public float moveASpeed;
     [NonSerialized]
     public Transform targetParentTF;
+    //无：默认设置（每次取新的一份）
+    public static MovePathInformation 无 => new MovePathInformation();
 
     /// <summary>
     /// 没有路径时，按照这个方法计算移动位移量

@@ -79,6 +79,9 @@ public class ObjectBase : Biont
 		AttackStart,
 		AttackEnd,
 		Down,
+		UnNormalLeft,
+		UnNormalRight,
+		UnNormalUnder,
 	}
 
 	void Awake()

@@ -311,7 +311,7 @@ public class PanelGameRelive : MonoBehaviour
         }
         else
         {
-            PanelUpdate.OpenPanel(roleType, roleI);
+            PanelUpdate.OpenPanel(roleType, roleI, false);
         }
     }
 

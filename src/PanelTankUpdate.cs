@@ -107,7 +107,7 @@ public class PanelTankUpdate : MonoBehaviour {
             // showproperty true skips the pushed-role selection and the slide-in, so the tank
             // chosen here stays selected.
             PanelSelectTank.OpenPanel(beBackSelectChapter, true, false);
-            PanelCarport.self.setCameraMoveChange(CameraMoveType.坦克界面);
+            PanelCarport.self.setCameraMoveChange(CameraMoveType.坦克界面, null);
         }
         public void BtnLeft()
         {

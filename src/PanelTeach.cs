@@ -364,7 +364,7 @@ public class PanelTeach : MonoBehaviour {
                 break;
             case TeachEnum.Teach_TryRole2:                  // 试用角色教学
                 setHideTeach();
-                PanelTryUseRole.OpenPanel(RoleType.T_Tank, 5, false);
+                PanelTryUseRole.OpenPanel(RoleType.T_Tank, 5, false, false, null);
                 break;
             case TeachEnum.Teach_FlyModelMove:                  // 飞机飞行模式教学
                 setHideTeach();

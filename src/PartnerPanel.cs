@@ -220,7 +220,7 @@ public class PartnerPanel : MonoBehaviour
                 new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)),
                 par.transform.rotation);
             go.transform.DOMove(coinMovePos.position,time).SetEase(ease).OnComplete(
-                () => { go.SetRecycleOrDestroy(); }
+                () => { Pool.SetRecycleOrDestroy(go); }
                 );
         }
     }

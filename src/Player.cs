@@ -123,6 +123,7 @@ public class Player : Biont
     public enum StateEnum
     {
         Move,
+        Idle = Move,
         Dead,
         Attack,
         SpecialHurt,

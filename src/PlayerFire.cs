@@ -15,16 +15,16 @@ public class PlayerFire : MonoBehaviour
     public Transform FireEffect;
     [CNName("子弹生成半径_Y轴")]
     public float bulletCreatRadius;
-    [BRARIRA.VisibilityWithBool("isMoreBulletCreat", true)]
+    [KV.VisibilityWithBool("isMoreBulletCreat", true)]
     public float bulletCreatRadiusZ;
     [CNName("子弹偏移区域高度")]
     public float bulletCreatTitleHeigh;
     public float delayTm;
 
     public bool IsSecondShootType;
-    [BRARIRA.VisibilityWithBool("IsSecondShootType", true)]
+    [KV.VisibilityWithBool("IsSecondShootType", true)]
     public int SecondShootNum;
-    [BRARIRA.VisibilityWithBool("IsSecondShootType", true)]
+    [KV.VisibilityWithBool("IsSecondShootType", true)]
     public float SecondShootIntervalTm;
     float CurSecondIntervalTm;
     int CurSecondShootNum;
@@ -36,11 +36,11 @@ public class PlayerFire : MonoBehaviour
     public AudioClip AttackAudioClip;
 
     public bool beChangeRotate = false;
-    [BRARIRA.VisibilityWithBool("beChangeRotate", true)]
+    [KV.VisibilityWithBool("beChangeRotate", true)]
     public float minChangeAngle;
-    [BRARIRA.VisibilityWithBool("beChangeRotate", true)]
+    [KV.VisibilityWithBool("beChangeRotate", true)]
     public float maxChangeAngle;
-    [BRARIRA.VisibilityWithBool("beChangeRotate", true)]
+    [KV.VisibilityWithBool("beChangeRotate", true)]
     public float changeAngleSpeed;
     float curChangeAngle = 0;
     bool beAngleAdd = false;

@@ -481,21 +481,3 @@ public enum GiftBoxPathEnum
     Path_Settle = 6,//胜利失败
     Path_XHDX = 7,//旌旗召唤
 }
-/// <summary>
-/// Internal selection result only; the config uses its own gift ids in field [0], not these values.
-/// </summary>
-public enum GiftBoxEnum
-{
-    Gift_NULL = -1,//没有礼包
-    黄金VIP = 0,//黄金VIP礼包
-    钻石VIP = 1,//钻石
-    熊大合体 = 2,//熊大合体礼包
-    熊二合体 = 3,//熊二合体礼包
-    强哥礼物 = 4,//强哥礼包
-    金刚熊大 = 5,//金刚熊大
-    龙神机甲 = 6,//龙神机甲
-    飞船熊二 = 7,//飞船熊二
-    电玩熊二 = 8,//电玩熊二
-    熊大的开心红包 = 9,//熊大的开心红包
-    熊二支援礼包 = 10,//熊二支援礼包
-}

@@ -224,7 +224,7 @@ public class TanksBtnCntrl : MonoBehaviour {
         WDebug.WLog("坦克界面升级按钮");
         PanelSelectTank.self.exitPanel();
         PanelTankUpdate.OpenPanel(PanelSelectTank.self.showSelectChapter);
-        PanelCarport.self.setCameraMoveChange(CameraMoveType.升级界面);
+        PanelCarport.self.setCameraMoveChange(CameraMoveType.升级界面, null);
 
     }
     void ShowMaxLevel()
@@ -261,7 +261,7 @@ public class TanksBtnCntrl : MonoBehaviour {
         // special on a channel without forced validation, or when the simulate flag is set.
         if (roleCost.buyRoleCost.costType == PayTypeEnum.RMB && (!AldeniaManager.GetInstance.IsForceValidateUIChannel() && Payment.GetInstance.GetIsSpecialUser() || Data.self.isSimulateSpecialUser))
         {
-            PanelTryUseRole.OpenPanel(RoleType.T_Tank, Data.self.curPlayerI);
+            PanelTryUseRole.OpenPanel(RoleType.T_Tank, Data.self.curPlayerI, true, false, null);
         }
         else
         {

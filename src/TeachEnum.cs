@@ -22,4 +22,5 @@ public enum TeachEnum
     Teach_FlyMoveWord,
     Teach_EndLess,
     龙神机甲变身,
+    Non = Teach_Null,
 }

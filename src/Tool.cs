@@ -388,7 +388,7 @@ public static class Tool
     /// <param name="distance">偏移距离</param>
     /// <param name="isPlayerTrunX">是否为X轴移动 true为X轴</param>
     /// <returns></returns>
-    public static bool CheckIsOutOfCamera(Vector3 target, float distance, bool isPlayerTrunX = false)
+    public static bool CheckIsOutOfCamera(Vector3 target, float distance = 0, bool isPlayerTrunX = false)
     {
         // With no main camera, the target counts as outside view.
         if (Camera.main == null)

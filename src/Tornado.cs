@@ -52,7 +52,7 @@ public class Tornado : MonoBehaviour
             var boss = other.GetComponent<BossFly>();
             if (boss)
             {
-                boss.SetReceiveAttack(damage);
+                boss.SetReceiveAttack(damage, Vector3.zero, false);
             }
             return;
         }
@@ -70,7 +70,7 @@ public class Tornado : MonoBehaviour
         {
             // An enemy that refuses the pull gets a single hit on entry instead of periodic
             // damage.
-            tempEnemy.SetReceiveAttack(damage);
+            tempEnemy.SetReceiveAttack(damage, Vector3.zero, false);
         }
     }
 
@@ -87,7 +87,7 @@ public class Tornado : MonoBehaviour
     {
         for (int i = 0; i < attractEnemies.Count; i++)
         {
-            attractEnemies[i].SetReceiveAttack(damage);
+            attractEnemies[i].SetReceiveAttack(damage, Vector3.zero, false);
         }
     }
 }

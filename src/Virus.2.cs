@@ -5,7 +5,7 @@ using DG.Tweening;
 /// Sky boss. Its Venom child mirrors each animation state, and its death kills the remaining sky
 /// enemies.
 /// </summary>
-public class Virus : ObjectBase
+public partial class Virus : ObjectBase
 {
 
     public GameObject BossCamera;
@@ -20,7 +20,6 @@ public class Virus : ObjectBase
     public bool BeFlyInSky;
     float hurtDelayTime;
     bool BeCanControl;
-    public NormalSkill[] attacks;
 
     Venom venom;
     protected override void OnInit()

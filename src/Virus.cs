@@ -1,5 +1,5 @@
 using UnityEngine;
-public class Virus : SpecialEnemy
+public partial class Virus : ObjectBase
 {
     public NormalSkill[] attacks;  
 }

@@ -11,5 +11,6 @@ using DG.Tweening;
 public enum WalkPathType
 {
     曲线,
+    贝塞尔路径 = 曲线,
     直线
 }

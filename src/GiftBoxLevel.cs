@@ -1,0 +1,5 @@
+// GiftBoxLevel: charge ids of gift boxes, used as plain ints.
+public static class GiftBoxLevel
+{
+    public const int 最高等级礼包 = 49;   //ItemID.MaxLevel
+}

@@ -1,0 +1,5 @@
+// MoveType: how ChangeInCameraMove moves.
+public enum MoveType
+{
+    TowardMove,
+}

@@ -1,0 +1,2 @@
+// OnEndCallback: called when a PathInterpolator reaches the end of its path.
+public delegate void OnEndCallback();

@@ -1,0 +1,6 @@
+// StopTimeType: whether a path point holds the mover for a while.
+public enum StopTimeType
+{
+    无,
+    到达该点后停留一下,
+}

@@ -1,0 +1,9 @@
+// KV.VEOperator: how VisibilityWithEnum compares the enum field.
+namespace KV
+{
+    public enum VEOperator
+    {
+        Equal,
+        NotEqual,
+    }
+}

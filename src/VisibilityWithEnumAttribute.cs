@@ -1,0 +1,24 @@
+// KV.VisibilityWithEnum: inspector attribute, shows a field when an enum field is (or is not) one of some values.
+using UnityEngine;
+
+namespace KV
+{
+    public class VisibilityWithEnumAttribute : PropertyAttribute
+    {
+        public string enumName;
+        public VEOperator vEOperator;
+        public int[] enumValues;
+
+        public VisibilityWithEnumAttribute(string enumName, bool isEqual, params int[] enumValues)
+            : this(enumName, isEqual ? VEOperator.Equal : VEOperator.NotEqual, enumValues)
+        {
+        }
+
+        public VisibilityWithEnumAttribute(string enumName, VEOperator vEOperator, params int[] enumValues)
+        {
+            this.enumName = enumName;
+            this.vEOperator = vEOperator;
+            this.enumValues = enumValues;
+        }
+    }
+}
