@@ -1,7 +1,7 @@
 // Stand-in for Unity's Input: no device is ever pressed or touched.
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Space = 32, Alpha1 = 49, Alpha9 = 57, A = 97, D = 100, J = 106, K = 107 }
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, Alpha1 = 49, Alpha9 = 57, A = 97, D = 100, J = 106, K = 107 }
 
     public struct Touch
     {
