@@ -1,4 +1,4 @@
-// The game's UI manager (missing from the snapshot), written from its callers: scene references, the back-key stack, panels by name, icons and slot layout.
+// UI管理器: scene references, the back-key stack, panels by name, icons and slot layout.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

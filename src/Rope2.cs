@@ -1,0 +1,6 @@
+// Rope2: the rope that owns JointBreaker pieces; JointBreaker only stores it.
+using UnityEngine;
+
+public class Rope2 : MonoBehaviour
+{
+}
