@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 public class LAldenia
 {
-    public static event Action OnInit;
+    // Offline the SDK is ready at once: a handler added to OnInit runs as it is added.
+    public static event Action OnInit { add { value?.Invoke(); } remove { } }
     public static event Action<bool> OnChannelLoginListener;
 
     static LAldenia instance;

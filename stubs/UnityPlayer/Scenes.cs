@@ -1,0 +1,155 @@
+// Plays Unity's part for the game: the scenes are engine assets and are not here, so this builds the
+// first scene's objects with the game's real components, and fills "UIScene" when it loads. Fields a
+// scene would point at its own child objects (transforms, texts, images, audio sources) get plain
+// child objects of that kind; art gets the engine stand-in's blank placeholders; prefabs and
+// inspector data tables are not made up.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    /// <summary>Builds the first scene: UiMgr (with the canvas), the managers that live across scenes, the sound and InitGame.</summary>
+    public static InitGame LoadFirstScene()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
+        // UiMgr comes first: InitGame.Awake writes UiMgr.self.isOriresolution.
+        var uiMgr = Make("UiMgr", null, false, typeof(UiMgr));
+        var canvas = Make("Canvas", uiMgr.transform, true, typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster), typeof(UiDepth));
+        var mgr = uiMgr.GetComponent<UiMgr>();
+        mgr.uiCanvas = canvas.GetComponent<Canvas>();
+        mgr.panelLoading = Make("PanelLoading", canvas.transform, false, typeof(Canvas), typeof(PanelLoading)).GetComponent<PanelLoading>();
+        mgr.panelShowTips = Make("PanelShowTips", canvas.transform, true, typeof(Canvas), typeof(PanelShowTips)).GetComponent<PanelShowTips>();
+        Wire(mgr);
+        uiMgr.SetActive(true);
+
+        var gameData = Make("GameData", null, false, typeof(InitSet), typeof(Data), typeof(ChapterMgr), typeof(GamePlayers),
+            typeof(RoleCostData), typeof(Constant), typeof(TeachMgr), typeof(StoryDialogMgr), typeof(LuckyData), typeof(ShowGiftBox),
+            typeof(MonthGiftManager), typeof(EnargyMgr), typeof(EndLessModeMgr), typeof(ReadXml), typeof(SpriterNumberMgr), typeof(ToolUpdate));
+        // The role tables are inspector data: one entry per tank and per plane, their values not known here.
+        var data = gameData.GetComponent<Data>();
+        data.PlayerPropertys = Entries<Data.PlayerProperty>(5);
+        data.FollowCPropertys = Entries<Data.PlayerProperty>(5);
+        var initSet = gameData.GetComponent<InitSet>();
+        initSet.isAllowNormal = initSet.isAllowError = initSet.isAllowWarning = true;
+        gameData.SetActive(true);
+
+        Make("SoundEffectMgr", null, true, typeof(SoundEffectMgr));
+        var initGame = Make("InitGame", null, false, typeof(InitGame));
+        initGame.GetComponent<InitGame>().siGeAni.SetActive(false);
+        initGame.SetActive(true);
+        return initGame.GetComponent<InitGame>();
+    }
+
+    /// <summary>The boot: the first scene, InitGame's loading of "UIScene", until PanelMainMenu is open and its Start has run.</summary>
+    public static bool RunToMainMenu(Action<string> log)
+    {
+        log("[start] first scene: UiMgr with the canvas, the GameData managers, SoundEffectMgr, InitGame");
+        var initGame = LoadFirstScene();
+        string scene = SceneManager.GetActiveScene().name;
+        for (int frame = 0; frame < 3000; frame++)
+        {
+            Engine.Step();
+            if (frame == 0) log("[start] InitGame started; comic shown: " + initGame.siGeAni.activeSelf + ", loading bar shown: " + initGame.progress.gameObject.activeSelf);
+            // The comic's pages are scene art that is not here: after the two seconds InitGame waits, press its skip button.
+            if (initGame && initGame.siGeAni.activeSelf && Time.time > 2.1f)
+            {
+                log("[start] pressing the comic's skip button (InitGame.BtnBack)");
+                initGame.BtnBack();
+            }
+            if (SceneManager.GetActiveScene().name != scene)
+            {
+                scene = SceneManager.GetActiveScene().name;
+                log("[start] frame " + Time.frameCount + ": scene '" + scene + "' loaded");
+            }
+            if (PanelMainMenu.self != null && PanelMainMenu.self.gameObject.activeInHierarchy)
+            {
+                log("[start] pools found: UiPool " + (Data.self.uiPool != null) + ", PathPool " + (Data.self.pathPool != null)
+                    + ", ObjectPool " + (Data.self.objectPool != null) + "; PanelTeach " + (PanelTeach.self != null));
+                Engine.Step();
+                log("[start] frame " + Time.frameCount + ": PanelMainMenu open, its Start read the save: coins "
+                    + LItemManager.Instance.GetItem(EItemType.TB).Count + ", diamonds " + LItemManager.Instance.GetItem(EItemType.HC).Count
+                    + ", chapters passed " + (GameDataSave.GetPassChapterI() + 1));
+                return true;
+            }
+        }
+        return false;
+    }
+
+    static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "UIScene") BuildUIScene();
+    }
+
+    /// <summary>UIScene: the three pools, and every panel that is looked up by name under the canvas.</summary>
+    static void BuildUIScene()
+    {
+        foreach (var pool in new[] { "UiPool", "PathPool", "ObjectPool" }) Make(pool, null, true, typeof(Pool));
+        var canvas = UiMgr.self.uiCanvas.transform;
+        foreach (var type in typeof(UiMgr).Assembly.GetTypes())
+        {
+            var field = type.GetField("panelName", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null && typeof(MonoBehaviour).IsAssignableFrom(type) && canvas.Find((string)field.GetValue(null)) == null)
+                Make((string)field.GetValue(null), canvas, false, typeof(Canvas), type);
+        }
+        var menu = Make("PanelMainMenu", canvas, false, typeof(Canvas), typeof(PanelMainMenu)).GetComponent<PanelMainMenu>();
+        menu.cdKeyPanel = Make("CDKeyPanel", menu.transform, false, typeof(CDKeyPanel)).GetComponent<CDKeyPanel>();
+        menu.initAni = Make("InitAni", menu.transform, true, typeof(MainMenuInitAni)).GetComponent<MainMenuInitAni>();
+        Make("PanelTeach", canvas, false, typeof(Canvas), typeof(PanelTeach));
+    }
+
+    /// <summary>A new object with the given components, their scene references filled, left inactive or made active.</summary>
+    public static GameObject Make(string name, Transform parent, bool active, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (parent != null) go.transform.SetParent(parent, false);
+        foreach (var type in components) Wire(go.AddComponent(type));
+        if (active) go.SetActive(true);
+        return go;
+    }
+
+    /// <summary>Points each empty scene reference of a game component at a new child object of its kind.</summary>
+    public static void Wire(Component component)
+    {
+        for (var type = component.GetType(); type != null && type.Assembly == typeof(UiMgr).Assembly; type = type.BaseType)
+            foreach (var f in type.GetFields(Fields))
+            {
+                if (f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                var value = f.GetValue(component);
+                if (value is UnityEngine.Object o ? o != null : value != null) continue;
+                var t = f.FieldType;
+                // Unity's serializer never leaves a serialized array, list or serializable class null.
+                if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
+                else if (t.IsClass && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(component, Activator.CreateInstance(t));
+                else if (t == typeof(GameObject)) f.SetValue(component, Child(component, f.Name, null));
+                else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(component, Child(component, f.Name, t == typeof(RectTransform) ? t : null).transform);
+                else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly && !t.IsAbstract)
+                    f.SetValue(component, Child(component, f.Name, t).GetComponent(t));
+                else if (t == typeof(Sprite) || t == typeof(AudioClip) || t == typeof(Texture) || t == typeof(Texture2D))
+                    f.SetValue(component, Resources.Load(f.Name, t));
+            }
+    }
+
+    static T[] Entries<T>(int count) where T : new()
+    {
+        var entries = new T[count];
+        for (int i = 0; i < count; i++) entries[i] = new T();
+        return entries;
+    }
+
+    static GameObject Child(Component owner, string name, Type component)
+    {
+        var go = component == null ? new GameObject(name) : new GameObject(name, component);
+        go.transform.SetParent(owner.transform, false);
+        return go;
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from fresh PlayerPrefs and an empty engine; Boot() runs the start program's boot to the open main menu.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    static GameTest()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+    }
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+    }
+
+    protected static void Boot() => Assert.True(Scenes.RunToMainMenu(_ => { }));
+
+    protected static void Frames(int count) => Engine.Steps(count);
+
+    protected static int Count(int itemId) => LItemManager.Instance.GetItem(itemId).Count;
+
+    public void Dispose() => Engine.Reset();
+}
