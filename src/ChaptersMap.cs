@@ -28,7 +28,7 @@ public class ChaptersMap : MonoBehaviour
 
 	void Awake ()
 	{
-		
+		InitChapters ();
 	}
 
 	/// <summary>
