@@ -36,11 +36,18 @@ public static class Scenes
         var data = gameData.GetComponent<Data>();
         data.PlayerPropertys = Entries<Data.PlayerProperty>(5);
         data.FollowCPropertys = Entries<Data.PlayerProperty>(5);
+        // The role display models are art that is not here: a blank placeholder each, kept as assets are.
+        var assets = Make("Assets", null, false);
+        UnityEngine.Object.DontDestroyOnLoad(assets);
+        data.UiRole_Tank = Models(assets.transform, RoleType.T_Tank);
+        data.UiRole_Plane = Models(assets.transform, RoleType.T_Plane);
         var initSet = gameData.GetComponent<InitSet>();
         initSet.isAllowNormal = initSet.isAllowError = initSet.isAllowWarning = true;
         gameData.SetActive(true);
 
         Make("SoundEffectMgr", null, true, typeof(SoundEffectMgr));
+        // Kept across scenes (its Awake): ChapterMgr inits it before each chapter scene loads.
+        Make("WeatherMgr", null, true, typeof(WeatherMgr));
         var initGame = Make("InitGame", null, false, typeof(InitGame));
         initGame.GetComponent<InitGame>().siGeAni.SetActive(false);
         initGame.SetActive(true);
@@ -90,7 +97,13 @@ public static class Scenes
     /// <summary>UIScene: the three pools, and every panel that is looked up by name under the canvas.</summary>
     static void BuildUIScene()
     {
-        foreach (var pool in new[] { "UiPool", "PathPool", "ObjectPool" }) Make(pool, null, true, typeof(Pool));
+        // InitGame finds the pools once; every later scene uses them, so they are kept across loads.
+        foreach (var pool in new[] { "UiPool", "PathPool", "ObjectPool" })
+        {
+            var go = Make(pool, null, false, typeof(Pool));
+            go.GetComponent<Pool>().isDontDestroyOnLoad = true;
+            go.SetActive(true);
+        }
         var canvas = UiMgr.self.uiCanvas.transform;
         foreach (var type in typeof(UiMgr).Assembly.GetTypes())
         {
@@ -99,9 +112,32 @@ public static class Scenes
                 Make((string)field.GetValue(null), canvas, false, typeof(Canvas), type);
         }
         var menu = Make("PanelMainMenu", canvas, false, typeof(Canvas), typeof(PanelMainMenu)).GetComponent<PanelMainMenu>();
-        menu.cdKeyPanel = Make("CDKeyPanel", menu.transform, false, typeof(CDKeyPanel)).GetComponent<CDKeyPanel>();
-        menu.initAni = Make("InitAni", menu.transform, true, typeof(MainMenuInitAni)).GetComponent<MainMenuInitAni>();
+        menu.cdKeyPanel.gameObject.SetActive(false);
+        // The month-gift icon sits on its button, which PanelSelectTank shows or hides.
+        var tank = canvas.Find(PanelSelectTank.panelName).GetComponent<PanelSelectTank>();
+        tank.monthGiftImg.transform.SetParent(Make("BtnMonthGift", tank.transform, true).transform, false);
         Make("PanelTeach", canvas, false, typeof(Canvas), typeof(PanelTeach));
+        // The garage behind the roster panels. Its camera renders the roles (UICamera; the scene's main camera) and carries
+        // the path CameraChange reads in its Awake, which must run before PanelCarport's (it reads that path).
+        var carport = Make("PanelCarport", null, false, typeof(PanelCarport)).GetComponent<PanelCarport>();
+        var cam = carport.camerachange.cameraTF.gameObject;
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.AddComponent<DG.Tweening.DOTweenPath>();
+        carport.tankCarport.cameraTF = carport.planeCarport.cameraTF = cam.AddComponent<UICamera>();
+        carport.planeCarport.roleType = RoleType.T_Plane;
+        carport.planeCarport.gameObject.SetActive(false);  // it opens on the tanks' view
+        foreach (var stand in new[] { carport.tankCarport, carport.planeCarport })
+        {
+            // One stand a role, holding the slot its model is put in (the models are prefabs: Data.UiRole_Tank/UiRole_Plane).
+            stand.uiRoles = new Transform[Data.MaxPlayer];
+            stand.rolesItem = new Transform[Data.MaxPlayer];
+            for (int i = 0; i < Data.MaxPlayer; i++)
+                stand.rolesItem[i] = Make("Item", (stand.uiRoles[i] = Make("Role" + i, stand.transform, true).transform), true).transform;
+        }
+        carport.camerachange.transform.SetParent(null, false);  // wakes CameraChange first, then puts it back
+        carport.camerachange.transform.SetParent(carport.transform, false);
+        carport.gameObject.SetActive(true);
     }
 
     /// <summary>A new object with the given components, their scene references filled, left inactive or made active.</summary>
@@ -134,9 +170,30 @@ public static class Scenes
                 else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(component, Child(component, f.Name, t == typeof(RectTransform) ? t : null).transform);
                 else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly && !t.IsAbstract)
                     f.SetValue(component, Child(component, f.Name, t).GetComponent(t));
+                // A game component: the one on this object or above it, else a child of its own (singletons and the pools,
+                // found by name, live elsewhere; a Biont field is a target found at run time).
+                else if (typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(UiMgr).Assembly && !t.IsAbstract && !typeof(Biont).IsAssignableFrom(t))
+                {
+                    Component above = null;
+                    for (var p = component.transform; p != null && above == null; p = p.parent) above = p.GetComponent(t);
+                    if (above != null) f.SetValue(component, above);
+                    else if (t != typeof(Pool) && t.GetField("self", BindingFlags.Static | BindingFlags.Public) == null)
+                        f.SetValue(component, Make(f.Name, component.transform, true, t).GetComponent(t));
+                }
                 else if (t == typeof(Sprite) || t == typeof(AudioClip) || t == typeof(Texture) || t == typeof(Texture2D))
                     f.SetValue(component, Resources.Load(f.Name, t));
             }
+    }
+
+    static Transform[] Models(Transform assets, RoleType type)
+    {
+        var models = new Transform[Data.MaxPlayer];
+        for (int i = 0; i < models.Length; i++)
+        {
+            models[i] = Make(type + i.ToString(), assets, true, typeof(UiRole)).transform;
+            models[i].GetComponent<UiRole>().roleType = type;
+        }
+        return models;
     }
 
     static T[] Entries<T>(int count) where T : new()

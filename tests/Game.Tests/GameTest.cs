@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        // TimeScale's pause count is static and outlives Engine.Reset: a fresh game starts unpaused.
+        while (TimeScale.GetCurIsPause()) TimeScale.SetPause(false);
     }
 
     protected static void Boot() => Assert.True(Scenes.RunToMainMenu(_ => { }));

@@ -1,0 +1,322 @@
+// Tests of the economy jobs: endless mode, stamina, cards, partners, shop, real-money prompts, VIP, gift box,
+// month card, the offline SDK services, step logging, direct level start, the calculator and the SDK item bookkeeping.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EconomyTests : GameTest
+{
+    const int Diamond = EItemType.HC, Coin = EItemType.TB;
+
+    static T Panel<T>(string name) where T : Component => UiMgr.self.uiCanvas.transform.Find(name).GetComponent<T>();
+
+    static T[] Make<T>(int count) where T : Component
+    {
+        var list = new T[count];
+        for (int i = 0; i < count; i++) list[i] = new GameObject(typeof(T).Name + i, typeof(T)).GetComponent<T>();
+        return list;
+    }
+
+    // A press on a button the game listens to through EventTriggerListener; Data locks clicks for half a second after.
+    static void Click(Component button) { EventTriggerListener.Get(button.gameObject).OnPointerClick(null); Engine.Steps(3, 0.3f); }
+
+    // A part a prefab holds: kept if the start program's wiring made it, else made here.
+    static T Part<T>(ref T field, Component owner) where T : Component
+    {
+        if (!field) field = Scenes.Make(typeof(T).Name, owner.transform, false, typeof(T)).GetComponent<T>();
+        return field;
+    }
+
+    static void Restart() { Engine.Reset(); Boot(); }
+
+    [Fact]
+    public void Endless_start_spends_one_heart_and_enters_endless_mode_and_without_hearts_opens_heart_tips()
+    {
+        Boot();
+        var goal = Panel<PanelLevelGoalEndLess>(PanelLevelGoalEndLess.panelName);
+        goal.btnStartTF.gameObject.AddComponent<BtnEndless>(); // the prefab's start button carries BtnEndless
+        Data.self._savePlayers[0].Hp = 100; Data.self._saveFollowC[0].Hp = 100; // unhurt roles: no repair first
+        // openPanel's role display needs the role model prefabs (Data.UiRole_Tank): the panel is shown as its reveal ends.
+        goal.gameObject.SetActive(true);
+        goal.btnStartTF.gameObject.SetActive(true);
+        goal.BtnStart(true, true);
+        Assert.Equal(4, Count(ItemID.G_Energy));
+        Assert.True(Data.self.endlessMode);
+
+        Data.self.endlessMode = false;
+        Assert.True(LItemManager.Instance.UseItem(ItemID.G_Energy, 4, null));
+        goal.BtnStart(true, true);
+        Assert.False(Data.self.endlessMode);
+        Assert.True(PanelHeartTips.self.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Endless_treasure_after_a_wave_pays_the_wave_coins_with_the_gold_VIP_bonus()
+    {
+        Boot();
+        ChapterMgr.self.chapterRewardBaseCoins = 100; // inspector data: 100 coins a wave, no spread
+        var box = Panel<PanelEndLessGetTreasure>(PanelEndLessGetTreasure.panelName);
+        box.getRewardAni = new[] { new GameObject("coins") }; // the prefab's coin slot only
+        box.rewardAnis = Make<Animator>(1); box.rewardIMG = Make<Image>(1); box.rewardNumTX = Make<Text>(1);
+        box.showRewardTM = 10;
+        Constant.self.gameObjImgs = new Sprite[7]; // inspector item icons
+        EndLessModeMgr.Instance.Init();
+        EndLessModeMgr.Instance.SetMissionOver(null);
+        Assert.Equal(1, EndLessModeMgr.Instance.waveNum);
+        Player.self = Scenes.Make("Player", null, false, typeof(Player)).GetComponent<Player>(); // the endless scene's player
+        PanelVip.beBuyVip1 = true; // gold VIP: +5 %
+
+        PanelEndLessGetTreasure.OpenPanel();
+        Engine.Step(); Engine.Step(1.1f); Engine.Step();
+        Assert.Equal(105, Count(Coin));
+        Assert.Equal(105, Data.self.endLessRewardItemData[0]);
+    }
+
+    [Fact]
+    public void Stamina_refills_one_heart_a_period_and_buying_the_rest_costs_diamonds_only_when_they_suffice()
+    {
+        Boot();
+        Assert.True(EnargyMgr.self.updateEnargy(3)); // 5 -> 2, the refill clock starts
+        WTimeManager.SaveTime("EnargyTime", DateTime.Now.AddSeconds(-EnargyMgr.self.recoverTm - 5));
+        Engine.Step(1.1f);
+        Assert.Equal(3, Count(ItemID.G_Energy));
+
+        var tips = Panel<PanelHeartTips>(PanelHeartTips.panelName);
+        tips.HEART_COST_NUM = 10; // inspector price of a heart
+        PanelHeartTips.OpenPanel();
+        tips.BtnBuy(); // 2 hearts for 20 diamonds, none held
+        Assert.Equal(3, Count(ItemID.G_Energy));
+        Assert.True(PanelRMBTips.bePanelActive());
+        LItemManager.Instance.AddItem(Diamond, 25);
+        tips.BtnBuy();
+        Assert.Equal(5, Count(ItemID.G_Energy));
+        Assert.Equal(5, Count(Diamond));
+    }
+
+    [Fact]
+    public void Cards_the_first_win_drops_the_chapter_card_once_and_its_reward_is_claimed_in_the_card_panel()
+    {
+        Boot();
+        var sp = UDataSupport.Instance; // DataBaseManager reads the card table and the save
+        Frames(1); // CardDataManager.Start sorts fixed and random cards
+        Data.self.selectChapterI = 0;
+        Assert.Equal(1001, MyDataSup.GetCardInGameDone(sp).id);
+        Assert.NotEqual(1001, MyDataSup.GetCardInGameDone(sp)?.id);
+
+        // CardPanel2 is a Resources prefab: its five card slots are set here.
+        var panel = Scenes.Make(CardPanel2.PanelName, UiMgr.self.uiCanvas.transform, false, typeof(CardPanel2)).GetComponent<CardPanel2>();
+        for (int i = 0; i < 5; i++)
+            panel.cardUI.Add(new CardPanel2.CardItmeUI { cardItemUI = new GameObject(), cardImgUI = Make<Image>(1)[0], cardHaveTagUI = new GameObject(), cardAllImg = new Image[0] });
+        Panel<PanelSelectTank>(PanelSelectTank.panelName).ShowCardPanel();
+        Assert.Equal(1001, CardPanel2.CurShowCardID);
+        Assert.True(panel.rewardBtn.activeSelf);
+        panel.GetCardReward();
+        Assert.Equal(10, Count(Diamond));
+        Assert.Equal(1000, Count(Coin));
+        Assert.True(MyDataSup.GetCardData(sp, 1001).IsGetReward);
+        Assert.False(panel.rewardBtn.activeSelf);
+    }
+
+    [Fact]
+    public void Partners_a_rescued_partner_earns_coins_per_minute_up_to_its_limit()
+    {
+        Boot();
+        var sp = UDataSupport.Instance;
+        MyDataSup.SetGetPartner(sp, 2001); // rescued, as Squirrel does
+        Assert.True(MyDataSup.IsGetThisPartenr(sp, 2001));
+        string clock = MyDataSup.GatPartnerName(sp, 2001) + PartnerDataManager.SaveTimeKey;
+        // PartnerPort instantiates the partner model from a prefab that is not here: its Partner component.
+        var partner = Scenes.Make("Partner_2001", null, false, typeof(Partner)).GetComponent<Partner>();
+        partner.InitPartnerData(2001);
+
+        WTimeManager.SaveTime(clock, DateTime.Now.AddMinutes(-30));
+        partner.CollectCoin();
+        Assert.Equal(300, Count(Coin)); // 30 minutes x 10
+        partner.CollectCoin();
+        Assert.Equal(300, Count(Coin)); // under a minute since: nothing
+        WTimeManager.SaveTime(clock, DateTime.Now.AddHours(-2));
+        partner.CollectCoin();
+        Assert.Equal(900, Count(Coin)); // capped at 600
+    }
+
+    [Fact]
+    public void Shop_gold_tab_spends_diamonds_then_adds_coins_and_refuses_when_short()
+    {
+        Boot();
+        var shop = MakeShop();
+        shop.goldScrollView.goldBuyDatas = new[] { new GoldBuyData { buyNum = 1000, costType = PayTypeEnum.Diamond, buyItemEnum = ItemEnum.Coin, costNum = 10 } };
+        PanelGameShop.OpenPanel();
+        Assert.True(shop.goldScrollView.gameObject.activeSelf);
+        Click(shop.goldScrollView.btnBuyTF[0]);
+        Assert.Equal(0, Count(Coin));
+        Assert.True(PanelRMBTips.bePanelActive());
+
+        LItemManager.Instance.AddItem(Diamond, 15);
+        Click(shop.goldScrollView.btnBuyTF[0]);
+        Assert.Equal(5, Count(Diamond));
+        Assert.Equal(1000, Count(Coin));
+    }
+
+    // "Shop" is a Resources prefab: its three tabs and one gold and one diamond row are made here.
+    static PanelGameShop MakeShop()
+    {
+        var shop = Scenes.Make("Shop", UiMgr.self.uiCanvas.transform, false, typeof(Canvas), typeof(PanelGameShop)).GetComponent<PanelGameShop>();
+        Part(ref shop.goldScrollView, shop).btnBuyTF = Make<Button>(1);
+        Part(ref shop.diamondScrollView, shop).btnBuyTF = Make<Button>(1);
+        Part(ref shop.giftScrollView, shop);
+        return shop;
+    }
+
+    [Fact]
+    public void Real_money_prompts_and_packs_grant_nothing_while_billing_answers_unpaid()
+    {
+        Boot();
+        var shop = MakeShop();
+        shop.goldScrollView.goldBuyDatas = new[] { new GoldBuyData { buyNum = 30000, costType = PayTypeEnum.RMB, buyItemEnum = ItemEnum.Coin_30000 } };
+        shop.diamondScrollView.diamondBuyDatas = new[] { new DiamondBuyData { buyNum = 180, costType = PayTypeEnum.RMB, buyItemEnum = ItemEnum.Diamond_180 } };
+        PanelGameShop.OpenPanel();
+        Click(shop.goldScrollView.btnBuyTF[0]);
+        shop.BtnDiamond();
+        Click(shop.diamondScrollView.btnBuyTF[0]);
+
+        PayResultCode answer = PayResultCode.SUCCESS;
+        PanelRMBTips.OpenPanel(53, 3, r => answer = r); // offline: the prompt asks first
+        Assert.Contains("12</size>元购买<size=40>180</size>钻石", PanelRMBTips.self.promptText.text);
+        Click(PanelRMBTips.self.btnBuy);
+        Assert.Equal(PayResultCode.取消支付, answer);
+        Assert.False(PanelRMBTips.bePanelActive());
+
+        bool granted = false;
+        Panel<PanelGiftNoNormal>(PanelGiftNoNormal.panelName).giftShows = new[] { new GameObject(), new GameObject(), new GameObject(), new GameObject(), new GameObject() }; // prefab previews
+        PanelGiftNoNormal.OpenPanel(50, RoleType.T_Tank, 0, () => granted = true);
+        PanelGiftNoNormal.self.BtnBuy();
+        Assert.True(PanelGiftNoNormal.bePanelActive());
+        Panel<PanelGiftQGLW>(PanelGiftQGLW.panelName).BtnBuy();
+        Assert.False(granted || PanelGiftQGLW.beBuyGiftQGLW);
+        Assert.Equal(0, Count(Diamond));
+        Assert.Equal(0, Count(Coin));
+    }
+
+    [Fact]
+    public void Vip_gold_is_granted_only_by_a_paid_charge_and_its_flag_survives_a_restart()
+    {
+        Boot();
+        var vip = Panel<PanelVip>(PanelVip.panelName);
+        vip.BtnVIP1(); // unpaid
+        Assert.False(PanelVip.beBuyVip1);
+        Assert.False(GameDataSave.BeHas(RoleType.T_Plane, 1));
+        Assert.Equal(0, Count(Diamond));
+
+        Payment.GetInstance.SetNextResultForTest(PayResultCode.SUCCESS); // the LSDK stand-in's test hook: this one charge is paid
+        vip.BtnVIP1();
+        Assert.True(PanelVip.beBuyVip1);
+        Assert.True(GameDataSave.BeHas(RoleType.T_Plane, 1));
+        Assert.Equal(20, Count(Diamond));
+        Assert.Equal(1, Count(ItemID.VIP1));
+        vip.BtnVIP1(); // bought already: no second charge
+        Assert.Equal(20, Count(Diamond));
+
+        Restart();
+        Assert.True(PanelVip.beBuyVip1);
+        Assert.False(PanelVip.beBuyVip2);
+    }
+
+    [Fact]
+    public void Gift_box_parses_the_server_string_and_opens_the_offer_not_bought_once()
+    {
+        Boot();
+        ShowGiftBox.self.GetShowGiftBoxData("5_2_100_1,2_2_100_1"); // at tank select: QGLW pack, then gold VIP; 100 %, once each
+        PanelGiftQGLW.beBuyGiftQGLW = true; // the pack is bought already
+        Assert.True(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_SelectTank));
+        Assert.True(PanelVip_Gold.self.gameObject.activeSelf);
+        Assert.False(PanelGiftQGLW.self != null && PanelGiftQGLW.self.gameObject.activeSelf);
+        Assert.False(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_SelectTank)); // its one showing is spent
+        Assert.False(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_Settle));
+    }
+
+    [Fact]
+    public void Month_card_offline_gets_no_callback_and_only_charges_inside_the_price_range_count()
+    {
+        Boot();
+        Engine.Step(1.1f); // InitMonth runs a second after Awake
+        var month = MonthGiftManager.self;
+        Assert.Equal(new[] { 0, 0 }, month.MonthRange); // the offline server range "0,0"
+        Assert.False(month.isMonthCharge(53));
+        Assert.False(AldeniaManager.GetInstance.GetIsShowMonthGiftInfo(53));
+        month.MonthRange = new[] { 10, 12 }; // a server range
+        Assert.True(month.isMonthCharge(53) && month.isMonthCharge(49)); // 12 and 10 yuan
+        Assert.False(month.isMonthCharge(51) || month.isMonthCharge(52)); // 18 and 2 yuan
+        Assert.Equal(0, Count(Diamond));
+        Assert.Equal(0, Count(Coin));
+    }
+
+    [Fact]
+    public void Account_and_channel_services_answer_offline_no_channel_no_login()
+    {
+        Boot();
+        var sdk = AldeniaManager.GetInstance;
+        Assert.False(sdk.GetIsHaveInternet() || sdk.JudgeChannel() || sdk.IsForceValidateUIChannel() || sdk.GetIsShowBanHao());
+        Assert.True(sdk.isShowCostConfirm);
+        Assert.False(sdk.bePopRole || sdk.isCU_2000000 || sdk.isCanShow001);
+        sdk.ShowAboutChannel(); // the channel login and the mail count never answer offline
+        sdk.SetMailCountListener();
+        Frames(2);
+        Assert.False(Data.self.beLogin360);
+    }
+
+    [Fact]
+    public void Step_logging_sends_nothing_so_no_step_is_marked_sent()
+    {
+        Boot();
+        StepLoggerManager.Instance.SendStep(9);
+        Frames(2);
+        foreach (int step in new[] { 2, 3, 4, 5, 9 }) Assert.False(PlayerPrefs.HasKey("Step_Logger_" + step + "0"));
+    }
+
+    [Fact]
+    public void Direct_start_a_level_camera_builds_the_test_managers_only_without_the_boot_and_they_are_missing()
+    {
+        var alone = Scenes.Make("Main Camera", null, true, typeof(Camera), typeof(CameraMgr)).GetComponent<CameraMgr>();
+        Assert.True(alone.isSceneStart); // TestFor/* prefabs are not here: Instantiate(null) throws in Awake
+        Assert.Null(GameObject.Find("GameData"));
+
+        Boot();
+        var cam = Scenes.Make("Main Camera", null, true, typeof(Camera), typeof(CameraMgr)).GetComponent<CameraMgr>();
+        Assert.False(cam.isSceneStart);
+        Assert.Same(cam, CameraMgr.self);
+    }
+
+    [Fact]
+    public void Calculator_does_times_before_plus_and_a_second_operator_replaces_the_first()
+    {
+        var calc = Scenes.Make("JiSuanQiPanel", null, true, typeof(JiSuanQiPanel)).GetComponent<JiSuanQiPanel>();
+        string keys = "0123456789+-*/c="; // inspector list of keys
+        calc.calculatorList = new Calculator[keys.Length];
+        for (int i = 0; i < keys.Length; i++) calc.calculatorList[i] = new Calculator { name = keys[i].ToString(), isOperation = i >= 10 };
+        Action<string> press = s => { foreach (char c in s) calc.ClickNu(keys.IndexOf(c)); };
+        press("2+3*4=");
+        Assert.Equal("14", calc.showScreen.text);
+        press("8-+1=");
+        Assert.Equal("9", calc.showScreen.text);
+        press("7/2c");
+        Assert.Equal("", calc.showScreen.text);
+    }
+
+    [Fact]
+    public void Sdk_bookkeeping_through_GameDataSave_keeps_counts_across_a_fresh_start()
+    {
+        Boot();
+        LItemManager.Instance.AddItem(Coin, 500);
+        Assert.False(LItemManager.Instance.UseItem(Coin, 501, null)); // short: refused, nothing taken
+        Assert.Equal(500, Count(Coin));
+        Assert.True(LItemManager.Instance.UseItem(Coin, 200, null));
+        GameDataSave.BuyRole(RoleType.T_Tank, 1);
+        GameDataSave.AddLevel(RoleType.T_Tank, 1);
+
+        Restart(); // a new boot over the same PlayerPrefs; ReadGameData runs again
+        Assert.Equal(300, Count(Coin));
+        Assert.True(GameDataSave.BeHas(RoleType.T_Tank, 1));
+        Assert.Equal(2, GameDataSave.GetLevel(RoleType.T_Tank, 1));
+    }
+}
