@@ -212,8 +212,8 @@ public class Bullet0 : Bullet
         else if (selfType == SelfType.FollowC)
         {
             int attack = AttackBase + AttackAddWithlevel * FollowC.self.level;
-            this.attack = (int)Random.Range(attack * (float)Data.self.PlayerPropertys[Data.self.curFollowCI].MinDamagePercent,
-                attack * (float)Data.self.PlayerPropertys[Data.self.curFollowCI].MaxDamagePercent);
+            this.attack = (int)Random.Range(attack * (float)Data.self.FollowCPropertys[Data.self.curFollowCI].MinDamagePercent,
+                attack * (float)Data.self.FollowCPropertys[Data.self.curFollowCI].MaxDamagePercent);
 
             IsCriticl = this.attack > attack;
 

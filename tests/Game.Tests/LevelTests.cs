@@ -268,6 +268,16 @@ public class LevelTests : GameTest
         int dealt = enemy.maxHp - enemy.curHp;
         Assert.InRange(dealt, 10, 14);
         Assert.Equal(dealt > 10 ? "CritNum" : "HurtNum", Assert.Single(UnityEngine.Object.FindObjectsOfType<UINumber>()).transform.parent.name);
+        // A plane's bullet rolls between the plane's own percents (its row: ×2 to ×2).
+        Data.self.FollowCPropertys[0].MinDamagePercent = Data.self.FollowCPropertys[0].MaxDamagePercent = 2;
+        bullet = Prefab("Bullet", typeof(BoxCollider), typeof(Bullet0)).GetComponent<Bullet0>();
+        bullet.AttackBase = 10;
+        bullet.selfType = Bullet.SelfType.FollowC;
+        bullet = UnityEngine.Object.Instantiate(bullet.gameObject).GetComponent<Bullet0>();
+        Frames(1);
+        int hp = enemy.curHp;
+        Hit(bullet, enemy);
+        Assert.Equal(20, hp - enemy.curHp);
     }
 
     [Fact]
