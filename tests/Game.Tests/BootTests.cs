@@ -11,5 +11,6 @@ public class BootTests : GameTest
         Assert.NotNull(Data.self.uiPool);
         Assert.True(PanelMainMenu.bePanelActive());
         Assert.Equal("1", PlayerPrefs.GetString("beShowAnimation"));
+        Assert.IsType<DefaultSDKInfImpl>(LAldenia.Instance.sdkInf);
     }
 }
