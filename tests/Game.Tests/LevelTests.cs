@@ -296,18 +296,151 @@ public class LevelTests : GameTest
 
     static Enemy EnemyPrefab => assets.transform.Find("Enemy").GetComponent<Enemy>();
 
+    // The level's last fighting room: two open doors, one wave of `enemies` and, if given, `boss` (spawned at the room).
+    static EnemyCreat Room(GameObject boss, params GameObject[] enemies)
+    {
+        var room = Scenes.Make("Room", null, false, typeof(BoxCollider), typeof(EnemyCreat)).GetComponent<EnemyCreat>();
+        room.DoorTFs = Kids(room, 2);
+        foreach (var door in room.DoorTFs) door.gameObject.SetActive(false);
+        var bosses = boss ? new[] { new EnemyCreat.BossClass { Obj = boss, enemyCreatPosition = room.transform } } : new EnemyCreat.BossClass[0];
+        room.EnemyWaves = new[] { new EnemyCreat.Wave { Enemys = Array.ConvertAll(enemies, e => new EnemyClass { Obj = e }), BossEnemys = bosses } };
+        room.isEndAttackRoom = true;
+        room.gameObject.SetActive(true);
+        return room;
+    }
+
+    // Enters a boss room whose boss prefab (the animator on its model, a child, as the bosses' behaviours expect) `setup`
+    // gives its inspector numbers, with the chapter's HP-bar base for its type (inspector data); returns the boss after
+    // its 2.5 s warning.
+    static T BossRoom<T>(Action<T> setup) where T : Biont
+    {
+        EnemyCreat room = null;
+        Play(extra: () =>
+        {
+            ChapterMgr.self.chaptersCtrl[0].BossHpConfigues = new[] { new ChapterMgr.ChapterContrl.BossHPConf { BossHpOfOne = 10 } };
+            var prefab = Prefab(typeof(T).Name, typeof(Rigidbody), typeof(CapsuleCollider), typeof(T)).GetComponent<T>();
+            Scenes.Make("Model", prefab.transform, true, typeof(Animator));
+            prefab.gameObject.SetActive(false); // saved inactive: enabled only when spawned (Boss0_0 counts itself then)
+            setup(prefab);
+            room = Room(prefab.gameObject);
+        });
+        GamePanel.self.bossHp.hpImgs = new Sprite[6]; // the boss bar's art, one per bar count
+        Hit(room, Player.self);
+        Frames(2);
+        Engine.Step(3f);
+        Frames(2);
+        return Assert.IsType<T>(Assert.Single(room.biontCreated));
+    }
+
+    // What the animator controller does while `state` is current (none runs here): plays its clip, enters the state's
+    // behaviour, and updates it once the clip has played through.
+    static void Clip(Biont b, string state, StateMachineBehaviour behaviour)
+    {
+        var a = b.myAnimator;
+        a.Play(state, -1, 0);
+        behaviour.OnStateEnter(a, a.GetCurrentAnimatorStateInfo(0), 0);
+        Engine.Step(1f);
+        behaviour.OnStateUpdate(a, a.GetCurrentAnimatorStateInfo(0), 0);
+    }
+
+    static void Hurt(Biont b, int damage) => b.SetReceiveAttack(damage, Vector3.zero, false);
+
+    [Fact]
+    public void Ground_BossFly_is_invincible_until_its_taunt_ends_and_its_death_ends_the_boss_fight_and_wins()
+    {
+        var boss = BossRoom<BossFly>(b => { b.objEnum = ObjectEnum.OBJ_Boss; b.baseHp = 100; }); // inspector data
+        Assert.Equal(1f, Data.self.curAttackBossNum);
+        Assert.Equal(ObjectBase.StateEnum.Transform, boss.curStateType);
+        Hurt(boss, 30);
+        Assert.Equal(100, boss.curHp);
+        Clip(boss, "Transform", new TransformBossFly());
+        Assert.Equal(ObjectBase.StateEnum.Provocation, boss.curStateType);
+        Clip(boss, "Provocation", new ProvocationBossFly());
+        Assert.Equal(ObjectBase.StateEnum.Idle, boss.curStateType);
+        Assert.False(Data.self.beBtnDisable);
+        Hurt(boss, 30);
+        Assert.Equal(70, boss.curHp);
+        Hurt(boss, 9999);
+        Assert.Equal(ObjectBase.StateEnum.Dead, boss.curStateType);
+        boss.myAnimator.Play("Dead", -1, 1); // its death clip played through
+        Frames(3);
+        Assert.False(boss.gameObject.activeSelf);
+        Assert.Equal(0f, Data.self.curAttackBossNum);
+        Assert.True(Data.self.isGameWin);
+    }
+
+    [Fact]
+    public void Boss0_0_walks_in_invincible_then_dies_to_damage_and_its_death_wins()
+    {
+        var boss = BossRoom<Boss0_0>(b => { b.isBoss = true; b.baseBlood = 100; b.MoveSpeed = 1000; }); // inspector data
+        Assert.Equal(1f, Data.self.curAttackBossNum);
+        Hurt(boss, 30);
+        Assert.Equal(100, boss.curHp);
+        Clip(boss, "Enter", new EnterBoss0_0());
+        Clip(boss, "Walk", new WalkBoss0_0());
+        Assert.False(Player.self.IsDisControl);
+        Hurt(boss, 30);
+        Assert.Equal(70, boss.curHp);
+        Hurt(boss, 9999);
+        Frames(3);
+        Assert.False(boss.gameObject.activeSelf);
+        Assert.Equal(0f, Data.self.curAttackBossNum);
+        Assert.True(Data.self.isGameWin);
+    }
+
+    // The success panel once its goal rows show (after 1.9 s, a wait polled each frame).
+    static SettleTarget Settled()
+    {
+        Frames(40);
+        Engine.Steps(5, 1f);
+        Assert.True(PanelGameSuccess.bePanelActive());
+        var target = PanelGameSuccess.self.settleTarget;
+        Assert.True(target.targetGet[0].gameObject.activeSelf);
+        return target;
+    }
+
+    [Fact]
+    public void Reaching_the_win_point_wins_with_the_goal_met()
+    {
+        WinPoint point = null;
+        Play(extra: () => point = Scenes.Make("WinPoint", null, true, typeof(BoxCollider), typeof(WinPoint)).GetComponent<WinPoint>());
+        Hit(point, Player.self);
+        Assert.True(Data.self.isGameWin && Player.self.IsDisControl);
+        Assert.Equal("1.抵达终点", Settled().targetTexts[0].text);
+    }
+
+    [Fact]
+    public void Smashing_the_chapters_cage_frees_its_squirrel_and_wins()
+    {
+        EnemyCreat room = null;
+        Play(ChapterTargetType.SmashCage, () =>
+        {
+            ChapterMgr.self.chaptersCtrl[0].smashCageNum = 1; // inspector data
+            var cage = Prefab("Cage", typeof(CapsuleCollider), typeof(Cage));
+            Scenes.Make("Squirrel", cage.transform, true, typeof(Animator), typeof(Squirrel)); // its prisoner
+            room = Room(null, cage);
+            room.isEndAttackRoom = false; // only the cage wins
+        });
+        Hit(room, Player.self);
+        Frames(3);
+        var cage = Assert.IsType<Cage>(Assert.Single(room.biontCreated));
+        Engine.Step(1f); // its "Up" clip: invincible until it ends
+        Frames(1);
+        Hurt(cage, 9999);
+        Assert.False(Data.self.isGameWin);
+        Engine.Step(1f); // its "Dead" clip
+        Frames(1);
+        Assert.True(Data.self.isGameWin);
+        Assert.Equal("1.拯救1只小动物", Settled().targetTexts[0].text);
+    }
+
     [Fact]
     public void Last_room_closes_its_doors_spawns_its_wave_with_chapter_scaled_HP_and_its_clear_wins()
     {
         EnemyCreat room = null;
-        Play(extra: () => // the level's last fighting room: two open doors, one wave of one enemy
+        Play(extra: () =>
         {
-            room = Scenes.Make("Room", null, false, typeof(BoxCollider), typeof(EnemyCreat)).GetComponent<EnemyCreat>();
-            room.DoorTFs = Kids(room, 2);
-            foreach (var door in room.DoorTFs) door.gameObject.SetActive(false);
-            room.EnemyWaves = new[] { new EnemyCreat.Wave { Enemys = new[] { new EnemyClass { Obj = EnemyPrefab.gameObject } }, BossEnemys = new EnemyCreat.BossClass[0] } };
-            room.isEndAttackRoom = true;
-            room.gameObject.SetActive(true);
+            room = Room(null, EnemyPrefab.gameObject);
             ChapterMgr.self.chaptersCtrl[0].chapterLv = 2;
         });
         Hit(room, Player.self);
@@ -377,6 +510,21 @@ public class LevelTests : GameTest
         Assert.Equal(100, Player.self.curHp);
         Assert.False(PanelGameRelive.bePanelActive());
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void First_death_under_the_death_tutorial_revives_free()
+    {
+        Play();
+        GameDataSave.AddPassChapterI(1, false);
+        TeachMgr.self.teachControl = new[] { new TeachControl { teachEnum = TeachEnum.Teach_Dead_UP, teachChaperI = -1, teachMaxTime = 1 } }; // inspector data
+        Hurt(Player.self, 1000);
+        Frames(5);
+        Assert.True(PanelGameRelive.bePanelActive() && PanelTeach.bePanelActive());
+        PanelGameRelive.self.BtnRelive(); // no coins
+        Assert.False(PanelRMBTips.bePanelActive());
+        Assert.Equal(100, Player.self.curHp);
+        Assert.False(PanelGameRelive.bePanelActive());
     }
 
     [Fact]
