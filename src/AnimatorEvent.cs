@@ -1,4 +1,3 @@
-// AnimatorEvent: effects fired at set points of one animator state (death, hurt, shield break), driven by the state behaviour of that state.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,6 @@
-// AnimatorShowType: how DoAnimator shows its animator.
+/// <summary>
+/// How DoAnimator shows its animator.
+/// </summary>
 public enum AnimatorShowType
 {
     ALWAYS_Show,        //一直显示

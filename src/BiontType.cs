@@ -1,4 +1,6 @@
-// BiontType: a biont's kind, matched by Data.GetEnemyByType.
+/// <summary>
+/// A biont's kind, matched by Data.GetEnemyByType.
+/// </summary>
 public enum BiontType
 {
     Non,

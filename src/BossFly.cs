@@ -1,4 +1,3 @@
-// BossFly: the sky boss (垃圾大王) that lands as a chapter boss, flees into the sky and comes back in a fly wave.
 using UnityEngine;
 using DG.Tweening;
 using System;

@@ -1,4 +1,3 @@
-// BossType: the boss form a chapter's BossHpConfigues entry belongs to.
 /// <summary>
 /// KingIdleAni indexes BossHpConfigues by (int)bossType, so values run 0..N-1 in array order.
 /// </summary>

@@ -1,4 +1,6 @@
-// BuildChannnel: the channel a build is made for (InitSet).
+/// <summary>
+/// The channel a build is made for (InitSet).
+/// </summary>
 public enum BuildChannnel
 {
     Normal,

@@ -1,4 +1,6 @@
-// BulletPathEnum: how a BulletMovePath flies.
+/// <summary>
+/// How a BulletMovePath flies.
+/// </summary>
 public enum BulletPathEnum
 {
     ShootLine,          //直线

@@ -1,4 +1,3 @@
-// The game's redeem-code (兑换码) panel (missing from the snapshot), written from PanelMainMenu.BtnCDKey and AldeniaManager.GetCDKey.
 using UnityEngine;
 using UnityEngine.UI;
 

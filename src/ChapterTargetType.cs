@@ -1,4 +1,3 @@
-// ChapterTargetType: a chapter's goal.
 /// <summary>
 /// Values follow the switch order of LevelTarget and SettleTarget. Tushaweishou, Jiujun, Boss,
 /// Smash_Cage and JianGe are the older names that ChapterMgr's inspector attributes still use.

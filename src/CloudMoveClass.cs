@@ -1,4 +1,3 @@
-// CloudMoveClass: one cloud that Cloud scrolls across the screen (inspector data).
 using System;
 using UnityEngine;
 

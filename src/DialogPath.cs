@@ -1,4 +1,6 @@
-// DialogPath: where in the game a story dialog runs.
+/// <summary>
+/// Where in the game a story dialog runs.
+/// </summary>
 public enum DialogPath
 {
     Path_Null,

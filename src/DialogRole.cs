@@ -1,4 +1,3 @@
-// DialogRole: who speaks a story dialog line.
 /// <summary>
 /// PanelStoryDialog shows dialogDetailsTF[(int)roleType], so values run 0..N-1 in panel order.
 /// </summary>

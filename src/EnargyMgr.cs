@@ -1,7 +1,9 @@
-// 体力管理: 体力即物品3(ItemID.G_Energy), 上限MAX_NUM; 开始无尽模式消耗, 低于上限时按时间恢复, 钻石购买补满.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// 体力管理: 体力即物品3(ItemID.G_Energy), 上限MAX_NUM; 开始无尽模式消耗, 低于上限时按时间恢复, 钻石购买补满.
+/// </summary>
 public class EnargyMgr : MonoBehaviour
 {
     public static EnargyMgr self;

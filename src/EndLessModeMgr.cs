@@ -1,7 +1,9 @@
-// 无尽模式("EndLessMode"场景): 站数、前进距离、怪物等级; 每站通关后领宝箱, 再开补给面板和下一站提示, 通关的站点循环挪到最前方.
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// 无尽模式("EndLessMode"场景): 站数、前进距离、怪物等级; 每站通关后领宝箱, 再开补给面板和下一站提示, 通关的站点循环挪到最前方.
+/// </summary>
 public class EndLessModeMgr : MonoBehaviour
 {
     public static EndLessModeMgr Instance;

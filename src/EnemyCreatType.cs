@@ -1,4 +1,6 @@
-// EnemyCreatType: how an EnemyCreat spawns its wave.
+/// <summary>
+/// How an EnemyCreat spawns its wave.
+/// </summary>
 public enum EnemyCreatType
 {
     Normal,         //锁门刷怪

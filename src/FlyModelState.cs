@@ -1,4 +1,6 @@
-// FlyModelState: the stages of the plane's fly mode.
+/// <summary>
+/// The stages of the plane's fly mode.
+/// </summary>
 public enum FlyModelState
 {
     Fly_Start,

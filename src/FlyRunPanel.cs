@@ -1,6 +1,8 @@
-// 飞行射击界面(GamePanel.flyShootPanel上): 飞行开始提示与Boss来袭警告, 各显示一段时间后隐藏.
 using UnityEngine;
 
+/// <summary>
+/// 飞行射击界面(GamePanel.flyShootPanel上): 飞行开始提示与Boss来袭警告, 各显示一段时间后隐藏.
+/// </summary>
 public class FlyRunPanel : MonoBehaviour
 {
     [CNName("飞行开始提示")]

@@ -1,4 +1,3 @@
-// FollowTSkillBullet: a pooled skill bullet that SpawnBullet sends forward at a set speed over a set distance.
 using UnityEngine;
 
 /// <summary>

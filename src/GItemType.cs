@@ -1,4 +1,3 @@
-// GItemType: item ids of the currencies and currency packs.
 /// <summary>
 /// The same ids as ItemEnum: Diamond 1, Coin 2, Coin_30000..Diamond_180 50-53.
 /// </summary>

@@ -1,4 +1,6 @@
-// GameDataType: charge ids checked for month-gift offers.
+/// <summary>
+/// Charge ids checked for month-gift offers.
+/// </summary>
 public enum GameDataType
 {
     tequan_rewnews_2 = 4,

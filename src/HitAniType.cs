@@ -1,4 +1,3 @@
-// HitAniType: which combo popup sprite HitAni shows.
 /// <summary>
 /// HitAni shows aniImgs[(int)type], so values run 0..N-1 in sprite order.
 /// </summary>

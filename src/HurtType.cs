@@ -1,4 +1,3 @@
-// HurtType: the kind of hit or debuff an attack deals.
 /// <summary>
 /// NON is 0: default(HurtType) is read as "no hurt type".
 /// </summary>

@@ -1,6 +1,8 @@
-// IAttract: something the plane's magnet pulls in (Coin, Props).
 using UnityEngine;
 
+/// <summary>
+/// Something the plane's magnet pulls in (Coin, Props).
+/// </summary>
 public interface IAttract
 {
     void SetBeAttract();

@@ -1,4 +1,3 @@
-// The game's main-menu intro animation watcher (missing from the snapshot), written from PanelMainMenu's initAni.initAniOver.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,6 @@
-// MoveType: how ChangeInCameraMove moves.
+/// <summary>
+/// How ChangeInCameraMove moves.
+/// </summary>
 public enum MoveType
 {
     TowardMove,

@@ -1,4 +1,3 @@
-// NormalSkill: an ordinary attack of an enemy or boss (an entry of its attacks[]); its steps follow the attack clip and it turns itself off when the clip ends.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// ObjectEnum: what an ObjectBase is.
 /// <summary>
 /// OBJ_Goods is 0: ObjectBase.OnEnable tests "objEnum != default || objEnum == OBJ_Goods", so goods
 /// are the default value.

@@ -1,2 +1,4 @@
-// OnEndCallback: called when a PathInterpolator reaches the end of its path.
+/// <summary>
+/// Called when a PathInterpolator reaches the end of its path.
+/// </summary>
 public delegate void OnEndCallback();

@@ -1,2 +1,4 @@
-// OnPointCallback: called when a PathInterpolator reaches one of its points.
+/// <summary>
+/// Called when a PathInterpolator reaches one of its points.
+/// </summary>
 public delegate void OnPointCallback(PathPointItem point);

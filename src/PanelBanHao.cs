@@ -1,4 +1,3 @@
-// The game's licence-number (版号) notice panel (missing from the snapshot), written from its OpenPanel callers and AldeniaManager.GetIsShowBanHao.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,6 @@
-// PathEnum: the path shape PathController hands to its PathInterpolator.
+/// <summary>
+/// The path shape PathController hands to its PathInterpolator.
+/// </summary>
 public enum PathEnum
 {
     曲线,

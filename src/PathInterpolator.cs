@@ -1,4 +1,3 @@
-// PathInterpolator: the spline mover under PathController; moves its own transform along the points, once or looping, with point and end callbacks.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// PayTypeEnum: what a price is paid in.
 /// <summary>
 /// Diamond is 0, the default: GetPayTypeItemId and getItemImg fall back to diamonds. The rest
 /// follow Constant.gameObjImgs; RMB has no sprite.

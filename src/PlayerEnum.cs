@@ -1,4 +1,3 @@
-// PlayerEnum: the tanks by Player.id.
 /// <summary>
 /// Tank5 is 4, the transforming tank (Player id 4, Data.MaxPlayer - 1).
 /// </summary>

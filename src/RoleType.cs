@@ -1,4 +1,3 @@
-// RoleType: the game's role kind, tank (Player) or plane (FollowC).
 /// <summary>
 /// (int)roleType == 0 is read as the tank (Data, pushBtnContrl, PushRoleShow), so T_Tank is 0.
 /// Tank, Play, T_Player and Da (熊大) are older names of T_Tank.

@@ -1,6 +1,8 @@
-// Rope2: the rope that owns JointBreaker pieces; JointBreaker only stores it.
 using UnityEngine;
 
+/// <summary>
+/// The rope that owns JointBreaker pieces; JointBreaker only stores it.
+/// </summary>
 public class Rope2 : MonoBehaviour
 {
 }

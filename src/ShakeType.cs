@@ -1,4 +1,6 @@
-// ShakeType: which screen-shake camera CameraMgr.shakeScreen turns on.
+/// <summary>
+/// Which screen-shake camera CameraMgr.shakeScreen turns on.
+/// </summary>
 public enum ShakeType
 {
     shakeType1,     //ShakeScreenCamera

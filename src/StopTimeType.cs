@@ -1,4 +1,6 @@
-// StopTimeType: whether a path point holds the mover for a while.
+/// <summary>
+/// Whether a path point holds the mover for a while.
+/// </summary>
 public enum StopTimeType
 {
     无,

@@ -1,4 +1,3 @@
-// TeachDialogEnum: which dialog box a tutorial step shows.
 /// <summary>
 /// TeachMgr shows dialogPos for values 1 and 4, the two boxes it moves (Nomal_Da and Nomal_Er).
 /// 0 shows no box.

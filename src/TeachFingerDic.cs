@@ -1,4 +1,6 @@
-// TeachFingerDic: which way the tutorial finger points.
+/// <summary>
+/// Which way the tutorial finger points.
+/// </summary>
 public enum TeachFingerDic
 {
     F_LeftDown,

@@ -1,4 +1,3 @@
-// TeachLimit: what ends a tutorial step.
 /// <summary>
 /// TeachMgr shows limitTime for teachLimit 2, so Limit_Time is 2; 1 is not named in the code.
 /// </summary>

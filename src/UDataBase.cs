@@ -1,6 +1,8 @@
-// 数据表框架: 表格一行数据的基类(id + 行的键值表), UDataCard/UDataPartner继承它.
 using System.Collections.Generic;
 
+/// <summary>
+/// 数据表框架: 表格一行数据的基类(id + 行的键值表), UDataCard/UDataPartner继承它.
+/// </summary>
 public abstract class UDataBase
 {
     /// <summary>

@@ -1,10 +1,12 @@
-// 数据表框架: 读取 Resources/Tables/<类名>.txt (制表符分隔, 首行为列名=属性名), 每行生成一个T, 按id排序.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
+/// <summary>
+/// 数据表框架: 读取 Resources/Tables/<类名>.txt (制表符分隔, 首行为列名=属性名), 每行生成一个T, 按id排序.
+/// </summary>
 public static class UDataManager
 {
     public static List<T> Find<T>() where T : UDataBase, new()

@@ -1,4 +1,6 @@
-// 数据表框架: MyDataSup扩展方法的接收者; 第一次取用时创建DataBaseManager, 由它读入卡片与小伙伴表.
+/// <summary>
+/// 数据表框架: MyDataSup扩展方法的接收者; 第一次取用时创建DataBaseManager, 由它读入卡片与小伙伴表.
+/// </summary>
 public class UDataSupport
 {
     private static readonly UDataSupport instance = new UDataSupport();

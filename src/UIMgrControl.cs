@@ -1,4 +1,3 @@
-// The game's per-panel back-button helper (missing from the snapshot), written from PanelBase.SetBtnBack.
 using System;
 using UnityEngine;
 

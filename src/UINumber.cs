@@ -1,6 +1,8 @@
-// 伤害飘字: 从uiPool取出后显示伤害数字, 在受击点上方飘起, 显示时间到后回收.
 using UnityEngine;
 
+/// <summary>
+/// 伤害飘字: 从uiPool取出后显示伤害数字, 在受击点上方飘起, 显示时间到后回收.
+/// </summary>
 public class UINumber : MonoBehaviour
 {
     [CNName("图片数字")]

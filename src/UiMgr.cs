@@ -1,4 +1,3 @@
-// UI管理器: scene references, the back-key stack, panels by name, icons and slot layout.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

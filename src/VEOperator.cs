@@ -1,6 +1,8 @@
-// KV.VEOperator: how VisibilityWithEnum compares the enum field.
 namespace KV
 {
+    /// <summary>
+    /// How VisibilityWithEnum compares the enum field.
+    /// </summary>
     public enum VEOperator
     {
         Equal,

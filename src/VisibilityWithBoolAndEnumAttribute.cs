@@ -1,8 +1,10 @@
-// KV.VisibilityWithBoolAndEnum: inspector attribute, shows a field when both a bool and an enum field match.
 using UnityEngine;
 
 namespace KV
 {
+    /// <summary>
+    /// Inspector attribute, shows a field when both a bool and an enum field match.
+    /// </summary>
     public class VisibilityWithBoolAndEnumAttribute : PropertyAttribute
     {
         public string boolName;

@@ -1,8 +1,10 @@
-// KV.VisibilityWithBool: inspector attribute, shows a field when a bool field has a value.
 using UnityEngine;
 
 namespace KV
 {
+    /// <summary>
+    /// Inspector attribute, shows a field when a bool field has a value.
+    /// </summary>
     public class VisibilityWithBoolAttribute : PropertyAttribute
     {
         public string boolName;

@@ -1,8 +1,10 @@
-// KV.VisibilityWithEnum: inspector attribute, shows a field when an enum field is (or is not) one of some values.
 using UnityEngine;
 
 namespace KV
 {
+    /// <summary>
+    /// Inspector attribute, shows a field when an enum field is (or is not) one of some values.
+    /// </summary>
     public class VisibilityWithEnumAttribute : PropertyAttribute
     {
         public string enumName;

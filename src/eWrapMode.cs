@@ -1,4 +1,3 @@
-// eWrapMode: whether a PathInterpolator runs its path once or loops.
 /// <summary>
 /// ONCE is 0: MovePathControl chains paths through the end callback, which only a path that ends
 /// calls.

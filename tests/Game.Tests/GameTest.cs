@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +28,14 @@ public abstract class GameTest : IDisposable
     }
 
     protected static void Boot() => Assert.True(Scenes.RunToMainMenu(_ => { }));
+
+    /// <summary>Boots, running onUIScene when UIScene has loaded: after the first scene's Awake and Start, before the main menu reads the save.</summary>
+    protected static void Boot(Action onUIScene)
+    {
+        UnityAction<Scene, LoadSceneMode> loaded = (scene, mode) => { if (scene.name == "UIScene") onUIScene(); };
+        SceneManager.sceneLoaded += loaded;
+        try { Boot(); } finally { SceneManager.sceneLoaded -= loaded; }
+    }
 
     protected static void Frames(int count) => Engine.Steps(count);
 

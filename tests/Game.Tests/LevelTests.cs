@@ -72,8 +72,6 @@ public class LevelTests : GameTest
         var enemy = Prefab("Enemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Enemy)).GetComponent<Enemy>();
         enemy.gameObject.layer = Data.self.enemyLayer;
         enemy.baseBlood = 100; enemy.bloodAdd = 10;
-        Data.self.UiRole_Tank = Rows(5, () => Prefab("UiTank", typeof(Animator), typeof(UiRole)).transform);
-        Data.self.UiRole_Plane = Rows(5, () => Prefab("UiPlane", typeof(Animator), typeof(UiRole)).transform);
 
         var hud = UiMgr.self.GetPanel(GamePanel.panelName).GetComponent<GamePanel>();
         hud.playerSkillBtn = Rows(4, () => Scenes.Make("Skill", hud.transform, true, typeof(Image), typeof(Button)).GetComponent<Button>());

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 using UnityEngine.UI;
 using Xunit;
 
@@ -19,10 +18,9 @@ public class RosterTests : GameTest
     // (item 30), tanks 3 and 4 real money; plane i 500*i coins), role stats, and the art lists, colours and outlines read.
     static void BootRoster()
     {
-        Assert.True(Scenes.RunToMainMenu(_ =>
+        Boot(() =>
         {
             var rc = RoleCostData.self;
-            if (rc == null || rc.MaxLevel != 0) return;
             rc.MaxLevel = 10;
             rc.maxLevelCost = Cost(PayTypeEnum.RMB, 0, 49);
             rc.upLVCost = new CostDatas[11];
@@ -41,12 +39,7 @@ public class RosterTests : GameTest
             rc.buyTankCost[2].beUseDebris = true; rc.buyTankCost[2].debrisType = (ItemEnum)30; rc.buyTankCost[2].costDedirsNum = 20;
             Constant.self.starLvImg = new Sprite[1]; Constant.self.tankDebrisImg = new Sprite[5]; Constant.self.planeDebrisImg = new Sprite[5];
             SoundEffectMgr.self.E_UI_Tank = SoundEffectMgr.self.E_UI_TankCar = SoundEffectMgr.self.E_UI_Plane = SoundEffectMgr.self.E_UI_PlaneAir = new AudioClip[5];
-            // The role models are prefabs, kept under an inactive holder as assets are; the garage clones them when UIScene loads.
-            var assets = Scenes.Make("Assets", null, false);
-            Object.DontDestroyOnLoad(assets);
-            Data.self.UiRole_Tank = Models(assets.transform, RoleType.T_Tank);
-            Data.self.UiRole_Plane = Models(assets.transform, RoleType.T_Plane);
-        }));
+        });
         // The chapter map's red-packet button, as its prefab holds it (the roster screens lead to the map).
         Scenes.Wire(UiMgr.self.GetPanel(PanelSelectChapter.panelName).GetComponent<PanelSelectChapter>().btnYSQTF.gameObject.AddComponent<BtnYSQ>());
         foreach (var sort in UiMgr.self.uiCanvas.GetComponentsInChildren<SortCompent>(true))
@@ -56,17 +49,10 @@ public class RosterTests : GameTest
         }
     }
 
-    static Transform[] Models(Transform assets, RoleType type) => System.Array.ConvertAll(Kids(assets, type.ToString(), typeof(UiRole)), m =>
-    {
-        m.GetComponent<UiRole>().roleType = type;
-        m.GetComponent<UiRole>().isBaWangLong = m.name == "T_Tank4";  // the dragon-god tank's two forms
-        return m;
-    });
-
-    static Transform[] Kids(Component owner, string name, params System.Type[] components)
+    static Transform[] Kids(Component owner, string name)
     {
         var kids = new Transform[5];
-        for (int i = 0; i < 5; i++) kids[i] = Scenes.Make(name + i, owner.transform, true, components).transform;
+        for (int i = 0; i < 5; i++) kids[i] = Scenes.Make(name + i, owner.transform, true).transform;
         return kids;
     }
 

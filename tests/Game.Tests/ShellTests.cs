@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ShellTests : GameTest
@@ -34,13 +33,7 @@ public class ShellTests : GameTest
     // PanelOnlineReward is a Resources prefab (not in the code): its instance is put under the canvas when UIScene loads.
     static void BootWithOnlineRewardPanel()
     {
-        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> add = (scene, mode) =>
-        {
-            if (scene.name == "UIScene")
-                PanelOnlineReward.self = Scenes.Make("PanelOnlineReward", Canvas, false, typeof(Canvas), typeof(PanelOnlineReward)).GetComponent<PanelOnlineReward>();
-        };
-        SceneManager.sceneLoaded += add;
-        try { Boot(); } finally { SceneManager.sceneLoaded -= add; }
+        Boot(() => PanelOnlineReward.self = Scenes.Make("PanelOnlineReward", Canvas, false, typeof(Canvas), typeof(PanelOnlineReward)).GetComponent<PanelOnlineReward>());
         Frames(1); // the menu's intro animation ends: its daily pop-ups
     }
 
