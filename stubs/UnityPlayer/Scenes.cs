@@ -1,8 +1,10 @@
-// Plays Unity's part for the game: the scenes are engine assets and are not here, so this builds the
-// first scene's objects with the game's real components, and fills "UIScene" when it loads. Fields a
-// scene would point at its own child objects (transforms, texts, images, audio sources) get plain
-// child objects of that kind; art gets the engine stand-in's blank placeholders; prefabs and
-// inspector data tables are not made up.
+// Plays Unity's part for the game: the scenes, prefabs and inspector values are engine assets and are not here, so this
+// builds them once in plain values with the game's real components. The first scene's objects are made at the start;
+// "UIScene" and each level scene are filled when they load. Prefabs are kept inactive under "Assets", and the ones the
+// code loads by path are registered with the engine stand-in's Resources. Fields a scene or prefab points at its own
+// child objects (transforms, texts, images, audio sources) get plain child objects of that kind; art is the engine
+// stand-in's blank placeholders. The tables are plain values consistent with the code, not the game's real tuning.
+// Roles.cs holds the roles' tables and the roster's views, Menus.cs the menus', Chapters.cs the levels'.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,15 +12,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    static Transform assets;
 
     /// <summary>Builds the first scene: UiMgr (with the canvas), the managers that live across scenes, the sound and InitGame.</summary>
     public static InitGame LoadFirstScene()
     {
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
+        LoadAssets();
         // UiMgr comes first: InitGame.Awake writes UiMgr.self.isOriresolution.
         var uiMgr = Make("UiMgr", null, false, typeof(UiMgr));
         var canvas = Make("Canvas", uiMgr.transform, true, typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster), typeof(UiDepth));
@@ -27,31 +32,50 @@ public static class Scenes
         mgr.panelLoading = Make("PanelLoading", canvas.transform, false, typeof(Canvas), typeof(PanelLoading)).GetComponent<PanelLoading>();
         mgr.panelShowTips = Make("PanelShowTips", canvas.transform, true, typeof(Canvas), typeof(PanelShowTips)).GetComponent<PanelShowTips>();
         Wire(mgr);
+        UiTables(mgr);
         uiMgr.SetActive(true);
 
-        var gameData = Make("GameData", null, false, typeof(InitSet), typeof(Data), typeof(ChapterMgr), typeof(GamePlayers),
-            typeof(RoleCostData), typeof(Constant), typeof(TeachMgr), typeof(StoryDialogMgr), typeof(LuckyData), typeof(ShowGiftBox),
-            typeof(MonthGiftManager), typeof(EnargyMgr), typeof(EndLessModeMgr), typeof(ReadXml), typeof(SpriterNumberMgr), typeof(ToolUpdate));
-        // The role tables are inspector data: one entry per tank and per plane, their values not known here.
-        var data = gameData.GetComponent<Data>();
-        data.PlayerPropertys = Entries<Data.PlayerProperty>(5);
-        data.FollowCPropertys = Entries<Data.PlayerProperty>(5);
-        // The role display models are art that is not here: a blank placeholder each, kept as assets are.
-        var assets = Make("Assets", null, false);
-        UnityEngine.Object.DontDestroyOnLoad(assets);
-        data.UiRole_Tank = Models(assets.transform, RoleType.T_Tank);
-        data.UiRole_Plane = Models(assets.transform, RoleType.T_Plane);
-        var initSet = gameData.GetComponent<InitSet>();
-        initSet.isAllowNormal = initSet.isAllowError = initSet.isAllowWarning = true;
-        gameData.SetActive(true);
-
-        Make("SoundEffectMgr", null, true, typeof(SoundEffectMgr));
+        GameDataObject(null).SetActive(true);
+        SoundObject(null).SetActive(true);
         // Kept across scenes (its Awake): ChapterMgr inits it before each chapter scene loads.
         Make("WeatherMgr", null, true, typeof(WeatherMgr));
         var initGame = Make("InitGame", null, false, typeof(InitGame));
         initGame.GetComponent<InitGame>().siGeAni.SetActive(false);
         initGame.SetActive(true);
         return initGame.GetComponent<InitGame>();
+    }
+
+    /// <summary>The prefabs, made once and kept inactive as assets are; those loaded by path are registered with Resources.</summary>
+    public static void LoadAssets()
+    {
+        if (assets) return;
+        assets = Make("Assets", null, false).transform;
+        UnityEngine.Object.DontDestroyOnLoad(assets.gameObject);
+        RolePrefabs();
+        MenuPrefabs();
+        LevelPrefabs();
+    }
+
+    /// <summary>"GameData", the managers that live across scenes, with their inspector tables; left inactive.</summary>
+    public static GameObject GameDataObject(Transform parent)
+    {
+        var gameData = Make("GameData", parent, false, typeof(InitSet), typeof(Data), typeof(ChapterMgr), typeof(GamePlayers),
+            typeof(RoleCostData), typeof(Constant), typeof(TeachMgr), typeof(StoryDialogMgr), typeof(LuckyData), typeof(ShowGiftBox),
+            typeof(MonthGiftManager), typeof(EnargyMgr), typeof(EndLessModeMgr), typeof(ReadXml), typeof(SpriterNumberMgr), typeof(ToolUpdate));
+        var initSet = gameData.GetComponent<InitSet>();
+        initSet.isAllowNormal = initSet.isAllowError = initSet.isAllowWarning = true;
+        RoleTables(gameData);
+        MenuTables(gameData);
+        ChapterTables(gameData);
+        return gameData;
+    }
+
+    /// <summary>SoundEffectMgr with its audio sources and clip lists (blank clips); left inactive.</summary>
+    public static GameObject SoundObject(Transform parent)
+    {
+        var go = Make("SoundEffectMgr", parent, false, typeof(SoundEffectMgr));
+        SoundTables(go.GetComponent<SoundEffectMgr>());
+        return go;
     }
 
     /// <summary>The boot: the first scene, InitGame's loading of "UIScene", until PanelMainMenu is open and its Start has run.</summary>
@@ -92,6 +116,7 @@ public static class Scenes
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         if (scene.name == "UIScene") BuildUIScene();
+        else BuildLevelScene(scene.name);
     }
 
     /// <summary>UIScene: the three pools, and every panel that is looked up by name under the canvas.</summary>
@@ -138,6 +163,9 @@ public static class Scenes
         carport.camerachange.transform.SetParent(null, false);  // wakes CameraChange first, then puts it back
         carport.camerachange.transform.SetParent(carport.transform, false);
         carport.gameObject.SetActive(true);
+        RosterPanels(canvas);
+        MenuPanels(canvas);
+        LevelPanels(canvas);
     }
 
     /// <summary>A new object with the given components, their scene references filled, left inactive or made active.</summary>
@@ -185,23 +213,29 @@ public static class Scenes
             }
     }
 
-    static Transform[] Models(Transform assets, RoleType type)
+    /// <summary>A prefab kept under "Assets", registered with Resources under its path (its name is the path's last part).</summary>
+    public static GameObject Prefab(string path, params Type[] components)
     {
-        var models = new Transform[Data.MaxPlayer];
-        for (int i = 0; i < models.Length; i++)
-        {
-            models[i] = Make(type + i.ToString(), assets, true, typeof(UiRole)).transform;
-            models[i].GetComponent<UiRole>().roleType = type;
-        }
-        return models;
+        var go = Asset(path.Substring(path.LastIndexOf('/') + 1), components);
+        Resources.Register(path, go);
+        return go;
     }
 
-    static T[] Entries<T>(int count) where T : new()
+    /// <summary>A prefab kept under "Assets" that a field points at (not loaded by path).</summary>
+    public static GameObject Asset(string name, params Type[] components) => Make(name, assets, true, components);
+
+    /// <summary>n rows of a table.</summary>
+    public static T[] Rows<T>(int n, Func<int, T> row)
     {
-        var entries = new T[count];
-        for (int i = 0; i < count; i++) entries[i] = new T();
-        return entries;
+        var rows = new T[n];
+        for (int i = 0; i < n; i++) rows[i] = row(i);
+        return rows;
     }
+
+    /// <summary>n child objects of the owner, each with the given component (a plain object for Transform).</summary>
+    public static T[] Kids<T>(Component owner, string name, int n) where T : Component =>
+        Rows(n, i => (T)(typeof(T) == typeof(Transform) ? Make(name + i, owner.transform, true).transform
+            : (Component)Make(name + i, owner.transform, true, typeof(T)).GetComponent<T>()));
 
     static GameObject Child(Component owner, string name, Type component)
     {

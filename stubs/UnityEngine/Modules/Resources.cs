@@ -1,4 +1,5 @@
-// Stand-in for Unity's Resources: text assets come from files under <app dir>/Resources; missing sprites, textures and clips come back as blank placeholders; prefabs are not made up.
+// Stand-in for Unity's Resources: text assets come from files under <app dir>/Resources; missing sprites, textures and clips come back as blank placeholders;
+// prefabs are what the player registered (Register), as Unity's player holds the built ones; any other path gives null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +10,10 @@ namespace UnityEngine
     {
         static readonly string[] textExtensions = { ".txt", ".json", ".xml", ".bytes", ".csv" };
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
+
+        /// <summary>The player's part: makes an asset (a prefab) loadable under its Resources path.</summary>
+        public static void Register(string path, Object asset) => registered[path] = asset;
 
         public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -17,6 +22,7 @@ namespace UnityEngine
         // Repeated loads of one path and type return the same instance, as in Unity.
         public static Object Load(string path, Type systemTypeInstance)
         {
+            if (registered.TryGetValue(path, out var asset) && asset && systemTypeInstance.IsInstanceOfType(asset)) return asset;
             string key = systemTypeInstance.FullName + ":" + path;
             if (loaded.TryGetValue(key, out var cached) && cached) return cached;
             string last = path.Substring(path.LastIndexOf('/') + 1);
