@@ -90,8 +90,33 @@ public static partial class Scenes
         mgr.playerSkillAudios = new[] { new UiMgr.PlayerSkillAudio { audioClips = Blanks<AudioClip>(3) } };
     }
 
-    /// <summary>The roster panels' slots, as their prefabs hold them.</summary>
+    /// <summary>
+    /// The roster's views, as their prefabs hold them: the rank colours and outlines of every role card, a stand and a
+    /// model slot a role in every role display, the trial and buy panels' showcase, the buy tips' heads, the garage
+    /// camera's turn times.
+    /// </summary>
     static void RosterPanels(Transform canvas)
     {
+        foreach (var sort in canvas.GetComponentsInChildren<SortCompent>(true))
+        {
+            sort.textColor = Rows(Data.MaxPlayer, i => Color.white);
+            sort.sortNameUI.gameObject.AddComponent<Outline>();
+            sort.roleLvTX.gameObject.AddComponent<Outline>();
+        }
+        foreach (var show in canvas.GetComponentsInChildren<ShowTanks>(true))
+            show.tanksItem = Slots(show.uiTanks = Kids<Transform>(show, "Tank", Data.MaxPlayer));
+        foreach (var show in canvas.GetComponentsInChildren<ShowPlanes>(true))
+            show.planesItems = Slots(show.uiPlane = Kids<Transform>(show, "Plane", Data.MaxFollowC));
+        var buy = Make(PanelTryUseRole.buyPanelName, canvas, false, typeof(Canvas), typeof(PanelTryUseRole)).GetComponent<PanelTryUseRole>();
+        foreach (var trial in new[] { canvas.Find(PanelTryUseRole.panelName).GetComponent<PanelTryUseRole>(), buy })
+        {
+            trial.roleShowPanelTF.tanksTF = Kids<Transform>(trial.roleShowPanelTF, "Tank", Data.MaxPlayer);
+            trial.roleShowPanelTF.planesTF = Kids<Transform>(trial.roleShowPanelTF, "Plane", Data.MaxFollowC);
+        }
+        canvas.Find(PanelBuyRoleTips.panelName).GetComponent<PanelBuyRoleTips>().headimg = Blanks<Sprite>(2);  // 0 plane, 1 tank
+        PanelCarport.self.camerachange.leftRightTime = PanelCarport.self.camerachange.upDownTime = 0.5f;
     }
+
+    /// <summary>The slot each stand holds its model in.</summary>
+    static Transform[] Slots(Transform[] stands) => Array.ConvertAll(stands, stand => Make("Item", stand, true).transform);
 }
