@@ -9,8 +9,9 @@ public static partial class Scenes
     /// <summary>n child objects of the owner (plain objects).</summary>
     static GameObject[] Objs(Component owner, string name, int n) => Array.ConvertAll(Kids<Transform>(owner, name, n), t => t.gameObject);
 
-    /// <summary>A panel prefab registered under its name; saved hidden, so what its opener sets runs before its OnEnable.</summary>
-    static GameObject Panel(string path, params Type[] components)
+    /// <summary>A prefab registered under its path, saved hidden: what a panel's opener sets runs before its OnEnable, and a
+    /// partner model shows once its partner is rescued.</summary>
+    static GameObject Hidden(string path, params Type[] components)
     {
         var go = Prefab(path, components);
         go.SetActive(false);
@@ -26,17 +27,17 @@ public static partial class Scenes
     /// </summary>
     static void MenuPrefabs()
     {
-        Shop(Panel("Shop", typeof(Canvas), typeof(PanelGameShop)).GetComponent<PanelGameShop>());
+        Shop(Hidden("Shop", typeof(Canvas), typeof(PanelGameShop)).GetComponent<PanelGameShop>());
 
-        var option = Panel("PanelGameOption", typeof(Canvas), typeof(PanelGameOption)).GetComponent<PanelGameOption>();
+        var option = Hidden("PanelGameOption", typeof(Canvas), typeof(PanelGameOption)).GetComponent<PanelGameOption>();
         option.panelHelp.gameObject.SetActive(false);
         option.panelAbout.gameObject.SetActive(false);
-        Panel("PanelOnlineReward", typeof(Canvas), typeof(PanelOnlineReward));
-        Panel("PanelMainMenu", typeof(Canvas), typeof(PanelMainMenu)).GetComponent<PanelMainMenu>().cdKeyPanel.gameObject.SetActive(false);
-        TeachFinger(Panel("PanelTeach", typeof(Canvas), typeof(PanelTeach)).GetComponent<PanelTeach>());
+        Hidden("PanelOnlineReward", typeof(Canvas), typeof(PanelOnlineReward));
+        Hidden("PanelMainMenu", typeof(Canvas), typeof(PanelMainMenu)).GetComponent<PanelMainMenu>().cdKeyPanel.gameObject.SetActive(false);
+        TeachFinger(Hidden("PanelTeach", typeof(Canvas), typeof(PanelTeach)).GetComponent<PanelTeach>());
 
         // The card carousel: five slots, the centre one (2) the shown card.
-        var cards = Panel(CardPanel2.PanelName, typeof(Canvas), typeof(CardPanel2)).GetComponent<CardPanel2>();
+        var cards = Hidden(CardPanel2.PanelName, typeof(Canvas), typeof(CardPanel2)).GetComponent<CardPanel2>();
         cards.cardMoveTime = 0.3f;
         foreach (var slot in Kids<Transform>(cards, "Card", 5))
         {
@@ -44,30 +45,30 @@ public static partial class Scenes
             cards.cardUI.Add(new CardPanel2.CardItmeUI { cardItemUI = slot.gameObject, cardImgUI = img, cardAllImg = new[] { img },
                 cardLevelUI = Make("Level", slot, true, typeof(Image)).GetComponent<Image>(), cardHaveTagUI = Make("Got", slot, true) });
         }
-        Panel(CardInfoPanel.PanelName, typeof(Canvas), typeof(CardInfoPanel));
+        Hidden(CardInfoPanel.PanelName, typeof(Canvas), typeof(CardInfoPanel));
 
         // The partner list's row (its children found by name) and the reward window's item (likewise), both templates.
-        var partners = Panel(PartnerPanel.PanelName, typeof(Canvas), typeof(PartnerPanel)).GetComponent<PartnerPanel>();
+        var partners = Hidden(PartnerPanel.PanelName, typeof(Canvas), typeof(PartnerPanel)).GetComponent<PartnerPanel>();
         partners.time = 0.5f;
         Make("PartnerMask", partners.partnerItem.transform, false);
         Make("PartnerName", partners.partnerItem.transform, true, typeof(Text));
         Make("PartnerIcon", partners.partnerItem.transform, true, typeof(Image));
         Make("PartnerTime", partners.partnerItem.transform, true, typeof(Text));
         partners.partnerItem.SetActive(false);
-        var reward = Panel(ItemRewardWindow.PanelName, typeof(Canvas), typeof(ItemRewardWindow)).GetComponent<ItemRewardWindow>();
+        var reward = Hidden(ItemRewardWindow.PanelName, typeof(Canvas), typeof(ItemRewardWindow)).GetComponent<ItemRewardWindow>();
         Make("itemCount", reward.itemChild.transform, true, typeof(Text));
         Make("itemIcon", reward.itemChild.transform, true, typeof(Image));
         reward.itemChild.SetActive(false);
 
         // The month card's panels; their info line sits on a row the code shows only for the one-off kind.
-        OwnRow(Panel(MonthPanel.PanelName, typeof(Canvas), typeof(MonthPanel)).GetComponent<MonthPanel>().infoTextUI);
-        OwnRow(Panel(PanelMonthGift.PanelName, typeof(Canvas), typeof(PanelMonthGift)).GetComponent<PanelMonthGift>().infoTextUI);
-        Panel(PanelMonthTips.PanelName, typeof(Canvas), typeof(PanelMonthTips));
-        Panel(MonthInfoWindow.PanelName, typeof(Canvas), typeof(MonthInfoWindow));
+        OwnRow(Hidden(MonthPanel.PanelName, typeof(Canvas), typeof(MonthPanel)).GetComponent<MonthPanel>().infoTextUI);
+        OwnRow(Hidden(PanelMonthGift.PanelName, typeof(Canvas), typeof(PanelMonthGift)).GetComponent<PanelMonthGift>().infoTextUI);
+        Hidden(PanelMonthTips.PanelName, typeof(Canvas), typeof(PanelMonthTips));
+        Hidden(MonthInfoWindow.PanelName, typeof(Canvas), typeof(MonthInfoWindow));
 
         // The partner models (src/Resources/Tables/UDataPartner.txt), side by side in the partner scene.
         for (int i = 0; i < 3; i++)
-            Prefab("UIPrefabs/Partner_" + (2001 + i), typeof(Partner)).GetComponent<Partner>().partnerCreatPos = new Vector3(2 * i - 2, 0, 0);
+            Hidden("UIPrefabs/Partner_" + (2001 + i), typeof(Partner)).GetComponent<Partner>().partnerCreatPos = new Vector3(2 * i - 2, 0, 0);
         Prefab("config/PrefabManager", typeof(PrefabManager));
     }
 
@@ -95,8 +96,13 @@ public static partial class Scenes
         gift.priceNum = Rows(7, i => Make("Price", gift.columns[i].transform, true, typeof(SpriteNumber)).GetComponent<SpriteNumber>());
     }
 
-    /// <summary>The tutorial's finger: a UI object (its code sets its anchored position).</summary>
-    static void TeachFinger(PanelTeach teach) => teach.teachFingerTX = Make("teachFingerTX", teach.transform, true, typeof(RectTransform)).transform;
+    /// <summary>The tutorial's finger and dialog boxes: UI objects (its code sets their anchored or local positions).</summary>
+    static void TeachFinger(PanelTeach teach)
+    {
+        teach.teachFingerTX = Make("teachFingerTX", teach.transform, true, typeof(RectTransform)).transform;
+        teach.teachDialogDaTF = Make("teachDialogDaTF", teach.transform, false, typeof(RectTransform)).transform;
+        teach.teachDialogErTF = Make("teachDialogErTF", teach.transform, false, typeof(RectTransform)).transform;
+    }
 
     /// <summary>
     /// The menus' inspector tables on GameData's managers. Lucky draw: a normal draw costs 100 coins for one reward (the

@@ -11,22 +11,8 @@ public class EconomyTests : GameTest
 
     static T Panel<T>(string name) where T : Component => UiMgr.self.uiCanvas.transform.Find(name).GetComponent<T>();
 
-    static T[] Make<T>(int count) where T : Component
-    {
-        var list = new T[count];
-        for (int i = 0; i < count; i++) list[i] = new GameObject(typeof(T).Name + i, typeof(T)).GetComponent<T>();
-        return list;
-    }
-
     // A press on a button the game listens to through EventTriggerListener; Data locks clicks for half a second after.
     static void Click(Component button) { EventTriggerListener.Get(button.gameObject).OnPointerClick(null); Engine.Steps(3, 0.3f); }
-
-    // A part a prefab holds: kept if the start program's wiring made it, else made here.
-    static T Part<T>(ref T field, Component owner) where T : Component
-    {
-        if (!field) field = Scenes.Make(typeof(T).Name, owner.transform, false, typeof(T)).GetComponent<T>();
-        return field;
-    }
 
     static void Restart() { Engine.Reset(); Boot(); }
 
@@ -39,9 +25,8 @@ public class EconomyTests : GameTest
         Engine.Step(1.1f);
         Assert.Equal(3, Count(ItemID.G_Energy));
 
-        var tips = Panel<PanelHeartTips>(PanelHeartTips.panelName);
-        tips.HEART_COST_NUM = 10; // inspector price of a heart
         PanelHeartTips.OpenPanel();
+        var tips = PanelHeartTips.self;
         tips.BtnBuy(); // 2 hearts for 20 diamonds, none held
         Assert.Equal(3, Count(ItemID.G_Energy));
         Assert.True(PanelRMBTips.bePanelActive());
@@ -61,11 +46,9 @@ public class EconomyTests : GameTest
         Assert.Equal(1001, MyDataSup.GetCardInGameDone(sp).id);
         Assert.NotEqual(1001, MyDataSup.GetCardInGameDone(sp)?.id);
 
-        // CardPanel2 is a Resources prefab: its five card slots are set here.
-        var panel = Scenes.Make(CardPanel2.PanelName, UiMgr.self.uiCanvas.transform, false, typeof(CardPanel2)).GetComponent<CardPanel2>();
-        for (int i = 0; i < 5; i++)
-            panel.cardUI.Add(new CardPanel2.CardItmeUI { cardItemUI = new GameObject(), cardImgUI = Make<Image>(1)[0], cardHaveTagUI = new GameObject(), cardAllImg = new Image[0] });
         Panel<PanelSelectTank>(PanelSelectTank.panelName).ShowCardPanel();
+        var panel = Panel<CardPanel2>(CardPanel2.PanelName);
+        Assert.True(panel.gameObject.activeSelf);
         Assert.Equal(1001, CardPanel2.CurShowCardID);
         Assert.True(panel.rewardBtn.activeSelf);
         panel.GetCardReward();
@@ -81,11 +64,13 @@ public class EconomyTests : GameTest
         Boot();
         var sp = UDataSupport.Instance;
         MyDataSup.SetGetPartner(sp, 2001); // rescued, as Squirrel does
-        Assert.True(MyDataSup.IsGetThisPartenr(sp, 2001));
         string clock = MyDataSup.GatPartnerName(sp, 2001) + PartnerDataManager.SaveTimeKey;
-        // PartnerPort instantiates the partner model from a prefab that is not here: its Partner component.
-        var partner = Scenes.Make("Partner_2001", null, false, typeof(Partner)).GetComponent<Partner>();
-        partner.InitPartnerData(2001);
+        PanelSelectTank.self = Panel<PanelSelectTank>(PanelSelectTank.panelName);
+        PanelSelectTank.self.ShowPartnerPanel();
+        Assert.True(UiMgr.self.IsPanelOpen(PartnerPanel.PanelName));
+        var partner = PartnerPort.self.partnerObjList[0].GetComponent<Partner>(); // the tapped model
+        Assert.True(partner.gameObject.activeInHierarchy);
+        Assert.False(PartnerPort.self.partnerObjList[1].activeSelf); // not rescued: not shown
 
         WTimeManager.SaveTime(clock, DateTime.Now.AddMinutes(-30));
         partner.CollectCoin();
@@ -101,9 +86,8 @@ public class EconomyTests : GameTest
     public void Shop_gold_tab_spends_diamonds_then_adds_coins_and_refuses_when_short()
     {
         Boot();
-        var shop = MakeShop();
-        shop.goldScrollView.goldBuyDatas = new[] { new GoldBuyData { buyNum = 1000, costType = PayTypeEnum.Diamond, buyItemEnum = ItemEnum.Coin, costNum = 10 } };
         PanelGameShop.OpenPanel();
+        var shop = PanelGameShop.self;
         Assert.True(shop.goldScrollView.gameObject.activeSelf);
         Click(shop.goldScrollView.btnBuyTF[0]);
         Assert.Equal(0, Count(Coin));
@@ -115,27 +99,17 @@ public class EconomyTests : GameTest
         Assert.Equal(1000, Count(Coin));
     }
 
-    // "Shop" is a Resources prefab: its three tabs and one gold and one diamond row are made here.
-    static PanelGameShop MakeShop()
-    {
-        var shop = Scenes.Make("Shop", UiMgr.self.uiCanvas.transform, false, typeof(Canvas), typeof(PanelGameShop)).GetComponent<PanelGameShop>();
-        Part(ref shop.goldScrollView, shop).btnBuyTF = Make<Button>(1);
-        Part(ref shop.diamondScrollView, shop).btnBuyTF = Make<Button>(1);
-        Part(ref shop.giftScrollView, shop);
-        return shop;
-    }
-
     [Fact]
     public void Real_money_prompts_and_packs_grant_nothing_while_billing_answers_unpaid()
     {
         Boot();
-        var shop = MakeShop();
-        shop.goldScrollView.goldBuyDatas = new[] { new GoldBuyData { buyNum = 30000, costType = PayTypeEnum.RMB, buyItemEnum = ItemEnum.Coin_30000 } };
-        shop.diamondScrollView.diamondBuyDatas = new[] { new DiamondBuyData { buyNum = 180, costType = PayTypeEnum.RMB, buyItemEnum = ItemEnum.Diamond_180 } };
         PanelGameShop.OpenPanel();
-        Click(shop.goldScrollView.btnBuyTF[0]);
+        var shop = PanelGameShop.self;
+        Click(shop.goldScrollView.btnBuyTF[1]); // 30000 coins for 6 yuan
         shop.BtnDiamond();
-        Click(shop.diamondScrollView.btnBuyTF[0]);
+        Click(shop.diamondScrollView.btnBuyTF[1]); // 180 diamonds for 12 yuan
+        shop.BtnGift();
+        Click(shop.giftScrollView.btnBuyTF[0]);
 
         PayResultCode answer = PayResultCode.SUCCESS;
         PanelRMBTips.OpenPanel(53, 3, r => answer = r); // offline: the prompt asks first
@@ -145,7 +119,6 @@ public class EconomyTests : GameTest
         Assert.False(PanelRMBTips.bePanelActive());
 
         bool granted = false;
-        Panel<PanelGiftNoNormal>(PanelGiftNoNormal.panelName).giftShows = new[] { new GameObject(), new GameObject(), new GameObject(), new GameObject(), new GameObject() }; // prefab previews
         PanelGiftNoNormal.OpenPanel(50, RoleType.T_Tank, 0, () => granted = true);
         PanelGiftNoNormal.self.BtnBuy();
         Assert.True(PanelGiftNoNormal.bePanelActive());
@@ -247,11 +220,10 @@ public class EconomyTests : GameTest
     [Fact]
     public void Calculator_does_times_before_plus_and_a_second_operator_replaces_the_first()
     {
-        var calc = Scenes.Make("JiSuanQiPanel", null, true, typeof(JiSuanQiPanel)).GetComponent<JiSuanQiPanel>();
-        string keys = "0123456789+-*/c="; // inspector list of keys
-        calc.calculatorList = new Calculator[keys.Length];
-        for (int i = 0; i < keys.Length; i++) calc.calculatorList[i] = new Calculator { name = keys[i].ToString(), isOperation = i >= 10 };
-        Action<string> press = s => { foreach (char c in s) calc.ClickNu(keys.IndexOf(c)); };
+        Boot();
+        UiMgr.self.OpenPanel("JiSuanQiPanel"); // nothing in the game opens it
+        var calc = Panel<JiSuanQiPanel>("JiSuanQiPanel");
+        Action<string> press = s => { foreach (char c in s) calc.ClickNu(Array.FindIndex(calc.calculatorList, k => k.name == c.ToString())); };
         press("2+3*4=");
         Assert.Equal("14", calc.showScreen.text);
         press("8-+1=");

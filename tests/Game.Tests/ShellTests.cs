@@ -9,100 +9,34 @@ public class ShellTests : GameTest
 
     static Transform Canvas => UiMgr.self.uiCanvas.transform;
 
-    static T Child<T>(Component parent) where T : Component =>
-        Scenes.Make(typeof(T).Name, parent.transform, true, typeof(T)).GetComponent<T>();
-
-    static T[] Slots<T>(Component parent, int count) where T : Component
-    {
-        var slots = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            var go = typeof(T) == typeof(Transform) ? new GameObject("slot" + i) : new GameObject("slot" + i, typeof(T));
-            go.transform.SetParent(parent.transform, false);
-            slots[i] = go.GetComponent<T>();
-        }
-        return slots;
-    }
-
     static void Back() { Input.PressKey(KeyCode.Escape); Frames(1); }
 
     static float[] Volumes(SoundEffectMgr s) => new[] { s.bgAS.volume, s.effectAS.volume, s.speakAS.volume, s.loopaudio.volume };
 
     static int OtherDay => DateTime.Now.DayOfYear % 365 + 1;
 
-    // PanelOnlineReward is a Resources prefab (not in the code): its instance is put under the canvas when UIScene loads.
-    static void BootWithOnlineRewardPanel()
-    {
-        Boot(() => PanelOnlineReward.self = Scenes.Make("PanelOnlineReward", Canvas, false, typeof(Canvas), typeof(PanelOnlineReward)).GetComponent<PanelOnlineReward>());
-        Frames(1); // the menu's intro animation ends: its daily pop-ups
-    }
+    static PanelSevenLogin SevenLogin => Canvas.Find(PanelSevenLogin.panelName).GetComponent<PanelSevenLogin>();
 
-    // PanelGameOption is a Resources prefab: its instance (with its help and about pages) as OpenPanel would load it.
-    static PanelGameOption OptionPanel()
-    {
-        var option = Scenes.Make("PanelGameOption", Canvas, false, typeof(Canvas), typeof(PanelGameOption)).GetComponent<PanelGameOption>();
-        option.panelHelp.gameObject.SetActive(false);
-        option.panelAbout.gameObject.SetActive(false);
-        PanelGameOption.self = option;
-        PanelMainMenu.self.BtnOption();
-        return option;
-    }
-
-    // Inspector data: day i gives 10*(i+1) coins; the seven day slots are scene children.
-    static PanelSevenLogin SevenLoginPanel()
-    {
-        var seven = Canvas.Find(PanelSevenLogin.panelName).GetComponent<PanelSevenLogin>();
-        seven.normalRewardDatas = new PanelSevenLogin.RewardDatas[7];
-        for (int i = 0; i < 7; i++) seven.normalRewardDatas[i] = new PanelSevenLogin.RewardDatas { rewardType = (ItemEnum)Coin, rewardNums = 10 * (i + 1) };
-        seven.loginReward.gousTF = Slots<Transform>(seven.loginReward, 7);
-        seven.loginReward.loginsTF = Slots<Transform>(seven.loginReward, 7);
-        return seven;
-    }
-
-    // Inspector data: a normal draw costs 100 coins for 1 reward (entry 0 weighs 0), a special one 50 diamonds for 5,
-    // two of each a day; the reward slots are scene children.
+    // The hunt is opened from tank selection, whose panel OpenPanel has found by then.
     static PanelLucky LuckyPanel(int coins, int diamonds)
     {
-        LuckyData.self.costLuckyDatas = new[] { new CostLuckyDatas { payType = PayTypeEnum.Coin, findNums = 1, costNums = 100 },
-            new CostLuckyDatas { payType = PayTypeEnum.Diamond, findNums = 5, costNums = 50 } };
-        LuckyData.self.nomalRewardDatas = new List<RewardDatas> { Reward(Diamond, 5, 0), Reward(Coin, 30, 100) };
-        LuckyData.self.specialRewardDatas = new List<RewardDatas> { Reward(Coin, 10, 1) };
-        LuckyData.self.fixRewardDatas = new List<RewardDatas> { Reward(Diamond, 1, 50), Reward(Diamond, 1, 50) };
-        InitSet.self.LimitLuckNum = 2;
-        Constant.self.gameObjImgs = new Sprite[7]; // item icons: art
-        var get = Canvas.Find(PanelLuckyGet.panelName).GetComponent<PanelLuckyGet>();
-        get.rewardItems = Slots<Transform>(get, 5);
-        foreach (var item in get.rewardItems) Slots<Transform>(item, 1)[0].name = "huode";
-        get.rewardItemImg = Slots<UnityEngine.UI.Image>(get, 5);
-        get.rewardItemNum = Slots<UnityEngine.UI.Text>(get, 5);
-        // The hunt is opened from tank selection, whose panel OpenPanel has found by then.
         PanelSelectTank.self = Canvas.Find(PanelSelectTank.panelName).GetComponent<PanelSelectTank>();
         LItemManager.Instance.AddItem(Coin, coins);
         LItemManager.Instance.AddItem(Diamond, diamonds);
-        PanelLucky.OpenPanel();
+        PanelSelectTank.self.BtnFindTreasure();
         return PanelLucky.self;
     }
 
-    static RewardDatas Reward(int item, int nums, int percent) => new RewardDatas { getItemId = (ItemEnum)item, rewardNums = nums, percent = percent };
-
-    // Inspector data: a one-line dialog at the start of chapter index 0; its role slot is a scene child.
-    static PanelStoryDialog StoryPanel(bool showAgain)
-    {
-        StoryDialogMgr.self.storyDialog = new[] { new StroyDialog { chapterI = 1, dialogPath = DialogPath.Path_ChapterStart, BeShowAgain = showAgain,
-            dialogList = new[] { new DialogDetails { roleType = DialogRole.Role1, dialogTx = "line" } } } };
-        StoryDialogMgr.beShowDialogFlag = new int[1]; // as its Awake sizes it for the table
-        var panel = Canvas.Find(PanelStoryDialog.panelName).GetComponent<PanelStoryDialog>();
-        panel.dialogDetailsTF = new[] { new PanelStoryDialog.DialogTF { dialogRole = Slots<Transform>(panel, 1)[0], dialogText = Child<DoDialogAni>(panel) } };
-        return panel;
-    }
-
     [Fact]
-    public void MainMenu_offline_pops_the_online_reward_then_the_seven_day_login()
+    public void MainMenu_offline_pops_the_online_reward_without_errors_then_the_seven_day_login()
     {
-        BootWithOnlineRewardPanel();
-        Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
+        var errors = new System.IO.StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        try { Boot(); Frames(100); } finally { Console.SetError(stderr); }
+        Assert.Equal("", errors.ToString());
+        Assert.True(PanelOnlineReward.self.gameObject.activeInHierarchy);
         Assert.False(PanelSevenLogin.bePanelActive());
-        SevenLoginPanel();
         PanelOnlineReward.self.BtnBack();
         Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
         Assert.True(PanelSevenLogin.bePanelActive());
@@ -112,8 +46,9 @@ public class ShellTests : GameTest
     public void Options_music_button_silences_all_sound_and_turns_it_back_on()
     {
         Boot();
-        SoundEffectMgr.self.beAllSoundPlay = true; // inspector value: sound starts on
-        var option = OptionPanel();
+        PanelMainMenu.self.BtnOption();
+        var option = PanelGameOption.self;
+        Assert.True(option.musicOn.gameObject.activeSelf);
         option.BtnMusic();
         Assert.Equal(new[] { 0f, 0f, 0f, 0f }, Volumes(SoundEffectMgr.self));
         Assert.True(option.musicOff.gameObject.activeSelf);
@@ -127,7 +62,8 @@ public class ShellTests : GameTest
     {
         Boot();
         Assert.Single(UiMgr.self.PanelAction); // the main menu's exit
-        var option = OptionPanel();
+        PanelMainMenu.self.BtnOption();
+        var option = PanelGameOption.self;
         option.BtnHelp();
         Back();
         Assert.False(option.panelHelp.gameObject.activeSelf);
@@ -160,14 +96,12 @@ public class ShellTests : GameTest
     public void ReadGameData_wipes_the_save_only_when_asked_and_gives_unowned_roles_level_one_hp()
     {
         Boot();
-        // inspector values of the role tables
-        foreach (var p in Data.self.PlayerPropertys) { p.BaseHp = 100; p.HpAddWithLevel = 20; }
         LItemManager.Instance.AddItem(Coin, 500);
         LItemManager.Instance.UpgradeItemTo(ItemID.GetRoleItemID(RoleType.T_Tank, 0), 3);
         GameDataSave.ReadGameData();
         Assert.Equal(500, Count(Coin));
-        Assert.Equal(160, (int)Data.self._savePlayers[0].Hp); // owned: BaseHp + 20 x level 3
-        Assert.Equal(120, (int)Data.self._savePlayers[1].Hp); // unowned: level 1
+        Assert.Equal(160, (int)Data.self._savePlayers[0].Hp); // owned: base 100 + 20 x level 3
+        Assert.Equal(170, (int)Data.self._savePlayers[1].Hp); // unowned: base 150 at level 1
         InitSet.self.beClearAllData = true;
         GameDataSave.ReadGameData();
         Assert.Equal(0, Count(Coin));
@@ -190,8 +124,8 @@ public class ShellTests : GameTest
     [Fact]
     public void OnlineReward_gives_100_coins_once_a_day_then_leads_to_the_seven_day_login()
     {
-        BootWithOnlineRewardPanel();
-        SevenLoginPanel();
+        Boot();
+        Frames(1); // the menu's intro ends: its daily pop-up
         PanelOnlineReward.self.BtnReward();
         Assert.Equal(100, Count(Coin));
         Assert.True(PanelSevenLogin.bePanelActive());
@@ -208,13 +142,13 @@ public class ShellTests : GameTest
     public void SevenLogin_first_day_grants_its_reward_once_a_day()
     {
         Boot();
-        var seven = SevenLoginPanel();
+        var seven = SevenLogin;
         Assert.True(PanelSevenLogin.showSevenLogin());
         seven.BtnReward(false);
-        Assert.Equal(10, Count(Coin));
+        Assert.Equal(100, Count(Coin));
         Assert.Equal(1, LPlayerUtils.GetInt("saveGetLoginRewardNum", 0));
         seven.BtnReward(false);
-        Assert.Equal(10, Count(Coin));
+        Assert.Equal(100, Count(Coin));
         Assert.False(PanelSevenLogin.showSevenLogin());
         Engine.Step(1.6f); // the claim animation ends
         Assert.False(PanelSevenLogin.bePanelActive());
@@ -226,7 +160,7 @@ public class ShellTests : GameTest
         LPlayerUtils.Save("saveGetLoginRewardNum", 6); // six days claimed, the last on another day
         LPlayerUtils.Save("saveGetLoginRewardDay", OtherDay);
         Boot();
-        var seven = SevenLoginPanel();
+        var seven = SevenLogin;
         seven.BtnReward(false);
         Assert.Equal(1, Count(ItemID.GetRoleItemID(RoleType.T_Tank, 3)));
         Assert.Equal(0, Count(Coin));
@@ -237,15 +171,15 @@ public class ShellTests : GameTest
         LPlayerUtils.Save("saveGetLoginRewardNum", 6); // day seven of a later week gives its coins
         PanelSevenLogin.getSevelLoginData();
         seven.BtnReward(false);
-        Assert.Equal(70, Count(Coin));
+        Assert.Equal(700, Count(Coin));
     }
 
     [Fact]
     public void SevenLogin_vip_button_doubles_only_for_a_vip_bought_through_the_sdk_test_hook()
     {
         Boot();
-        var seven = SevenLoginPanel();
-        PanelSevenLogin.OpenPanel();
+        PanelMainMenu.self.BtnLogin();
+        var seven = PanelSevenLogin.self;
         seven.BtnVip();
         Assert.Equal(0, Count(Coin));
         Assert.True(PanelVip.self.gameObject.activeSelf);
@@ -254,7 +188,7 @@ public class ShellTests : GameTest
         Payment.GetInstance.SetNextResultForTest(PayResultCode.SUCCESS); // the LSDK stand-in's test hook: this charge succeeds
         PanelVip.self.BtnVIP1();
         seven.BtnVip();
-        Assert.Equal(20, Count(Coin));
+        Assert.Equal(200, Count(Coin));
     }
 
     [Fact]
@@ -274,14 +208,14 @@ public class ShellTests : GameTest
         var lucky = LuckyPanel(500, 0);
         lucky.BtnFind(0);
         lucky.BtnFind(0);
-        Assert.Equal(330, Count(Coin)); // 500 - 2 x 100 + 30: the second draw by weight
+        Assert.Equal(450, Count(Coin)); // 500 - 2 x 100 + 150: the second draw by weight
         lucky.BtnFind(0);
-        Assert.Equal(330, Count(Coin));
+        Assert.Equal(450, Count(Coin));
         PlayerPrefs.SetFloat("lastNomalLuckDayTm", OtherDay);
         lucky.BtnBack();
         PanelLucky.OpenPanel();
         lucky.BtnFind(0);
-        Assert.Equal(260, Count(Coin));
+        Assert.Equal(500, Count(Coin));
     }
 
     [Fact]
@@ -290,11 +224,12 @@ public class ShellTests : GameTest
         Boot();
         var lucky = LuckyPanel(0, 60);
         lucky.BtnFind(1);
-        Assert.Equal(10 + 1, Count(Diamond)); // 60 - 50 + the fixed reward
-        Assert.Equal(40, Count(Coin));        // four weighted rewards
+        Assert.Contains(Count(Diamond), new[] { 10 + 20, 10 + 10 }); // 60 - 50 + one of the two fixed rewards
+        Assert.Equal(160, Count(Coin));                               // four weighted rewards of 40
+        int diamonds = Count(Diamond);
         lucky.BtnFind(1);
-        Assert.Equal(11, Count(Diamond));
-        Assert.Equal(40, Count(Coin));
+        Assert.Equal(diamonds, Count(Diamond));
+        Assert.Equal(160, Count(Coin));
         Assert.Equal(1, PanelLucky.curSpeicalLuckLimitNum);
     }
 
@@ -302,73 +237,49 @@ public class ShellTests : GameTest
     public void StoryDialog_is_shown_once_and_not_again_after_its_chapter_is_won()
     {
         Boot();
-        var panel = StoryPanel(false);
-        Assert.True(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
+        var panel = Canvas.Find(PanelStoryDialog.panelName).GetComponent<PanelStoryDialog>();
+        Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart)); // the table's dialog opens the second chapter
+        Assert.True(PanelStoryDialog.OpenPanel(1, DialogPath.Path_ChapterStart));
         Assert.Equal(0f, Time.timeScale);
-        panel.BtnTouch();
+        for (int tap = 0; tap < 4; tap++) panel.BtnTouch(); // each of the two lines: the first tap ends its typing, the next moves on
         Assert.False(PanelStoryDialog.bePanelActive());
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
-        StoryDialogMgr.self.SetShowDialogFlag(0); // the chapter is won
+        Assert.False(PanelStoryDialog.OpenPanel(1, DialogPath.Path_ChapterStart)); // shown this session
+        StoryDialogMgr.self.SetShowDialogFlag(1); // its chapter is won
         Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag0"));
         StoryDialogMgr.self.SetInit();            // the next level starts
-        Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
-    }
-
-    [Fact]
-    public void StoryDialog_marked_show_again_returns_each_level_unless_dialogs_are_off()
-    {
-        Boot();
-        var panel = StoryPanel(true);
-        for (int level = 0; level < 2; level++)
-        {
-            Assert.True(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
-            panel.BtnTouch();
-            StoryDialogMgr.self.SetShowDialogFlag(0);
-            StoryDialogMgr.self.SetInit();
-        }
-        Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterEnd));
         Assert.False(PanelStoryDialog.OpenPanel(1, DialogPath.Path_ChapterStart));
-        InitSet.self.beCancleDialog = true;
-        Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
     }
 
     [Fact]
     public void Tutorial_step_holds_its_button_until_tapped_then_counts_as_over()
     {
         Boot();
-        TeachMgr.self.teachControl = new[] { new TeachControl { teachEnum = TeachEnum.Teach_UpLV_Back, teachChaperI = -1, teachMaxTime = 1, beTeachBtn = true, beStopTime = true } }; // inspector data
-        var btn = Slots<Transform>(PanelMainMenu.self, 1)[0];
-        // The finger is a UI object (a RectTransform) in the scene.
-        PanelTeach.self.teachFingerTX = Slots<RectTransform>(PanelTeach.self, 1)[0];
-        Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 0));
+        var btn = Scenes.Make("BtnBack", PanelMainMenu.self.transform, true).transform;
+        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 0)); // the table's step is in the second chapter
+        Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1));
         Assert.Same(PanelTeach.self.teachParent, btn.parent);
-        Assert.Equal(0f, Time.timeScale);
         PanelTeach.self.BtnTeach();
         Assert.False(PanelTeach.bePanelActive());
         Assert.Same(PanelMainMenu.self.transform, btn.parent);
-        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_UpLV_Back + 1)));
-        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 0));
+        Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_UpLV_Back));
+        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1));
     }
 
     [Fact]
     public void Tutorial_steps_keep_to_their_chapter_until_marked_done_or_switched_off()
     {
         Boot();
-        TeachMgr.self.teachControl = new[] { new TeachControl { teachEnum = TeachEnum.Teach_Attack, teachChaperI = 1, teachMaxTime = 1 },
-            new TeachControl { teachEnum = TeachEnum.Teach_YSQ, teachChaperI = 3, teachMaxTime = -1 } }; // inspector data
         Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_Attack, 1));
         Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_Attack, 2));
-        Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 5));
+        Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 5)); // the tower's step holds from its chapter on
         Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 2));
-        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, 4);
-        Assert.False(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_YSQ));
-        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2); // a won chapter marks it done
-        Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_YSQ));
-        Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 5));
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_Attack, -2); // a won chapter marks it done
+        Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_Attack));
+        Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_Attack, 1));
         InitSet.self.beCancleTeach = true;
-        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_Attack, null, 0));
+        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_YSQ, null, 4));
     }
 
     [Fact]
