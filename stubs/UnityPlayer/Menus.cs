@@ -107,9 +107,9 @@ public static partial class Scenes
     /// <summary>
     /// The menus' inspector tables on GameData's managers. Lucky draw: a normal draw costs 100 coins for one reward (the
     /// first ever 5 diamonds, then 150 coins), a special one 50 diamonds for five (40 coins each, one of them a fixed 20 or
-    /// 10 diamonds), two of each a day. Tutorial: a row for each step the code asks about, once each (the death
-    /// steps in the second chapter). Story: two lines at
-    /// the start of the second chapter. Month card: one row for the daily kind, three for the one-off kind's prices.
+    /// 10 diamonds), two of each a day. Tutorial: a row for each step the code asks about, once each; the first chapter
+    /// teaches the controls, the second the death steps. Story: two lines at the start of the second chapter. Month card:
+    /// one row for the daily kind, three for the one-off kind's prices.
     /// </summary>
     static void MenuTables(GameObject gameData)
     {
@@ -132,7 +132,8 @@ public static partial class Scenes
             Teach(TeachEnum.Teach_FlyModelMove, -1, "拖动飞机躲避") };
 
         gameData.GetComponent<StoryDialogMgr>().storyDialog = new[] { new StroyDialog { chapterI = 2, dialogPath = DialogPath.Path_ChapterStart,
-            dialogList = new[] { new DialogDetails { roleType = DialogRole.Role1, dialogTx = "出发！" }, new DialogDetails { roleType = DialogRole.Role2, dialogTx = "跟上！" } } } };
+            dialogList = new[] { new DialogDetails { roleType = DialogRole.Role1, dialogTx = "出发！" },
+                new DialogDetails { roleType = DialogRole.Role2, dialogTx = "跟上！" } } } };
 
         var month = gameData.GetComponent<MonthGiftManager>();
         month.coinAwardOfCM = new[] { new MonthGiftManager.MonthAward { firstAwardCount = 10000, normalAwardCount = 1000 } };

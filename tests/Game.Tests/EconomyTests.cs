@@ -129,6 +129,20 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
+    public void Gift_pack_first_opening_is_free_then_its_paid_part_grants_nothing_unpaid()
+    {
+        Boot();
+        PanelGiftYSQ.OpenPanel();
+        PanelGiftYSQ.self.BtnBuy(); // the free part: 500 coins and 10 diamonds
+        Assert.Equal(500, Count(Coin));
+        Assert.Equal(10, Count(Diamond));
+        Assert.True(Data.self.beGiftYSQPayment);
+        PanelGiftYSQ.self.BtnBuy(); // the paid part: billing answers unpaid
+        Assert.Equal(500, Count(Coin));
+        Assert.True(PanelGiftYSQ.self.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void Vip_gold_is_granted_only_by_a_paid_charge_and_its_flag_survives_a_restart()
     {
         Boot();
