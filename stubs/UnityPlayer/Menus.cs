@@ -125,7 +125,7 @@ public static partial class Scenes
             Teach(TeachEnum.Teach_Move, 1, "拖动摇杆移动"), Teach(TeachEnum.Teach_Attack, 1, "点击攻击"),
             Teach(TeachEnum.Teach_Tank1_Skill, 1, "点击释放技能"), Teach(TeachEnum.Teach_SaveAnimal1, 1, "救出了小动物", TeachDialogEnum.Dialog_Role1),
             Teach(TeachEnum.Teach_SaveAnimal2, 1, "继续前进", TeachDialogEnum.Dialog_Role2), Teach(TeachEnum.龙神机甲变身, 2, "点击变身"),
-            Teach(TeachEnum.Teach_YSQ, 3, "点击云霄塔"), Teach(TeachEnum.Teach_Dead_UP, 2, "升级后复活"),
+            Teach(TeachEnum.Teach_YSQ, 3, "点击红包"), Teach(TeachEnum.Teach_Dead_UP, 2, "升级后复活"),
             Teach(TeachEnum.Teach_FreeUp, 2, "免费升级"), Teach(TeachEnum.Teach_Relive_Free, 2, "免费修复"),
             Teach(TeachEnum.Teach_UpLV_Back, 2, "返回继续"), Teach(TeachEnum.Teach_TryRole1, -1, "试用新角色", TeachDialogEnum.Dialog_Role1),
             Teach(TeachEnum.Teach_TryRole2, -1, "点击试用", TeachDialogEnum.Dialog_Role2), Teach(TeachEnum.Teach_FlyModelSkill, -1, "点击飞机技能"),

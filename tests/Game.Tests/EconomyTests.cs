@@ -46,7 +46,8 @@ public class EconomyTests : GameTest
         Assert.Equal(1001, MyDataSup.GetCardInGameDone(sp).id);
         Assert.NotEqual(1001, MyDataSup.GetCardInGameDone(sp)?.id);
 
-        Panel<PanelSelectTank>(PanelSelectTank.panelName).ShowCardPanel();
+        PanelMainMenu.self.BtnStart();
+        PanelSelectTank.self.ShowCardPanel();
         var panel = Panel<CardPanel2>(CardPanel2.PanelName);
         Assert.True(panel.gameObject.activeSelf);
         Assert.Equal(1001, CardPanel2.CurShowCardID);
@@ -65,7 +66,7 @@ public class EconomyTests : GameTest
         var sp = UDataSupport.Instance;
         MyDataSup.SetGetPartner(sp, 2001); // rescued, as Squirrel does
         string clock = MyDataSup.GatPartnerName(sp, 2001) + PartnerDataManager.SaveTimeKey;
-        PanelSelectTank.self = Panel<PanelSelectTank>(PanelSelectTank.panelName);
+        PanelMainMenu.self.BtnStart();
         PanelSelectTank.self.ShowPartnerPanel();
         Assert.True(UiMgr.self.IsPanelOpen(PartnerPanel.PanelName));
         var partner = PartnerPort.self.partnerObjList[0].GetComponent<Partner>(); // the tapped model

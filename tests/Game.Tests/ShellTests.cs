@@ -17,10 +17,10 @@ public class ShellTests : GameTest
 
     static PanelSevenLogin SevenLogin => Canvas.Find(PanelSevenLogin.panelName).GetComponent<PanelSevenLogin>();
 
-    // The hunt is opened from tank selection, whose panel OpenPanel has found by then.
+    // The hunt is opened from tank selection.
     static PanelLucky LuckyPanel(int coins, int diamonds)
     {
-        PanelSelectTank.self = Canvas.Find(PanelSelectTank.panelName).GetComponent<PanelSelectTank>();
+        PanelMainMenu.self.BtnStart();
         LItemManager.Instance.AddItem(Coin, coins);
         LItemManager.Instance.AddItem(Diamond, diamonds);
         PanelSelectTank.self.BtnFindTreasure();
