@@ -6,23 +6,254 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The level prefabs.</summary>
+    /// <summary>The goal of chapter i: the six kinds the code wins on, in turn; chapter 0 goes to its win point.</summary>
+    static readonly ChapterTargetType[] goals = { ChapterTargetType.Reach_End, ChapterTargetType.Limit_Time, ChapterTargetType.SmashCage,
+        ChapterTargetType.Resuce_Animal_Mode, ChapterTargetType.Resuce_Boss, ChapterTargetType.FlyDistance };
+
+    static GameObject[] tanks;
+    static FollowC[] planes;
+    static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer;
+
+    /// <summary>
+    /// The level prefabs: five tanks (two skill slots; the first holds the tank's bullet, 10 attack), five planes (the skill
+    /// effect holds the plane's bullet, 5 attack), an enemy (HP 100 +10 a chapter level), the cage with its squirrel, the
+    /// two bosses (HP 100; the animator on the "Model" child), the HP bar, the damage numbers, the fly-mode cloud, the
+    /// start dialogue (one line of 1 s a goal), the trial tank's effect; the weather and the "TestFor/" managers.
+    /// </summary>
     static void LevelPrefabs()
     {
+        tanks = Rows(Data.MaxPlayer, i =>
+        {
+            var player = Asset("Tank" + i, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player)).GetComponent<Player>();
+            player.gameObject.layer = LayerMask.NameToLayer("Player");
+            player.id = i;
+            player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
+            Bullets(player.MySkill[0].SkillTF, Bullet.SelfType.Player, 10);
+            player.reviveAC = player.DeadAudio = Blanks<AudioClip>(1);
+            return player.gameObject;
+        });
+        planes = Rows(Data.MaxFollowC, i =>
+        {
+            var plane = Asset("Plane" + i, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(FollowC)).GetComponent<FollowC>();
+            plane.id = i;
+            plane.reviveAC = Blanks<AudioClip>(1);
+            plane.skillEffect = Asset("PlaneSkill" + i);
+            Bullets(plane.skillEffect.transform, Bullet.SelfType.FollowC, 5);
+            return plane;
+        });
+        var e = Asset("Enemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Enemy)).GetComponent<Enemy>();
+        e.gameObject.layer = LayerMask.NameToLayer("Enemy");
+        e.baseBlood = 100;
+        e.bloodAdd = 10;
+        enemy = e.gameObject;
+        cage = Asset("Cage", typeof(CapsuleCollider), typeof(Cage));
+        Make("Squirrel", cage.transform, true, typeof(Animator), typeof(Squirrel));
+        var fly = Boss<BossFly>();
+        fly.objEnum = ObjectEnum.OBJ_Boss;
+        fly.baseHp = 100;
+        var b0 = Boss<Boss0_0>();
+        b0.isBoss = true;
+        b0.baseBlood = 100;
+        b0.MoveSpeed = 1000;
+        bossFly = fly.gameObject;
+        boss0 = b0.gameObject;
+        biontHp = Asset("BiontHp", typeof(BiontHp));
+        biontHp.GetComponent<BiontHp>().HpSprite = Blanks<Sprite>(3);
+        hurtNum = Asset("HurtNum", typeof(UINumber));
+        critNum = Asset("CritNum", typeof(UINumber));
+        cloud = Asset("Cloud", typeof(Animator));
+        dialogue = Asset("Dialogue", typeof(Conversation));
+        dialogue.GetComponent<Conversation>().PlayerDialogues = Array.ConvertAll(goals, g => new Conversation.Dialoue { kind = g,
+            typeDias = new[] { new Conversation.TypeDia { type = RoleType.T_Tank, word = "出发!", speakAudio = new AudioClip(), speakSecond = 1 },
+                new Conversation.TypeDia { type = RoleType.T_Plane, word = "跟上!", speakAudio = new AudioClip(), speakSecond = 1 } } });
+        newPlayer = Asset("NewPlayerEffect");
+        foreach (var weather in new[] { weatherType.Snow, weatherType.Leaf }) Prefab("Weather/" + weather);
+
+        // A level scene run on its own (CameraMgr without GameData) builds these; its players list ends in a test role each.
+        foreach (var pool in new[] { "UiPool", "ObjectPool", "PathPool" }) Prefab("TestFor/" + pool, typeof(Pool));
+        Resources.Register("TestFor/GameData", GameDataObject(assets));
+        var players = Prefab("TestFor/GamePlayers", typeof(GamePlayers)).GetComponent<GamePlayers>();
+        players.players = Array.ConvertAll(Rows(Data.MaxPlayer + 1, i => i), i => tanks[i % Data.MaxPlayer]);
+        players.followCs = Array.ConvertAll(Rows(Data.MaxFollowC + 1, i => i), i => planes[i % Data.MaxFollowC]);
+        Chapters(Prefab("TestFor/ChaptersMgr", typeof(ChapterMgr)).GetComponent<ChapterMgr>());
+        Prefab("TestFor/SpriterNumberMgr", typeof(SpriterNumberMgr));
+        Prefab("TestFor/WeatherMgr", typeof(WeatherMgr));
+        Resources.Register("TestFor/SoundEffectMgr", SoundObject(assets));
     }
 
-    /// <summary>The chapter table and the level's inspector values on GameData's managers.</summary>
+    static void Bullets(Transform owner, Bullet.SelfType self, int attack)
+    {
+        var bullet = Asset(self + "Bullet", typeof(BoxCollider), typeof(Bullet0)).GetComponent<Bullet0>();
+        bullet.selfType = self;
+        bullet.AttackBase = attack;
+        owner.gameObject.AddComponent<SpawnBullet>().SpawnObjs = new[] { bullet.gameObject };
+    }
+
+    // Saved inactive, as the bosses are enabled only when spawned (Boss0_0 counts itself then).
+    static T Boss<T>() where T : Biont
+    {
+        var boss = Asset(typeof(T).Name, typeof(Rigidbody), typeof(CapsuleCollider), typeof(T)).GetComponent<T>();
+        Make("Model", boss.transform, true, typeof(Animator));
+        boss.gameObject.SetActive(false);
+        return boss;
+    }
+
+    /// <summary>The chapter table and the level's inspector values on GameData's managers, with the level prefabs.</summary>
     static void ChapterTables(GameObject gameData)
     {
+        Chapters(gameData.GetComponent<ChapterMgr>());
+        var players = gameData.GetComponent<GamePlayers>();
+        players.players = tanks;
+        players.followCs = planes;
+        var data = gameData.GetComponent<Data>();
+        data.BiontHpObj = biontHp;
+        data.uiHurtNumObj = hurtNum;
+        data.uiCriticalHurtNumObj = critNum;
+        data.FlyModelChangeAni = cloud;
+        data.PlayerDialogue = dialogue;
+        gameData.GetComponent<Constant>().BossName = Array.ConvertAll((ChapterBossEnum[])Enum.GetValues(typeof(ChapterBossEnum)), b => b.ToString().Substring(5));
+    }
+
+    /// <summary>
+    /// Chapter i ("Chapter" + (i+1), level i+1): goals[i % 6]; 30 s to hold a timed chapter, one cage, one wave, the bosses
+    /// in HP bars of 10 (the 钢铁破坏王 Boss0_0, the 垃圾大王 BossFly by turns), 100 m to fly. Stars: the win, within 60 s,
+    /// within 30 s. Coins 100 (+5i(i-1)), no spread (also a wave's in endless mode); 3 diamonds for chapters 1, 6, 11...
+    /// Combos show at 3 and 5 within 2 s, then every 5.
+    /// </summary>
+    static void Chapters(ChapterMgr mgr)
+    {
+        mgr.chaptersCtrl = Rows(Data.ChapterMaxNum, i => new ChapterMgr.ChapterContrl
+        {
+            chapterName = "Chapter" + (i + 1), chapterLv = i + 1, chapterType = goals[i % goals.Length], resuceAnimalModeNums = 1,
+            limitTime = 30, smashCageNum = 1, targetDis = 100, bossEnum = i / goals.Length % 2 == 0 ? ChapterBossEnum.Boss_钢铁破坏王 : ChapterBossEnum.Boss_垃圾大王,
+            BossHpConfigues = new[] { new ChapterMgr.ChapterContrl.BossHPConf { BossHpOfOne = 10 } },
+            levelStarsCondition = new[] { new ChapterMgr.LevelStarsCondition(), new ChapterMgr.LevelStarsCondition { conditionNum = 60 },
+                new ChapterMgr.LevelStarsCondition { conditionNum = 30 } },
+        });
+        mgr.ComboEnemyConfigues = new ChapterMgr.ComboEnemyConfs { ComboEnemyIntervalTm = 2, MaxComboIntervalAdd = 5,
+            ComboEnemyConf = Rows(2, i => new ChapterMgr.ComboEnemyConfs.ComboEnemyConfigue { hitAniType = (HitAniType)i, ComboNum = 3 + 2 * i, audioclip_Combo = new AudioClip() }) };
+        mgr.chapterRewardBaseCoins = 100;
+        mgr.chapterCoinsAddNum = 10;
+        mgr.chapterRewardDiamond = new System.Collections.Generic.List<ChapterMgr.ChapterRewardDiamond>(
+            Rows(5, i => new ChapterMgr.ChapterRewardDiamond { chapterI = 1 + 5 * i, rewardNum = 3, percent = 100 }));
+        mgr.NewPlayerEffect = newPlayer;
     }
 
     /// <summary>The level panels' slots, as their prefabs hold them.</summary>
     static void LevelPanels(Transform canvas)
     {
+        var hud = canvas.Find(GamePanel.panelName).GetComponent<GamePanel>();
+        // Buttons: the tank's skill, the plane's, the fly skill, the transformation.
+        hud.playerSkillBtn = Rows(4, i => Make("Skill" + i, hud.transform, true, typeof(Image), typeof(Button)).GetComponent<Button>());
+        hud.playerSkillCDTmImage = Kids<Image>(hud, "CD", 4);
+        hud.joystick.joystickCenter.gameObject.AddComponent<Image>();
+        Kids<Transform>(hud.joystick.leftFlag, "Flag", 2);
+        Kids<Transform>(hud.joystick.rightFlag, "Flag", 2);
+        hud.bossHp.nameImg = Blanks<Sprite>(8);
+        hud.bossHp.hpImgs = Blanks<Sprite>(6);
+        hud.stopPanel.gameObject.SetActive(false);
+        // The goal banner: a boss picture each, two lines of words a goal (two a boss for the boss goal).
+        hud.taskShow.resuceBossImg = Blanks<Sprite>(6);
+        hud.taskShow.taskTip.waveType = Rows<Texture>(2, i => new Texture2D(1, 1));  // a wave, the last wave
+        hud.taskShow.taskStart.taskWordTX = Kids<Text>(hud.taskShow.taskStart, "Word", 2);
+        hud.taskShow.taskStart.taskWords = Array.ConvertAll(goals, g => new TaskStart.TaskWord { chapterType = g,
+            taskwords = Rows(g == ChapterTargetType.Resuce_Boss ? 12 : 2, j => g + " " + j) });
+
+        // The role stands of the goal, settle and treasure panels (the roster panels' may be filled already).
+        foreach (var t in canvas.GetComponentsInChildren<ShowTanks>(true)) if (t.uiTanks.Length == 0) { t.uiTanks = Kids<Transform>(t, "Tank", 5); t.tanksItem = Kids<Transform>(t, "Item", 5); }
+        foreach (var p in canvas.GetComponentsInChildren<ShowPlanes>(true)) if (p.uiPlane.Length == 0) { p.uiPlane = Kids<Transform>(p, "Plane", 5); p.planesItems = Kids<Transform>(p, "Item", 5); }
+        foreach (var t in canvas.GetComponentsInChildren<SettleTarget>(true))
+        {
+            t.targetList = Kids<Transform>(t, "Target", 3);
+            t.targetGet = Kids<Transform>(t, "Get", 3);
+            t.targetTexts = Kids<Text>(t, "Text", 3);
+        }
+        foreach (var r in canvas.GetComponentsInChildren<SettleReward>(true))
+        {
+            r.rewardItems = Kids<Transform>(r, "Reward", 2);
+            r.particles = Kids<Transform>(r, "Particle", 2);
+            r.rewardNums = Kids<Text>(r, "Num", 2);
+        }
+        foreach (var s in canvas.GetComponentsInChildren<SortCompent>(true))
+        {
+            s.textColor = new Color[5];
+            s.sortNameUI.gameObject.AddComponent<Outline>();
+            s.roleLvTX.gameObject.AddComponent<Outline>();
+        }
+
+        // The chapter map: 5 areas of 5 buttons, three stars each; button art (locked, next, passed) per goal.
+        var select = canvas.Find(PanelSelectChapter.panelName).GetComponent<PanelSelectChapter>();
+        Wire(select.btnYSQTF.gameObject.AddComponent<BtnYSQ>());
+        select.chapterImgType = Array.ConvertAll(goals, g => new PanelSelectChapter.ChapterBtnType { targetType = g, chapterImg = Blanks<Sprite>(3) });
+        foreach (var area in Kids<Transform>(select.chapterMap.chapters, "Area", 5))
+            foreach (var item in Kids<ChapterItem>(area, "Chapter", 5))
+            {
+                item.btn.gameObject.AddComponent<Image>();
+                item.starsTF = Kids<Transform>(item, "Star", 3);
+            }
+
+        var endless = canvas.Find(PanelLevelGoalEndLess.panelName).GetComponent<PanelLevelGoalEndLess>();
+        endless.btnStartTF.gameObject.AddComponent<BtnEndless>();
+        // The treasure's slots: coins, fragments, diamonds.
+        var box = canvas.Find(PanelEndLessGetTreasure.panelName).GetComponent<PanelEndLessGetTreasure>();
+        box.getRewardAni = Array.ConvertAll(Kids<Transform>(box, "Reward", 3), t => t.gameObject);
+        box.rewardAnis = Kids<Animator>(box, "Ani", 3);
+        box.rewardIMG = Kids<Image>(box, "Img", 3);
+        box.rewardNumTX = Kids<Text>(box, "Num", 3);
+        box.showTreasureTM = 1;
+        box.getRewardDelay = 0.2f;
+        box.showRewardTM = 2;
     }
 
-    /// <summary>A level scene's own objects, made when it loads.</summary>
+    /// <summary>
+    /// A level scene's own objects, made when it loads: the camera (looking along -x at the z-scrolling level), the start
+    /// point, a room with its wave 20 ahead, and the goal's objects: the win point 60 ahead, the cage or the boss in the
+    /// room (then the last), the fly mode. "EndLessMode": three stations 100 apart, each a last room of one enemy.
+    /// </summary>
     static void BuildLevelScene(string name)
     {
+        if (name == "Clear") return;
+        var cam = Make("Main Camera", null, false, typeof(Camera), typeof(CameraMgr));
+        cam.tag = "MainCamera";
+        cam.transform.rotation = Quaternion.Euler(0, -90, 0);
+        cam.GetComponent<CameraMgr>().Orideepth = 20;
+        cam.SetActive(true);
+        Make("StartPoint", null, true).transform.position = new Vector3(0, 0, 5);
+        if (name == "EndLessMode")
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                var station = Make("Station" + i, null, true).transform;
+                station.position = new Vector3(0, 0, 20 + 100 * i);
+                Room(Make("Rooms", station, true).transform, true, enemy);
+            }
+            return;
+        }
+        var row = Array.Find(ChapterMgr.self.chaptersCtrl, c => c.chapterName == name);
+        var goal = row.chapterType;
+        var room = Room(null, goal == ChapterTargetType.Resuce_Animal_Mode || goal == ChapterTargetType.Resuce_Boss,
+            goal == ChapterTargetType.SmashCage ? cage : goal == ChapterTargetType.Resuce_Boss ? null : enemy);
+        room.transform.position = new Vector3(0, 0, 20);
+        if (goal == ChapterTargetType.Resuce_Boss)
+            room.EnemyWaves[0].BossEnemys = new[] { new EnemyCreat.BossClass { Obj = row.bossEnum == ChapterBossEnum.Boss_垃圾大王 ? bossFly : boss0, enemyCreatPosition = room.transform } };
+        if (goal == ChapterTargetType.Reach_End) Make("WinPoint", null, true, typeof(BoxCollider), typeof(WinPoint)).transform.position = new Vector3(0, 0, 60);
+        if (goal == ChapterTargetType.FlyDistance)
+        {
+            var model = Make("FlyShootModel", null, false, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
+            Wire(model.flyEnemyWave.AddComponent<FlyEnemyWave>());
+            model.gameObject.SetActive(true);
+        }
+    }
+
+    // A fighting room: two open doors, one wave of the given prefab (none for a boss room).
+    static EnemyCreat Room(Transform parent, bool last, GameObject spawn)
+    {
+        var room = Make("Room", parent, false, typeof(BoxCollider), typeof(EnemyCreat)).GetComponent<EnemyCreat>();
+        room.DoorTFs = Kids<Transform>(room, "Door", 2);
+        foreach (var door in room.DoorTFs) door.gameObject.SetActive(false);
+        room.EnemyWaves = new[] { new EnemyCreat.Wave { Enemys = spawn ? new[] { new EnemyClass { Obj = spawn } } : new EnemyClass[0], BossEnemys = new EnemyCreat.BossClass[0] } };
+        room.isEndAttackRoom = last;
+        room.gameObject.SetActive(true);
+        return room;
     }
 }
