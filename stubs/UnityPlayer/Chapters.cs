@@ -71,15 +71,18 @@ public static partial class Scenes
 
         // A level scene run on its own (CameraMgr without GameData) builds these; its players list ends in a test role each.
         foreach (var pool in new[] { "UiPool", "ObjectPool", "PathPool" }) Prefab("TestFor/" + pool, typeof(Pool));
-        Resources.Register("TestFor/GameData", GameDataObject(assets));
+        Resources.Register("TestFor/GameData", Activated(GameDataObject(assets)));
         var players = Prefab("TestFor/GamePlayers", typeof(GamePlayers)).GetComponent<GamePlayers>();
         players.players = Array.ConvertAll(Rows(Data.MaxPlayer + 1, i => i), i => tanks[i % Data.MaxPlayer]);
         players.followCs = Array.ConvertAll(Rows(Data.MaxFollowC + 1, i => i), i => planes[i % Data.MaxFollowC]);
         Chapters(Prefab("TestFor/ChaptersMgr", typeof(ChapterMgr)).GetComponent<ChapterMgr>());
         Prefab("TestFor/SpriterNumberMgr", typeof(SpriterNumberMgr));
         Prefab("TestFor/WeatherMgr", typeof(WeatherMgr));
-        Resources.Register("TestFor/SoundEffectMgr", SoundObject(assets));
+        Resources.Register("TestFor/SoundEffectMgr", Activated(SoundObject(assets)));
     }
+
+    // Made active under the inactive "Assets", as a prefab saved active is.
+    static GameObject Activated(GameObject go) { go.SetActive(true); return go; }
 
     static void Bullets(Transform owner, Bullet.SelfType self, int attack)
     {
