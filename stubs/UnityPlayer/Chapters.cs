@@ -24,13 +24,14 @@ public static partial class Scenes
     {
         tanks = Rows(Data.MaxPlayer, i =>
         {
-            var player = Asset("Tank" + i, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player)).GetComponent<Player>();
-            player.gameObject.layer = LayerMask.NameToLayer("Player");
-            player.id = i;
-            player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
-            Bullets(player.MySkill[0].SkillTF, Bullet.SelfType.Player, 10);
-            player.reviveAC = player.DeadAudio = Blanks<AudioClip>(1);
-            return player.gameObject;
+            if (i != (int)PlayerEnum.Tank5) return Tank("Tank" + i, assets, i).gameObject;
+            // The transforming tank: its car and robot forms, the robot hidden until it transforms.
+            var root = Asset("Tank" + i);
+            var forms = root.AddComponent<Player_CarAndRobot>();
+            forms.playerCar = Tank("Car", root.transform, i);
+            forms.playerRobort = Tank("Robot", root.transform, i);
+            forms.playerRobort.gameObject.SetActive(false);
+            return root;
         });
         planes = Rows(Data.MaxFollowC, i =>
         {
@@ -66,7 +67,11 @@ public static partial class Scenes
         dialogue.GetComponent<Conversation>().PlayerDialogues = Array.ConvertAll(goals, g => new Conversation.Dialoue { kind = g,
             typeDias = new[] { new Conversation.TypeDia { type = RoleType.T_Tank, word = "出发!", speakAudio = new AudioClip(), speakSecond = 1 },
                 new Conversation.TypeDia { type = RoleType.T_Plane, word = "跟上!", speakAudio = new AudioClip(), speakSecond = 1 } } });
-        newPlayer = Asset("NewPlayerEffect");
+        // The trial tank's arrival: it falls from above and, landing, takes the player's place (tank 4 in the first two chapters).
+        var arrival = Asset("NewPlayerEffect", typeof(BoxCollider), typeof(CreatNewPlayer)).GetComponent<CreatNewPlayer>();
+        arrival.MoveSpeed = 30;
+        arrival.chapterNewPlayer = Rows(2, i => new CreatNewPlayer.ChapterNewPlayer { chapterI = i, playerI = (int)PlayerEnum.Tank5 });
+        newPlayer = arrival.gameObject;
         foreach (var weather in new[] { weatherType.Snow, weatherType.Leaf }) Prefab("Weather/" + weather);
 
         // A level scene run on its own (CameraMgr without GameData) builds these; its players list ends in a test role each.
@@ -79,6 +84,17 @@ public static partial class Scenes
         Prefab("TestFor/SpriterNumberMgr", typeof(SpriterNumberMgr));
         Prefab("TestFor/WeatherMgr", typeof(WeatherMgr));
         Resources.Register("TestFor/SoundEffectMgr", Activated(SoundObject(assets)));
+    }
+
+    static Player Tank(string name, Transform parent, int i)
+    {
+        var player = Make(name, parent, true, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player)).GetComponent<Player>();
+        player.gameObject.layer = LayerMask.NameToLayer("Player");
+        player.id = i;
+        player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
+        Bullets(player.MySkill[0].SkillTF, Bullet.SelfType.Player, 10);
+        player.reviveAC = player.DeadAudio = Blanks<AudioClip>(1);
+        return player;
     }
 
     // Made active under the inactive "Assets", as a prefab saved active is.
@@ -162,9 +178,7 @@ public static partial class Scenes
         hud.taskShow.taskStart.taskWords = Array.ConvertAll(goals, g => new TaskStart.TaskWord { chapterType = g,
             taskwords = Rows(g == ChapterTargetType.Resuce_Boss ? 12 : 2, j => g + " " + j) });
 
-        // The role stands of the goal, settle and treasure panels (the roster panels' may be filled already).
-        foreach (var t in canvas.GetComponentsInChildren<ShowTanks>(true)) if (t.uiTanks.Length == 0) { t.uiTanks = Kids<Transform>(t, "Tank", 5); t.tanksItem = Kids<Transform>(t, "Item", 5); }
-        foreach (var p in canvas.GetComponentsInChildren<ShowPlanes>(true)) if (p.uiPlane.Length == 0) { p.uiPlane = Kids<Transform>(p, "Plane", 5); p.planesItems = Kids<Transform>(p, "Item", 5); }
+        // The settle panels' goal and reward rows.
         foreach (var t in canvas.GetComponentsInChildren<SettleTarget>(true))
         {
             t.targetList = Kids<Transform>(t, "Target", 3);
@@ -176,12 +190,6 @@ public static partial class Scenes
             r.rewardItems = Kids<Transform>(r, "Reward", 2);
             r.particles = Kids<Transform>(r, "Particle", 2);
             r.rewardNums = Kids<Text>(r, "Num", 2);
-        }
-        foreach (var s in canvas.GetComponentsInChildren<SortCompent>(true))
-        {
-            s.textColor = new Color[5];
-            s.sortNameUI.gameObject.AddComponent<Outline>();
-            s.roleLvTX.gameObject.AddComponent<Outline>();
         }
 
         // The chapter map: 5 areas of 5 buttons, three stars each; button art (locked, next, passed) per goal.
@@ -220,8 +228,9 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         cam.transform.rotation = Quaternion.Euler(0, -90, 0);
         cam.GetComponent<CameraMgr>().Orideepth = 20;
-        cam.SetActive(true);
         Make("StartPoint", null, true).transform.position = new Vector3(0, 0, 5);
+        Make("Ground", null, true, typeof(BoxCollider)).layer = LayerMask.NameToLayer("Scene");
+        cam.SetActive(true);  // its Awake finds the start point (and, started on its own, builds the managers there)
         if (name == "EndLessMode")
         {
             for (int i = 0; i < 3; i++)

@@ -108,7 +108,8 @@ public static partial class Scenes
     /// The menus' inspector tables on GameData's managers. Lucky draw: a normal draw costs 100 coins for one reward (the
     /// first ever 5 diamonds, then 150 coins), a special one 50 diamonds for five (40 coins each, one of them a fixed 20 or
     /// 10 diamonds), two of each a day. Tutorial: a row for each step the code asks about, once each; the first chapter
-    /// teaches the controls, the second the death steps. Story: two lines at the start of the second chapter. Month card:
+    /// teaches the controls, the second the transformation, the third the death steps. Story: two lines at the start of
+    /// the second chapter. Month card:
     /// one row for the daily kind, three for the one-off kind's prices.
     /// </summary>
     static void MenuTables(GameObject gameData)
@@ -125,9 +126,9 @@ public static partial class Scenes
             Teach(TeachEnum.Teach_Move, 1, "拖动摇杆移动"), Teach(TeachEnum.Teach_Attack, 1, "点击攻击"),
             Teach(TeachEnum.Teach_Tank1_Skill, 1, "点击释放技能"), Teach(TeachEnum.Teach_SaveAnimal1, 1, "救出了小动物", TeachDialogEnum.Dialog_Role1),
             Teach(TeachEnum.Teach_SaveAnimal2, 1, "继续前进", TeachDialogEnum.Dialog_Role2), Teach(TeachEnum.龙神机甲变身, 2, "点击变身"),
-            Teach(TeachEnum.Teach_YSQ, 3, "点击红包"), Teach(TeachEnum.Teach_Dead_UP, 2, "升级后复活"),
-            Teach(TeachEnum.Teach_FreeUp, 2, "免费升级"), Teach(TeachEnum.Teach_Relive_Free, 2, "免费修复"),
-            Teach(TeachEnum.Teach_UpLV_Back, 2, "返回继续"), Teach(TeachEnum.Teach_TryRole1, -1, "试用新角色", TeachDialogEnum.Dialog_Role1),
+            Teach(TeachEnum.Teach_YSQ, 3, "点击红包"), Teach(TeachEnum.Teach_Dead_UP, 3, "升级后复活"),
+            Teach(TeachEnum.Teach_FreeUp, 3, "免费升级"), Teach(TeachEnum.Teach_Relive_Free, 3, "免费修复"),
+            Teach(TeachEnum.Teach_UpLV_Back, 3, "返回继续"), Teach(TeachEnum.Teach_TryRole1, -1, "试用新角色", TeachDialogEnum.Dialog_Role1),
             Teach(TeachEnum.Teach_TryRole2, -1, "点击试用", TeachDialogEnum.Dialog_Role2), Teach(TeachEnum.Teach_FlyModelSkill, -1, "点击飞机技能"),
             Teach(TeachEnum.Teach_FlyModelMove, -1, "拖动飞机躲避") };
 

@@ -33,10 +33,10 @@ public static partial class Scenes
     /// <summary>
     /// The role tables. Tank i: HP 100+50i (+20 a level), attack 10+10i (+2 a level), damage rolled at x1 to x1.5, one skill
     /// of 3 s, anger 100 (+10 a combo); tank 4 transforms every 10 s. Plane i: HP 80+40i (+10 a level), attack 5+5i (+1),
-    /// one skill of 4 s. Ten levels, level n to n+1 for 100n coins, one-click max is charge 49. Tank 1 costs 1000 coins,
-    /// tank 2 100 diamonds or 20 of its fragments (item 30), tanks 3 and 4 real money (charges 13, 14); plane i costs 500i
-    /// coins, planes 2 and 3 also 20 and 30 fragments (items 32, 33). Repair: 10 coins above 80 % HP, 20 above 50 %,
-    /// else 30 (also the revive price).
+    /// damage rolled at x2 to x2.5, one skill of 4 s. Ten levels, level n to n+1 for 100n coins, one-click max is charge 49.
+    /// Tank 1 costs 1000 coins, tank 2 100 diamonds or 20 of its fragments (item 30), tanks 3 and 4 real money (charges 13,
+    /// 14); plane i costs 500i coins, planes 2 and 3 also 20 and 30 fragments (items 32, 33). Repair: 10 coins above 80 %
+    /// HP, 20 above 50 %, else 30 (also the revive price).
     /// </summary>
     static void RoleTables(GameObject gameData)
     {
@@ -45,8 +45,8 @@ public static partial class Scenes
             BaseDamage = 10 + 10 * i, DamageAddWithLevel = 2, ColliderDamage = 10, ColliderDamageAddWithLevel = 1, MinDamagePercent = 1,
             MaxDamagePercent = 1.5f, MaxAngry = 100, AngleAddWithCombo = 10, transfromCD = 10, SkillPropertys = Skills(3) });
         data.FollowCPropertys = Rows(Data.MaxFollowC, i => new Data.PlayerProperty { Name = "飞机" + (i + 1), BaseHp = 80 + 40 * i, HpAddWithLevel = 10,
-            BaseDamage = 5 + 5 * i, DamageAddWithLevel = 1, ColliderDamage = 5, ColliderDamageAddWithLevel = 1, MinDamagePercent = 1,
-            MaxDamagePercent = 1.5f, MaxAngry = 100, AngleAddWithCombo = 10, SkillPropertys = Skills(4) });
+            BaseDamage = 5 + 5 * i, DamageAddWithLevel = 1, ColliderDamage = 5, ColliderDamageAddWithLevel = 1, MinDamagePercent = 2,
+            MaxDamagePercent = 2.5f, MaxAngry = 100, AngleAddWithCombo = 10, SkillPropertys = Skills(4) });
         data.UiRole_Tank = tankModels;
         data.UiRole_Plane = planeModels;
 

@@ -21,8 +21,6 @@ public static partial class Scenes
     /// <summary>Builds the first scene: UiMgr (with the canvas), the managers that live across scenes, the sound and InitGame.</summary>
     public static InitGame LoadFirstScene()
     {
-        SceneManager.sceneLoaded -= OnSceneLoaded;
-        SceneManager.sceneLoaded += OnSceneLoaded;
         LoadAssets();
         // UiMgr comes first: InitGame.Awake writes UiMgr.self.isOriresolution.
         var uiMgr = Make("UiMgr", null, false, typeof(UiMgr));
@@ -45,9 +43,14 @@ public static partial class Scenes
         return initGame.GetComponent<InitGame>();
     }
 
-    /// <summary>The prefabs, made once and kept inactive as assets are; those loaded by path are registered with Resources.</summary>
+    /// <summary>
+    /// The prefabs, made once and kept inactive as assets are; those loaded by path are registered with Resources. From
+    /// here on each scene is filled when it loads.
+    /// </summary>
     public static void LoadAssets()
     {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
         if (assets) return;
         assets = Make("Assets", null, false).transform;
         UnityEngine.Object.DontDestroyOnLoad(assets.gameObject);

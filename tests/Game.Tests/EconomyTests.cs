@@ -220,16 +220,15 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void Direct_start_a_level_camera_builds_the_test_managers_only_without_the_boot_and_they_are_missing()
+    public void Direct_start_of_a_chapter_scene_builds_the_test_managers_and_puts_the_test_roles_at_its_start_point()
     {
-        var alone = Scenes.Make("Main Camera", null, true, typeof(Camera), typeof(CameraMgr)).GetComponent<CameraMgr>();
-        Assert.True(alone.isSceneStart); // TestFor/* prefabs are not here: Instantiate(null) throws in Awake
-        Assert.Null(GameObject.Find("GameData"));
-
-        Boot();
-        var cam = Scenes.Make("Main Camera", null, true, typeof(Camera), typeof(CameraMgr)).GetComponent<CameraMgr>();
-        Assert.False(cam.isSceneStart);
-        Assert.Same(cam, CameraMgr.self);
+        Scenes.LoadAssets();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Chapter1"); // the scene played on its own, without the boot
+        Frames(2);
+        Assert.True(CameraMgr.self.isSceneStart);
+        Assert.NotNull(GameObject.Find("GameData"));
+        Assert.Equal(new Vector3(0, 0, 5), Player.self.transform.position);
+        Assert.NotNull(FollowC.self);
     }
 
     [Fact]

@@ -23,6 +23,7 @@ public class LevelTests : GameTest
     // the start dialogue (a second each side) that hands over the controls.
     internal static void Enter()
     {
+        while (PanelStoryDialog.bePanelActive()) PanelStoryDialog.self.BtnTouch(); // a chapter's opening story: tapped through
         Player.self.myAnimator.Play("ShowTankCome");
         Frames(1);
         Assert.False(Player.self.isShowTank);
@@ -159,6 +160,12 @@ public class LevelTests : GameTest
         int dealt = enemy.maxHp - enemy.curHp;
         Assert.InRange(dealt, 10, 14);
         Assert.Equal(dealt > 10 ? "CritNum" : "HurtNum", Assert.Single(UnityEngine.Object.FindObjectsOfType<UINumber>()).transform.parent.name);
+        // The plane's bullet rolls with the plane's row: 5 attack at x2 to x2.5.
+        int hp = enemy.curHp;
+        bullet = UnityEngine.Object.Instantiate(FollowC.self.skillEffect.GetComponent<SpawnBullet>().SpawnObjs[0]).GetComponent<Bullet0>();
+        Frames(1);
+        Hit(bullet, enemy);
+        Assert.InRange(hp - enemy.curHp, 10, 12);
     }
 
     [Fact]
@@ -173,6 +180,23 @@ public class LevelTests : GameTest
         GameDataSave.AddPassChapterI(1, false);
         tank.SetReceiveAttack(30, Vector3.zero, false);
         Assert.Equal(60, tank.curHp);
+    }
+
+    [Fact]
+    public void Second_chapter_offers_the_trial_tank_which_lands_in_the_players_place_takes_no_damage_and_leaves_with_the_level()
+    {
+        Play(1);
+        Assert.True(PanelTryUseRole.bePanelActive());
+        PanelTryUseRole.self.BtnTry();
+        Hit(Find<CreatNewPlayer>(), GameObject.Find("Ground").transform); // it lands
+        Frames(2);
+        var trial = Player.self;
+        Assert.Equal((4, 0, true), (Data.self.curPlayerI, Data.self.tryLastPlayerI, trial.IsShiYong));
+        Hurt(trial, 50);
+        Assert.Equal(trial.maxHp, trial.curHp);
+        GamePanel.self.GoBackCapter(); // the level is left
+        Frames(70);
+        Assert.Equal((0, -1), (Data.self.curPlayerI, Data.self.tryLastPlayerI));
     }
 
     // Chapter i's boss room (a boss chapter's last): entered, the boss after its 2.5 s warning.
@@ -347,11 +371,10 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void First_death_under_the_death_tutorial_revives_free()
+    public void First_death_in_the_third_chapter_under_its_death_tutorial_revives_free()
     {
-        Play(6);
+        Play(2);
         GameDataSave.AddPassChapterI(1, false);
-        TeachMgr.self.teachControl = new[] { new TeachControl { teachEnum = TeachEnum.Teach_Dead_UP, teachChaperI = -1, teachMaxTime = 1 } }; // the tutorials' table
         Hurt(Player.self, 1000);
         Frames(5);
         Assert.True(PanelGameRelive.bePanelActive() && PanelTeach.bePanelActive());

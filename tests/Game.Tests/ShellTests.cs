@@ -255,16 +255,17 @@ public class ShellTests : GameTest
     public void Tutorial_step_holds_its_button_until_tapped_then_counts_as_over()
     {
         Boot();
-        var btn = Scenes.Make("BtnBack", PanelMainMenu.self.transform, true).transform;
-        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 0)); // the table's step is in the second chapter
-        Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1));
+        var btn = UiMgr.self.GetPanel(PanelUpdate.panelName).GetComponent<PanelUpdate>().btnBack.transform; // the step's button
+        var home = btn.parent;
+        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1)); // the table's step is in the third chapter
+        Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 2));
         Assert.Same(PanelTeach.self.teachParent, btn.parent);
         PanelTeach.self.BtnTeach();
         Assert.False(PanelTeach.bePanelActive());
-        Assert.Same(PanelMainMenu.self.transform, btn.parent);
+        Assert.Same(home, btn.parent);
         Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_UpLV_Back + 1)));
         Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_UpLV_Back));
-        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1));
+        Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 2));
     }
 
     [Fact]
@@ -273,7 +274,7 @@ public class ShellTests : GameTest
         Boot();
         Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_Attack, 1));
         Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_Attack, 2));
-        Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 5)); // the tower's step holds from its chapter on
+        Assert.NotNull(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 5)); // the red packet's step holds from its chapter on
         Assert.Null(TeachMgr.self.CheckTeach(TeachEnum.Teach_YSQ, 2));
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Attack, -2); // a won chapter marks it done
         Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_Attack));
