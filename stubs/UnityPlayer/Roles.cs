@@ -72,9 +72,10 @@ public static partial class Scenes
 
     static RepairCostData Repair(int percent, int coins) => new RepairCostData { repairPercent = percent, costType = PayTypeEnum.Coin, costNum = coins };
 
-    /// <summary>The sound lists: a voice for each role, three star sounds, the win and endless-win sounds.</summary>
+    /// <summary>The sound, on at the start; its lists: a voice for each role, three star sounds, the win and endless-win sounds.</summary>
     static void SoundTables(SoundEffectMgr sound)
     {
+        sound.beAllSoundPlay = true;
         sound.E_UI_Tank = Blanks<AudioClip>(Data.MaxPlayer);
         sound.E_UI_TankCar = Blanks<AudioClip>(Data.MaxPlayer);
         sound.E_UI_Plane = Blanks<AudioClip>(Data.MaxFollowC);

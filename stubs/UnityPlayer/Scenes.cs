@@ -78,7 +78,6 @@ public static partial class Scenes
     {
         var go = Make("SoundEffectMgr", parent, false, typeof(SoundEffectMgr));
         SoundTables(go.GetComponent<SoundEffectMgr>());
-        go.GetComponent<SoundEffectMgr>().beAllSoundPlay = true;  // inspector value: sound starts on
         return go;
     }
 
