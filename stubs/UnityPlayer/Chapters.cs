@@ -78,8 +78,8 @@ public static partial class Scenes
         foreach (var pool in new[] { "UiPool", "ObjectPool", "PathPool" }) Prefab("TestFor/" + pool, typeof(Pool));
         Resources.Register("TestFor/GameData", Activated(GameDataObject(assets)));
         var players = Prefab("TestFor/GamePlayers", typeof(GamePlayers)).GetComponent<GamePlayers>();
-        players.players = Array.ConvertAll(Rows(Data.MaxPlayer + 1, i => i), i => tanks[i % Data.MaxPlayer]);
-        players.followCs = Array.ConvertAll(Rows(Data.MaxFollowC + 1, i => i), i => planes[i % Data.MaxFollowC]);
+        players.players = Rows(Data.MaxPlayer + 1, i => tanks[i % Data.MaxPlayer]);
+        players.followCs = Rows(Data.MaxFollowC + 1, i => planes[i % Data.MaxFollowC]);
         Chapters(Prefab("TestFor/ChaptersMgr", typeof(ChapterMgr)).GetComponent<ChapterMgr>());
         Prefab("TestFor/SpriterNumberMgr", typeof(SpriterNumberMgr));
         Prefab("TestFor/WeatherMgr", typeof(WeatherMgr));

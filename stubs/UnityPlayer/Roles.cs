@@ -9,7 +9,7 @@ public static partial class Scenes
     static Transform[] tankModels, planeModels;
 
     /// <summary>n blank placeholders of an art type (sprites, clips).</summary>
-    public static T[] Blanks<T>(int n) where T : new() => Rows(n, i => new T());
+    static T[] Blanks<T>(int n) where T : new() => Rows(n, i => new T());
 
     static CostDatas Cost(PayTypeEnum type, int num, int item = 0) => new CostDatas { costType = type, costNum = num, buyItemId = (ItemEnum)item };
 

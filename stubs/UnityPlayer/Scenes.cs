@@ -60,7 +60,7 @@ public static partial class Scenes
     }
 
     /// <summary>"GameData", the managers that live across scenes, with their inspector tables; left inactive.</summary>
-    public static GameObject GameDataObject(Transform parent)
+    static GameObject GameDataObject(Transform parent)
     {
         var gameData = Make("GameData", parent, false, typeof(InitSet), typeof(Data), typeof(ChapterMgr), typeof(GamePlayers),
             typeof(RoleCostData), typeof(Constant), typeof(TeachMgr), typeof(StoryDialogMgr), typeof(LuckyData), typeof(ShowGiftBox),
@@ -74,7 +74,7 @@ public static partial class Scenes
     }
 
     /// <summary>SoundEffectMgr with its audio sources and clip lists (blank clips); left inactive.</summary>
-    public static GameObject SoundObject(Transform parent)
+    static GameObject SoundObject(Transform parent)
     {
         var go = Make("SoundEffectMgr", parent, false, typeof(SoundEffectMgr));
         SoundTables(go.GetComponent<SoundEffectMgr>());
@@ -172,7 +172,7 @@ public static partial class Scenes
     }
 
     /// <summary>A new object with the given components, their scene references filled, left inactive or made active.</summary>
-    public static GameObject Make(string name, Transform parent, bool active, params Type[] components)
+    static GameObject Make(string name, Transform parent, bool active, params Type[] components)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -183,7 +183,7 @@ public static partial class Scenes
     }
 
     /// <summary>Points each empty scene reference of a game component at a new child object of its kind.</summary>
-    public static void Wire(Component component)
+    static void Wire(Component component)
     {
         for (var type = component.GetType(); type != null && type.Assembly == typeof(UiMgr).Assembly; type = type.BaseType)
             foreach (var f in type.GetFields(Fields))
@@ -217,7 +217,7 @@ public static partial class Scenes
     }
 
     /// <summary>A prefab kept under "Assets", registered with Resources under its path (its name is the path's last part).</summary>
-    public static GameObject Prefab(string path, params Type[] components)
+    static GameObject Prefab(string path, params Type[] components)
     {
         var go = Asset(path.Substring(path.LastIndexOf('/') + 1), components);
         Resources.Register(path, go);
@@ -225,10 +225,10 @@ public static partial class Scenes
     }
 
     /// <summary>A prefab kept under "Assets" that a field points at (not loaded by path).</summary>
-    public static GameObject Asset(string name, params Type[] components) => Make(name, assets, true, components);
+    static GameObject Asset(string name, params Type[] components) => Make(name, assets, true, components);
 
     /// <summary>n rows of a table.</summary>
-    public static T[] Rows<T>(int n, Func<int, T> row)
+    static T[] Rows<T>(int n, Func<int, T> row)
     {
         var rows = new T[n];
         for (int i = 0; i < n; i++) rows[i] = row(i);
@@ -236,7 +236,7 @@ public static partial class Scenes
     }
 
     /// <summary>n child objects of the owner, each with the given component (a plain object for Transform).</summary>
-    public static T[] Kids<T>(Component owner, string name, int n) where T : Component =>
+    static T[] Kids<T>(Component owner, string name, int n) where T : Component =>
         Rows(n, i => (T)(typeof(T) == typeof(Transform) ? Make(name + i, owner.transform, true).transform
             : (Component)Make(name + i, owner.transform, true, typeof(T)).GetComponent<T>()));
 
