@@ -29,6 +29,12 @@ public static partial class Scenes
         mgr.uiCanvas = canvas.GetComponent<Canvas>();
         mgr.panelLoading = Make("PanelLoading", canvas.transform, false, typeof(Canvas), typeof(PanelLoading)).GetComponent<PanelLoading>();
         mgr.panelShowTips = Make("PanelShowTips", canvas.transform, true, typeof(Canvas), typeof(PanelShowTips)).GetComponent<PanelShowTips>();
+        // A tip is a UI object that ShowWordTips moves and fades as a whole; its text is a child.
+        var tip = Asset("ShowWordTips", typeof(RectTransform), typeof(CanvasGroup));
+        var words = tip.AddComponent<ShowWordTips>();
+        words.thisTF = (RectTransform)tip.transform;
+        Wire(words);
+        mgr.panelShowTips.showWordTips = tip;
         Wire(mgr);
         UiTables(mgr);
         uiMgr.SetActive(true);

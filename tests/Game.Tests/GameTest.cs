@@ -41,5 +41,15 @@ public abstract class GameTest : IDisposable
 
     protected static int Count(int itemId) => LItemManager.Instance.GetItem(itemId).Count;
 
+    /// <summary>What is logged as errors (and warnings) while run runs.</summary>
+    protected static string Errors(Action run)
+    {
+        var errors = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        try { run(); } finally { Console.SetError(stderr); }
+        return errors.ToString();
+    }
+
     public void Dispose() => Engine.Reset();
 }

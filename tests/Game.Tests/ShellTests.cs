@@ -30,11 +30,7 @@ public class ShellTests : GameTest
     [Fact]
     public void MainMenu_offline_pops_the_online_reward_without_errors_then_the_seven_day_login()
     {
-        var errors = new System.IO.StringWriter();
-        var stderr = Console.Error;
-        Console.SetError(errors);
-        try { Boot(); Frames(100); } finally { Console.SetError(stderr); }
-        Assert.Equal("", errors.ToString());
+        Assert.Equal("", Errors(() => { Boot(); Frames(100); }));
         Assert.True(PanelOnlineReward.self.gameObject.activeInHierarchy);
         Assert.False(PanelSevenLogin.bePanelActive());
         PanelOnlineReward.self.BtnBack();
@@ -126,8 +122,9 @@ public class ShellTests : GameTest
     {
         Boot();
         Frames(1); // the menu's intro ends: its daily pop-up
-        PanelOnlineReward.self.BtnReward();
+        Assert.Equal("", Errors(() => { PanelOnlineReward.self.BtnReward(); Frames(2); }));
         Assert.Equal(100, Count(Coin));
+        Assert.Equal("领取成功", Assert.Single(UiMgr.self.panelShowTips.GetComponentsInChildren<ShowWordTips>()).wordTip.text); // its tip
         Assert.True(PanelSevenLogin.bePanelActive());
         PanelOnlineReward.OpenPanel();
         PanelOnlineReward.self.BtnReward();
