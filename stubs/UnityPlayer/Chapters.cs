@@ -11,17 +11,28 @@ public static partial class Scenes
         ChapterTargetType.Resuce_Animal_Mode, ChapterTargetType.Resuce_Boss, ChapterTargetType.FlyDistance };
 
     static GameObject[] tanks;
+    static Bullet0 tankBullet;
     static FollowC[] planes;
     static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer;
 
     /// <summary>
-    /// The level prefabs: five tanks (two skill slots; the first holds the tank's bullet, 10 attack), five planes (the skill
-    /// effect holds the plane's bullet, 5 attack), an enemy (HP 100 +10 a chapter level), the cage with its squirrel, the
-    /// two bosses (HP 100; the animator on the "Model" child), the HP bar, the damage numbers, the fly-mode cloud, the
-    /// start dialogue (one line of 1 s a goal), the trial tank's effect; the weather and the "TestFor/" managers.
+    /// The level prefabs: the bullets (the tank's 10 attack, the plane's 5; 30 a second for a second, hitting until spent),
+    /// five tanks (running 8, walking 4 while attacking; the attack fires a bullet each 0.2 s, the first of two skill slots
+    /// three 0.2 s apart), five planes (the skill effect fires three bullets, the missile homes on the plane's target), an
+    /// enemy (HP 100 +10 a chapter level), the cage with its squirrel (partner 2001), the two bosses (HP 100; the animator
+    /// on the "Model" child), the HP bar, the damage numbers, the fly-mode cloud, the start dialogue (one line of 1 s a
+    /// goal), the trial tank's effect; the weather and the "TestFor/" managers.
     /// </summary>
     static void LevelPrefabs()
     {
+        tankBullet = Shot(Bullet.SelfType.Player, 10);
+        var planeBullet = Shot(Bullet.SelfType.FollowC, 5);
+        var missile = Asset("PlaneMissile", typeof(BoxCollider), typeof(FollowCSkillBullet)).GetComponent<FollowCSkillBullet>();
+        missile.hurtval = 20;
+        missile.attacksadd = 5;
+        missile.movedownspeed = 5;
+        missile.skilldowndis = 1;
+        missile.a = 0.3f;
         tanks = Rows(Data.MaxPlayer, i =>
         {
             if (i != (int)PlayerEnum.Tank5) return Tank("Tank" + i, assets, i).gameObject;
@@ -38,8 +49,16 @@ public static partial class Scenes
             var plane = Asset("Plane" + i, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(FollowC)).GetComponent<FollowC>();
             plane.id = i;
             plane.reviveAC = Blanks<AudioClip>(1);
+            // It follows 3 above the tank and regroups from 15 away; it sees targets within 20 (the view's half width) and
+            // attacks from 10.
+            plane.standHightVal = 3;
+            plane.LockSceneDis = 15;
+            plane.FoundMonsterDis = 20;
+            plane.CanAttackDis = 10;
             plane.skillEffect = Asset("PlaneSkill" + i);
-            Bullets(plane.skillEffect.transform, Bullet.SelfType.FollowC, 5);
+            Spawner(plane.skillEffect, planeBullet);
+            plane.followCskill.gameObject.SetActive(false);  // shown to fire the missile
+            plane.followCskill.bullet = missile.gameObject;
             return plane;
         });
         var e = Asset("Enemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Enemy)).GetComponent<Enemy>();
@@ -48,7 +67,11 @@ public static partial class Scenes
         e.bloodAdd = 10;
         enemy = e.gameObject;
         cage = Asset("Cage", typeof(CapsuleCollider), typeof(Cage));
-        Make("Squirrel", cage.transform, true, typeof(Animator), typeof(Squirrel));
+        // Freed, the squirrel falls at 5, then runs off at 5 for 2 s; its rescue owns the first partner.
+        var squirrel = Make("Squirrel", cage.transform, true, typeof(Animator), typeof(Squirrel)).GetComponent<Squirrel>();
+        squirrel.partnerID = 2001;
+        squirrel.downSpeed = squirrel.escapeSpeed = 5;
+        squirrel.escapeTm = 2;
         var fly = Boss<BossFly>();
         fly.objEnum = ObjectEnum.OBJ_Boss;
         fly.baseHp = 100;
@@ -91,8 +114,17 @@ public static partial class Scenes
         var player = Make(name, parent, true, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player)).GetComponent<Player>();
         player.gameObject.layer = LayerMask.NameToLayer("Player");
         player.id = i;
+        player.WalkSpeed = 4;
+        player.RunSpeed = 8;
         player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
-        Bullets(player.MySkill[0].SkillTF, Bullet.SelfType.Player, 10);
+        // The tank hides neither: the skill fires its three and hides after a second, the attack fires while it is shown.
+        Spawner(player.MySkill[0].SkillTF.gameObject, tankBullet).isHideByOther = true;
+        player.MySkill[0].SkillTF.gameObject.AddComponent<DealyHide>().delayHideTm = 1;
+        player.NormalAttackTF.gameObject.SetActive(false);
+        var fire = player.NormalAttackTF.gameObject.AddComponent<PlayerFire>();
+        fire.Bullets = new[] { new PlayerFire.BulletType { BulletObj = tankBullet.gameObject, creatMutiple = 1 } };
+        fire.CurFireCD = 0.2f;
+        Wire(fire);
         player.reviveAC = player.DeadAudio = Blanks<AudioClip>(1);
         return player;
     }
@@ -100,12 +132,26 @@ public static partial class Scenes
     // Made active under the inactive "Assets", as a prefab saved active is.
     static GameObject Activated(GameObject go) { go.SetActive(true); return go; }
 
-    static void Bullets(Transform owner, Bullet.SelfType self, int attack)
+    // A bullet prefab.
+    static Bullet0 Shot(Bullet.SelfType self, int attack)
     {
         var bullet = Asset(self + "Bullet", typeof(BoxCollider), typeof(Bullet0)).GetComponent<Bullet0>();
         bullet.selfType = self;
         bullet.AttackBase = attack;
-        owner.gameObject.AddComponent<SpawnBullet>().SpawnObjs = new[] { bullet.gameObject };
+        bullet.speed = 30;
+        bullet.attackMode = Bullet0.AttackMode.Collider;
+        bullet.isAutoDestroy = true;
+        bullet.autoDestroyDelayTime = 1;
+        return bullet;
+    }
+
+    // A skill's spawner: three of the bullet, 0.2 s apart.
+    static SpawnBullet Spawner(GameObject owner, Bullet0 bullet)
+    {
+        var spawner = owner.AddComponent<SpawnBullet>();
+        spawner.SpawnObjs = new[] { bullet.gameObject };
+        spawner._Spawns = Rows(3, i => new SpawnBullet.Spawn { WaveNum = 1, SpawnNum = 1, WaveInterval = 0.2f });
+        return spawner;
     }
 
     // Saved inactive, as the bosses are enabled only when spawned (Boss0_0 counts itself then).
@@ -166,6 +212,7 @@ public static partial class Scenes
         hud.playerSkillBtn = Rows(4, i => Make("Skill" + i, hud.transform, true, typeof(Image), typeof(Button)).GetComponent<Button>());
         hud.playerSkillCDTmImage = Kids<Image>(hud, "CD", 4);
         hud.joystick.joystickCenter.gameObject.AddComponent<Image>();
+        hud.joystick.joystickRect.anchoredPosition = new Vector2(150, 150);  // bottom left, in the 960-wide UI
         Kids<Transform>(hud.joystick.leftFlag, "Flag", 2);
         Kids<Transform>(hud.joystick.rightFlag, "Flag", 2);
         hud.bossHp.nameImg = Blanks<Sprite>(8);
@@ -217,9 +264,10 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A level scene's own objects, made when it loads: the camera (looking along -x at the z-scrolling level), the start
-    /// point, a room with its wave 20 ahead, and the goal's objects: the win point 60 ahead, the cage or the boss in the
-    /// room (then the last), the fly mode. "EndLessMode": three stations 100 apart, each a last room of one enemy.
+    /// A level scene's own objects, made when it loads: the camera (looking along -x at the z-scrolling level) with the
+    /// level's gates at 0 and 70, the start point 5 on, a room with its wave at 20 (its doors at 20 and 25), and the goal's
+    /// objects: the win point at 60, the cage or the boss in the room (then the last), the fly mode; the first chapter's
+    /// lesson trigger. "EndLessMode": three stations 100 apart, each a last room of one enemy.
     /// </summary>
     static void BuildLevelScene(string name)
     {
@@ -227,7 +275,13 @@ public static partial class Scenes
         var cam = Make("Main Camera", null, false, typeof(Camera), typeof(CameraMgr));
         cam.tag = "MainCamera";
         cam.transform.rotation = Quaternion.Euler(0, -90, 0);
-        cam.GetComponent<CameraMgr>().Orideepth = 20;
+        var view = cam.GetComponent<CameraMgr>();
+        view.Orideepth = 20;
+        view.lookTarget = null;  // left empty in the scene: the camera finds the player
+        // The level's fixed gates: the start behind the start point, the end past the win point.
+        view.doorS.SetParent(null);
+        view.doorE.SetParent(null);
+        view.doorE.position = new Vector3(0, 0, 70);
         Make("StartPoint", null, true).transform.position = new Vector3(0, 0, 5);
         Make("Ground", null, true, typeof(BoxCollider)).layer = LayerMask.NameToLayer("Scene");
         cam.SetActive(true);  // its Awake finds the start point (and, started on its own, builds the managers there)
@@ -249,6 +303,14 @@ public static partial class Scenes
         if (goal == ChapterTargetType.Resuce_Boss)
             room.EnemyWaves[0].BossEnemys = new[] { new EnemyCreat.BossClass { Obj = row.bossEnum == ChapterBossEnum.Boss_垃圾大王 ? bossFly : boss0, enemyCreatPosition = room.transform } };
         if (goal == ChapterTargetType.Reach_End) Make("WinPoint", null, true, typeof(BoxCollider), typeof(WinPoint)).transform.position = new Vector3(0, 0, 60);
+        // The first chapter's tutorial: passing 12 ends the moving lesson and opens the attacking one a second later.
+        if (row.chapterLv == 1)
+        {
+            var teach = Make("Teach", null, false, typeof(BoxCollider), typeof(Teach));
+            teach.transform.position = new Vector3(0, 0, 12);
+            teach.GetComponent<Teach>().attackTeachTime = 1;
+            teach.SetActive(true);
+        }
         if (goal == ChapterTargetType.FlyDistance)
         {
             var model = Make("FlyShootModel", null, false, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
@@ -262,8 +324,11 @@ public static partial class Scenes
     {
         var room = Make("Room", parent, false, typeof(BoxCollider), typeof(EnemyCreat)).GetComponent<EnemyCreat>();
         room.DoorTFs = Kids<Transform>(room, "Door", 2);
+        room.DoorTFs[1].localPosition = new Vector3(0, 0, 5);  // its far door; closed, the doors hold 10 further out each
         foreach (var door in room.DoorTFs) door.gameObject.SetActive(false);
-        room.EnemyWaves = new[] { new EnemyCreat.Wave { Enemys = spawn ? new[] { new EnemyClass { Obj = spawn } } : new EnemyClass[0], BossEnemys = new EnemyCreat.BossClass[0] } };
+        // The wave comes in at the view's right edge.
+        room.EnemyWaves = new[] { new EnemyCreat.Wave { Enemys = spawn ? new[] { new EnemyClass { Obj = spawn, CreatPositionOfView = 0 } } : new EnemyClass[0],
+            BossEnemys = new EnemyCreat.BossClass[0] } };
         room.isEndAttackRoom = last;
         room.gameObject.SetActive(true);
         return room;

@@ -2,8 +2,10 @@
 // The chapters, prefabs and scenes are the start program's: chapter i's goal is Reach_End, Limit_Time, SmashCage, kill-all,
 // boss, fly by i % 6; the tests pick chapters past the tutorials' (0, 1) unless they play the first.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -48,6 +50,96 @@ public class LevelTests : GameTest
         PanelSelectPlane.self.BtnStart(true);
         PanelSelectChapter.self.BtnStart();
         Assert.True(PanelLevelGoal.bePanelActive());
+    }
+
+    // The first chapter, started by taps from the main menu and entered.
+    static void FirstChapter()
+    {
+        Goal();
+        PanelLevelGoal.self.BtnStart(true, true);
+        Frames(70);
+        Enter();
+    }
+
+    static float Z => Player.self.transform.position.z;
+
+    // A finger held right or left of the joystick for some frames, as the event system sends it. Meanwhile the plane's
+    // animator runs its Stand and Follow states' behaviours (its others are not run here).
+    static void Drive(bool right, int frames)
+    {
+        var stick = GamePanel.self.joystick;
+        var finger = new PointerEventData { position = (stick.joystickRect.anchoredPosition + new Vector2(right ? 50 : -50, 0)) * Screen.width / 960 };
+        var stand = new StandFollowC();
+        var follow = new FollowFollowC();
+        stick.OnInitializePotentialDrag(finger);
+        for (int i = 0; i < frames; i++)
+        {
+            stick.OnDrag(finger);
+            Frames(1);
+            var plane = FollowC.self;
+            var state = plane.myAnimator.GetCurrentAnimatorStateInfo(0);
+            if (plane.curStateType == FollowC.StateEnum.Stand) stand.OnStateUpdate(plane.myAnimator, state, 0);
+            if (plane.curStateType == FollowC.StateEnum.Follow) follow.OnStateUpdate(plane.myAnimator, state, 0);
+        }
+        stick.OnEndDrag(finger);
+    }
+
+    // Drives to the first chapter's room (its first lesson passed on the way) and enters it: its enemy.
+    static Biont FirstRoom()
+    {
+        FirstChapter();
+        Drive(true, 30);
+        Hit(Find<Teach>(), Player.self);
+        Engine.Step(1f);
+        Drive(true, 30);
+        return Spawned();
+    }
+
+    [Fact]
+    public void Joystick_drives_the_first_chapter_between_its_gates_and_the_rooms_doors_to_the_win_point_followed_by_camera_and_plane()
+    {
+        FirstChapter();
+        Drive(true, 30); // 8 a second
+        Assert.InRange(Z, 12.5f, 13.5f);
+        Assert.InRange(CameraMgr.self.transform.position.z, Z - 1, Z);
+        Assert.InRange(Z - FollowC.self.transform.position.z, 0, 5);
+        Hit(Find<Teach>(), Player.self); // the moving lesson ends; a second later the attacking one frees left
+        Engine.Step(1f);
+        Drive(false, 60);
+        Assert.InRange(Z, 0.7f, 1.3f); // the start gate at 0; the tank is 1 wide
+        Drive(true, 75);
+        var room = Find<EnemyCreat>();
+        var enemy = Spawned();
+        Drive(true, 120);
+        Assert.InRange(Z, 33.7f, 34.3f); // held by the room's doors, at 10 and 35 while its enemy (at the view's edge) lives
+        Hurt(enemy, 9999);
+        ((Enemy)enemy).ShowDead();
+        Frames(3);
+        Assert.False(room.DoorTFs[1].gameObject.activeSelf);
+        for (int i = 0; i < 150 && Z < 60; i++) Drive(true, 1);
+        Assert.InRange(Z, 60, 61);
+        Hit(Find<WinPoint>(), Player.self); // reached
+        Assert.True(Data.self.isGameWin);
+    }
+
+    [Fact]
+    public void Held_attack_button_fires_the_tanks_bullets_forward_and_one_touching_the_rooms_enemy_takes_its_HP()
+    {
+        var enemy = FirstRoom();
+        Assert.True(GamePanel.self.attackBtn.gameObject.activeSelf); // the attack lesson has opened
+        GamePanel.self.AttackBtnDown();
+        Frames(31); // the HUD passes the button on once a second
+        Player.self.myAnimator.Play("Attack"); // the animator follows the attack state
+        Frames(10);
+        var bullets = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Bullet0>(), b => b.selfType == Bullet.SelfType.Player);
+        Assert.True(bullets.Length >= 2);
+        var bullet = bullets.OrderBy(b => b.transform.position.z).First(); // the last fired
+        float z = bullet.transform.position.z;
+        Frames(1);
+        Assert.True(bullet.transform.position.z > z);
+        for (int i = 0; i < 30 && bullet.transform.position.z < enemy.transform.position.z; i++) Frames(1);
+        Hit(bullet, enemy);
+        Assert.InRange(enemy.maxHp - enemy.curHp, 10, 14);
     }
 
     [Fact]
@@ -117,7 +209,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void HUD_skill_runs_its_cooldown_and_pause_stops_time()
+    public void HUD_skills_fire_their_bullets_and_run_their_cooldown_and_pause_stops_time()
     {
         Play(6);
         var hud = GamePanel.self;
@@ -126,11 +218,16 @@ public class LevelTests : GameTest
         Frames(1);
         Assert.True(skill.activeSelf);
         Assert.InRange(hud.playerSkillIsInCD[0], 2.9f, 3f);
-        skill.SetActive(false);
+        // Its three bullets in 0.4 s; the plane's skill brings out its own three.
+        Assert.Equal("", Errors(() => { hud.SetFollowCReleaseSkills(0); Frames(15); }));
+        var bullets = UnityEngine.Object.FindObjectsOfType<Bullet0>();
+        Assert.Equal((3, 3), (bullets.Count(b => b.selfType == Bullet.SelfType.Player), bullets.Count(b => b.selfType == Bullet.SelfType.FollowC)));
+        Frames(15);
+        Assert.False(skill.activeSelf); // hidden after a second
         hud.SetReleaseSkills(0); // cooling down: refused
         Frames(1);
         Assert.False(skill.activeSelf);
-        Frames(90);
+        Frames(60);
         Assert.Equal(0f, hud.playerSkillIsInCD[0]);
         hud.stopGame();
         Assert.True(hud.stopPanel.gameObject.activeSelf);
@@ -288,7 +385,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Smashing_the_chapters_cage_frees_its_squirrel_and_wins()
+    public void Smashing_the_chapters_cage_frees_its_squirrel_as_a_partner_and_wins()
     {
         Play(8);
         var cage = Assert.IsType<Cage>(Spawned());
@@ -300,6 +397,11 @@ public class LevelTests : GameTest
         Frames(1);
         Assert.True(Data.self.isGameWin);
         Assert.Equal("1.拯救1只小动物", Settled().targetTexts[0].text);
+        Engine.Steps(6, 1f); // the panel's buttons show
+        PanelGameSuccess.self.BtnNext(); // back at tank selection, its partners show the rescued one
+        Frames(70);
+        PanelSelectTank.self.ShowPartnerPanel();
+        Assert.True(PartnerPort.self.partnerObjList[0].activeInHierarchy);
     }
 
     [Fact]
