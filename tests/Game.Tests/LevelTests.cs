@@ -84,13 +84,20 @@ public class LevelTests : GameTest
         stick.OnEndDrag(finger);
     }
 
-    // Drives to the first chapter's room (its first lesson passed on the way) and enters it: its enemy.
-    static Biont FirstRoom()
+    // Drives a second (8 a second) into the first chapter, past its lesson trigger: the moving lesson ends, and a second
+    // later the attacking one opens, which frees left.
+    static void FirstLesson()
     {
         FirstChapter();
         Drive(true, 30);
         Hit(Find<Teach>(), Player.self);
         Engine.Step(1f);
+    }
+
+    // Drives on to the first chapter's room and enters it: its enemy.
+    static Biont FirstRoom()
+    {
+        FirstLesson();
         Drive(true, 30);
         return Spawned();
     }
@@ -98,13 +105,10 @@ public class LevelTests : GameTest
     [Fact]
     public void Joystick_drives_the_first_chapter_between_its_gates_and_the_rooms_doors_to_the_win_point_followed_by_camera_and_plane()
     {
-        FirstChapter();
-        Drive(true, 30); // 8 a second
+        FirstLesson();
         Assert.InRange(Z, 12.5f, 13.5f);
         Assert.InRange(CameraMgr.self.transform.position.z, Z - 1, Z);
         Assert.InRange(Z - FollowC.self.transform.position.z, 0, 5);
-        Hit(Find<Teach>(), Player.self); // the moving lesson ends; a second later the attacking one frees left
-        Engine.Step(1f);
         Drive(false, 60);
         Assert.InRange(Z, 0.7f, 1.3f); // the start gate at 0; the tank is 1 wide
         Drive(true, 75);
