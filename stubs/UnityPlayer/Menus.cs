@@ -66,9 +66,9 @@ public static partial class Scenes
         Hidden(PanelMonthTips.PanelName, typeof(Canvas), typeof(PanelMonthTips));
         Hidden(MonthInfoWindow.PanelName, typeof(Canvas), typeof(MonthInfoWindow));
 
-        // The partner models (src/Resources/Tables/UDataPartner.txt), side by side in the partner scene.
+        // The partner models (src/Resources/Tables/UDataPartner.txt), side by side in the partner scene, each a box to tap.
         for (int i = 0; i < 3; i++)
-            Hidden("UIPrefabs/Partner_" + (2001 + i), typeof(Partner)).GetComponent<Partner>().partnerCreatPos = new Vector3(2 * i - 2, 0, 0);
+            Hidden("UIPrefabs/Partner_" + (2001 + i), typeof(BoxCollider), typeof(Partner)).GetComponent<Partner>().partnerCreatPos = new Vector3(2 * i - 2, 0, 0);
         Prefab("config/PrefabManager", typeof(PrefabManager));
     }
 
@@ -203,6 +203,12 @@ public static partial class Scenes
         var calc = Make("JiSuanQiPanel", canvas, false, typeof(JiSuanQiPanel)).GetComponent<JiSuanQiPanel>();
         calc.calculatorList = Array.ConvertAll("0123456789+-*/c=".ToCharArray(), c => new Calculator { name = c.ToString(), isOperation = !char.IsDigit(c) });
 
-        if (PartnerPort.self == null) Make("PartnerPort", null, true, typeof(PartnerPort));
+        // The partner scene, shown while the garage's camera is off: its camera looks at the models from 6 in front.
+        if (PartnerPort.self != null) return;
+        var port = Make("PartnerPort", null, false, typeof(PartnerPort));
+        var cam = Make("Camera", port.transform, true, typeof(Camera));
+        cam.tag = "MainCamera";
+        cam.transform.localPosition = new Vector3(0, 0, -6);
+        port.SetActive(true);
     }
 }

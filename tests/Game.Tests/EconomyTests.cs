@@ -60,7 +60,37 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void Partners_a_rescued_partner_earns_coins_per_minute_up_to_its_limit()
+    public void Cards_a_tap_on_the_shown_card_opens_its_info_and_a_swipe_moves_to_the_next_card_and_back()
+    {
+        Boot();
+        PanelMainMenu.self.BtnStart();
+        PanelSelectTank.self.ShowCardPanel();
+        var panel = Panel<CardPanel2>(CardPanel2.PanelName);
+        var centre = new Vector2(Screen.width / 2, Screen.height / 2);
+        Tap(new Vector2(Screen.width - 20, centre.y)); // near the edge, then its click
+        panel.ShowCardInfo();
+        Assert.False(UiMgr.self.IsPanelOpen(CardInfoPanel.PanelName));
+        Tap(centre);
+        panel.ShowCardInfo();
+        Assert.True(UiMgr.self.IsPanelOpen(CardInfoPanel.PanelName));
+        Assert.Equal(1001, CardInfoPanel.curCardId);
+
+        foreach (var (dx, card) in new[] { (-200, 1002), (200, 1001) }) // left to the next card, right back
+        {
+            Input.PressPointer(centre);
+            Frames(1);
+            panel.BeginDrag();
+            Input.MovePointer(centre + new Vector2(dx, 0));
+            Frames(1);
+            Input.ReleasePointer();
+            panel.EndDrag();
+            Assert.Equal(card, CardPanel2.CurShowCardID);
+            Engine.Steps(3, 0.2f); // the slide and its pause
+        }
+    }
+
+    [Fact]
+    public void Partners_a_tap_on_a_rescued_partners_model_collects_its_coins_per_minute_up_to_its_limit()
     {
         Boot();
         var sp = UDataSupport.Instance;
@@ -74,8 +104,14 @@ public class EconomyTests : GameTest
         Assert.False(PartnerPort.self.partnerObjList[1].activeSelf); // not rescued: not shown
 
         WTimeManager.SaveTime(clock, DateTime.Now.AddMinutes(-30));
-        partner.CollectCoin();
+        Frames(1);
+        Assert.True(partner.showCoinObj.activeSelf); // coins to collect
+        var model = Camera.main.WorldToScreenPoint(partner.transform.position);
+        Tap(model + new Vector3(Screen.width / 8, 0)); // beside the model
+        Assert.Equal(0, Count(Coin));
+        Tap(model); // on it
         Assert.Equal(300, Count(Coin)); // 30 minutes x 10
+        Assert.False(partner.showCoinObj.activeSelf);
         partner.CollectCoin();
         Assert.Equal(300, Count(Coin)); // under a minute since: nothing
         WTimeManager.SaveTime(clock, DateTime.Now.AddHours(-2));

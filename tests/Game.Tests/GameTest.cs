@@ -39,6 +39,15 @@ public abstract class GameTest : IDisposable
 
     protected static void Frames(int count) => Engine.Steps(count);
 
+    /// <summary>A finger (the mouse's first button) down at a screen point for a frame, then up for a frame.</summary>
+    protected static void Tap(Vector2 at)
+    {
+        Input.PressPointer(at);
+        Frames(1);
+        Input.ReleasePointer();
+        Frames(1);
+    }
+
     protected static int Count(int itemId) => LItemManager.Instance.GetItem(itemId).Count;
 
     /// <summary>What is logged as errors (and warnings) while run runs.</summary>

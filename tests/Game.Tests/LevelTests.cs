@@ -147,6 +147,32 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void Keyboard_drives_while_D_is_held_attacks_while_J_is_held_and_casts_the_skill_when_1_is_released()
+    {
+        FirstLesson();
+        float z = Z;
+        Input.HoldKey(KeyCode.D);
+        Frames(30);
+        Assert.InRange(Z - z, 7.5f, 8.5f); // a second at 8
+        Input.ReleaseKey(KeyCode.D);
+        Frames(2);
+        z = Z;
+        Frames(10);
+        Assert.Equal(z, Z);
+        Input.HoldKey(KeyCode.J);
+        Frames(2);
+        Assert.Equal(Player.StateEnum.Attack, Player.self.curStateType);
+        Input.ReleaseKey(KeyCode.J);
+        Input.HoldKey(KeyCode.Alpha1);
+        Frames(5);
+        var skill = Player.self.MySkill[0].SkillTF.gameObject;
+        Assert.False(skill.activeSelf);
+        Input.ReleaseKey(KeyCode.Alpha1);
+        Frames(5);
+        Assert.True(skill.activeSelf);
+    }
+
+    [Fact]
     public void Chapter_map_marks_passed_next_and_locked_chapters_and_enters_only_up_to_the_next()
     {
         Boot();

@@ -18,6 +18,25 @@ public class RosterTests : GameTest
     // ---- 6. Tank selection
 
     [Fact]
+    public void Tank_selection_a_swipe_left_of_over_100_pixels_shows_the_next_tank_and_a_shorter_one_nothing()
+    {
+        Boot();
+        var swipe = OpenTanks().slideEventTrigger;
+        var at = new Vector2(Screen.width / 2, Screen.height / 2);
+        Input.PressPointer(at);
+        Frames(1);
+        swipe.SetBeginDrag(null);
+        foreach (var (dx, tank) in new[] { (-60, 0), (-150, 1) }) // each drag event's move from the last
+        {
+            Input.MovePointer(at += new Vector2(dx, 0));
+            Frames(1);
+            swipe.SetDrag(null);
+            Assert.Equal(tank, Data.self.curPlayerI);
+        }
+        Input.ReleasePointer();
+    }
+
+    [Fact]
     public void Tank_selection_wraps_and_saves_the_choice_and_a_locked_tank_cannot_start()
     {
         Boot();

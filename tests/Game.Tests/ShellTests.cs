@@ -9,7 +9,7 @@ public class ShellTests : GameTest
 
     static Transform Canvas => UiMgr.self.uiCanvas.transform;
 
-    static void Back() { Input.PressKey(KeyCode.Escape); Frames(1); }
+    static void Back() { Input.PressKey(KeyCode.Escape); Frames(2); } // down, then up
 
     static float[] Volumes(SoundEffectMgr s) => new[] { s.bgAS.volume, s.effectAS.volume, s.speakAS.volume, s.loopaudio.volume };
 

@@ -24,6 +24,7 @@ namespace UnityEngine
         public static void Step(float dt = DefaultFrameTime)
         {
             Time.BeginFrame(dt);
+            Input.BeginFrame();
             SceneManagement.SceneManager.ProcessPending();
             foreach (var mb in behaviours.ToArray())
                 if (mb.isOn && !mb.started && !mb.destroyed)
@@ -56,6 +57,7 @@ namespace UnityEngine
             invocations.Clear();
             pendingDestroys.Clear();
             Time.Reset();
+            Input.Reset();
             SceneManagement.SceneManager.Reset();
         }
 
