@@ -61,10 +61,17 @@ public static partial class Scenes
             plane.followCskill.bullet = missile.gameObject;
             return plane;
         });
-        var e = Asset("Enemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Enemy)).GetComponent<Enemy>();
+        var e = Body<Enemy>("Enemy");
         e.gameObject.layer = LayerMask.NameToLayer("Enemy");
         e.baseBlood = 100;
         e.bloodAdd = 10;
+        // It walks at 3 to within 2 of the tank and, having no attacks of its own, hits it each second for 10 +2 a chapter
+        // level.
+        e.MoveSpeed = 3;
+        e.canAttackDis = 2;
+        e.newAttackCD = 1;
+        e.attackHurtval = 10;
+        e.attackAdd = 2;
         enemy = e.gameObject;
         cage = Asset("Cage", typeof(CapsuleCollider), typeof(Cage));
         // Freed, the squirrel falls at 5, then runs off at 5 for 2 s; its rescue owns the first partner.
@@ -78,7 +85,19 @@ public static partial class Scenes
         var b0 = Boss<Boss0_0>();
         b0.isBoss = true;
         b0.baseBlood = 100;
-        b0.MoveSpeed = 1000;
+        // It walks in at 5. Its one attack, again after 3 s of cooldown: its "Attack0" clip, halfway, shows the spawner that
+        // fires three of its bullets (10 +2 a chapter level) at the tank, hidden at the clip's end.
+        b0.MoveSpeed = 5;
+        var shot = Shot(Bullet.SelfType.Enemy, 10);
+        shot.AttackAddWithlevel = 2;
+        var volley = Make("Attack0", b0.transform, false, typeof(NormalSkill)).GetComponent<NormalSkill>();
+        volley.skillCd = 3;
+        var fire = Make("Fire", volley.transform, false);
+        Spawner(fire, shot).isHideByOther = true;
+        volley.SkillSteps = new[] { new Skill.SkillStep { StartWithAnim = 0.5f, HideWithAnim = 1, isAutoHide = true,
+            skillStepTF = fire.transform } };
+        b0.attacks = new[] { volley };
+        b0.attackConfigs = new[] { new AttackConfig() };
         bossFly = fly.gameObject;
         boss0 = b0.gameObject;
         biontHp = Asset("BiontHp", typeof(BiontHp));
@@ -154,11 +173,21 @@ public static partial class Scenes
         return spawner;
     }
 
+    // A fighter: its animator on the "Model" child, whose parent its state behaviours take for it; made first, so that it
+    // is the animator the fighter finds among its children.
+    static T Body<T>(string name) where T : Biont
+    {
+        var body = Asset(name, typeof(Rigidbody), typeof(CapsuleCollider));
+        Make("Model", body.transform, true, typeof(Animator));
+        var biont = body.AddComponent<T>();
+        Wire(biont);
+        return biont;
+    }
+
     // Saved inactive, as the bosses are enabled only when spawned (Boss0_0 counts itself then).
     static T Boss<T>() where T : Biont
     {
-        var boss = Asset(typeof(T).Name, typeof(Rigidbody), typeof(CapsuleCollider), typeof(T)).GetComponent<T>();
-        Make("Model", boss.transform, true, typeof(Animator));
+        var boss = Body<T>(typeof(T).Name);
         boss.gameObject.SetActive(false);
         return boss;
     }

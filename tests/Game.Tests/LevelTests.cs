@@ -349,6 +349,25 @@ public class LevelTests : GameTest
         behaviour.OnStateUpdate(a, a.GetCurrentAnimatorStateInfo(0), 0);
     }
 
+    // What the animator controller does while an enemy's `state` is current (played and entered; null: it stays current):
+    // updates its behaviour each frame until the code sets another state, and exits it then; or stops after `frames`.
+    static void Run(Enemy e, string state, StateMachineBehaviour behaviour, int frames = 300)
+    {
+        var a = e.myAnimator;
+        var from = e.curStateType;
+        if (state != null)
+        {
+            a.Play(state, -1, 0);
+            behaviour.OnStateEnter(a, a.GetCurrentAnimatorStateInfo(0), 0);
+        }
+        for (int i = 0; i < frames && e.curStateType == from; i++)
+        {
+            Frames(1);
+            behaviour.OnStateUpdate(a, a.GetCurrentAnimatorStateInfo(0), 0);
+        }
+        if (e.curStateType != from) behaviour.OnStateExit(a, a.GetCurrentAnimatorStateInfo(0), 0);
+    }
+
     static void Hurt(Biont b, int damage) => b.SetReceiveAttack(damage, Vector3.zero, false);
 
     [Fact]
@@ -383,7 +402,7 @@ public class LevelTests : GameTest
         Hurt(boss, 30);
         Assert.Equal(100, boss.curHp);
         Clip(boss, "Enter", new EnterBoss0_0());
-        Clip(boss, "Walk", new WalkBoss0_0());
+        Run(boss, "Walk", new WalkBoss0_0());
         Assert.False(Player.self.IsDisControl);
         Hurt(boss, 30);
         Assert.Equal(70, boss.curHp);
@@ -392,6 +411,56 @@ public class LevelTests : GameTest
         Assert.False(boss.gameObject.activeSelf);
         Assert.Equal(0f, Data.self.curAttackBossNum);
         Assert.True(Data.self.isGameWin);
+    }
+
+    [Fact]
+    public void Room_enemy_walks_to_the_tank_hits_it_each_newAttackCD_and_a_hard_hit_passes_through_Hurt()
+    {
+        var enemy = Assert.IsType<Enemy>(FirstRoom());
+        var tank = Player.self;
+        float z = enemy.transform.position.z;
+        Run(enemy, "Idle", new IdlePigNormal()); // out of reach: it walks
+        Run(enemy, "Walk", new WalkPigNormal());
+        Assert.True(enemy.transform.position.z < z);
+        Assert.InRange(enemy.transform.position.z - Z - tank.myTFWidth, 1.8f, 2); // stopped within its reach of 2
+        Run(enemy, "Idle", new IdlePigNormal()); // in reach: it attacks
+        var attack = new AttackPigNormal();
+        Run(enemy, "Attack", attack, 28);
+        Assert.Equal(120, tank.curHp);
+        Run(enemy, null, attack, 3);
+        Assert.Equal(108, tank.curHp); // 10 + 2 x chapter level 1, each second
+        Run(enemy, null, attack, 30);
+        Assert.Equal(96, tank.curHp);
+        Assert.Equal("", Errors(() =>
+        {
+            enemy.SetReceiveAttack(20, new Vector3(0, 0, 10), false, HurtType.HardHurt, 5); // the plane's missile's hard hit
+            Run(enemy, "Hurt", new HurtPigNormal());
+        }));
+        Assert.Equal((Enemy.StateEnum.Idle, 90), (enemy.curStateType, enemy.curHp));
+    }
+
+    [Fact]
+    public void Boss0_0_walks_in_and_attacks_its_volley_hurts_the_tank_and_it_attacks_again_after_its_cooldown()
+    {
+        var boss = Boss<Boss0_0>(4);
+        var tank = Player.self;
+        float z = boss.transform.position.z;
+        Run(boss, "Enter", new EnterBoss0_0());
+        Run(boss, "Walk", new WalkBoss0_0());
+        Assert.True(boss.transform.position.z < z);
+        Run(boss, "Idle", new IdleBoss0_0()); // no cooldown yet: it attacks
+        var attack = new AttackBoss0_0();
+        Run(boss, "Attack" + boss.myAnimator.GetInteger("AttackI"), attack, 16); // past half its clip: the volley's first
+        var bullet = Assert.Single(UnityEngine.Object.FindObjectsOfType<Bullet0>(), b => b.selfType == Bullet.SelfType.Enemy);
+        for (int i = 0; i < 30 && bullet.transform.position.z > Z + tank.myTFWidth; i++) Run(boss, null, attack, 1);
+        Hit(bullet, tank);
+        Assert.Equal(100, tank.curHp); // 10 + 2 x chapter level 5
+        Run(boss, null, attack);
+        Assert.Equal(Enemy.StateEnum.Idle, boss.curStateType);
+        float t = Time.time;
+        Run(boss, "Idle", new IdleBoss0_0());
+        Assert.Equal(Enemy.StateEnum.Attack, boss.curStateType);
+        Assert.InRange(Time.time - t, 2.9f, 3.1f);
     }
 
     // The success panel once its goal rows show (after 1.9 s, a wait polled each frame).
