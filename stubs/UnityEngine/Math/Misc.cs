@@ -41,7 +41,9 @@ namespace UnityEngine
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
-    // Keys sorted by time; clamped outside the key range; cubic Hermite between keys (infinite tangent = step).
+    // Keys sorted by time; clamped outside the key range; cubic Hermite between keys (infinite tangent = step). Serialized
+    // as in Unity, so a prefab's copy keeps its curve.
+    [Serializable]
     public class AnimationCurve
     {
         Keyframe[] k;
