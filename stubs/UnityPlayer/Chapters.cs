@@ -12,13 +12,15 @@ public static partial class Scenes
 
     static GameObject[] tanks;
     static Bullet0 tankBullet;
+    static FlyBullet0 tankShell;
     static FollowC[] planes;
     static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer;
 
     /// <summary>
     /// The level prefabs: the bullets (the tank's 10 attack, the plane's 5; 30 a second for a second, hitting until spent),
-    /// five tanks (running 8, walking 4 while attacking; the attack fires a bullet each 0.2 s, the first of two skill slots
-    /// three 0.2 s apart), five planes (the skill effect fires three bullets, the missile homes on the plane's target), an
+    /// five tanks (running 8, walking 4 while attacking; the attack fires a shell each 0.2 s, the first of two skill slots
+    /// (both of the fifth, which transforms) and the special attack three bullets 0.2 s apart), five planes (the attack
+    /// fires volleys at the plane's target, the skill effect three bullets, the missile homes on the target), an
     /// enemy (HP 100 +10 a chapter level), the cage with its squirrel (partner 2001), the two bosses (HP 100; the animator
     /// on the "Model" child), the HP bar, the damage numbers, the fly-mode cloud, the start dialogue (one line of 1 s a
     /// goal), the trial tank's effect; the weather and the "TestFor/" managers.
@@ -27,6 +29,15 @@ public static partial class Scenes
     {
         tankBullet = Shot(Bullet.SelfType.Player, 10);
         var planeBullet = Shot(Bullet.SelfType.FollowC, 5);
+        // The tank's attack shell (the tank's attack, rolled) and the plane's attack bullet (the plane's damage) fly 30 a
+        // second and hit their shooter's target when they reach it; the shell lives a second.
+        tankShell = Asset("PlayerShell", typeof(FlyBullet0)).GetComponent<FlyBullet0>();
+        tankShell.selfType = FlyBullet.SelfType.Player;
+        tankShell.moveSpeed = 30;
+        tankShell.isAutoDestroy = true;
+        tankShell.autoDestroyDelayTime = 1;
+        var planeShot = Asset("PlaneShot", typeof(FollowCBullet)).GetComponent<FollowCBullet>();
+        planeShot.attackspeed = 30;
         var missile = Asset("PlaneMissile", typeof(BoxCollider), typeof(FollowCSkillBullet)).GetComponent<FollowCSkillBullet>();
         missile.hurtval = 20;
         missile.attacksadd = 5;
@@ -42,6 +53,21 @@ public static partial class Scenes
             forms.playerCar = Tank("Car", root.transform, i);
             forms.playerRobort = Tank("Robot", root.transform, i);
             forms.playerRobort.gameObject.SetActive(false);
+            // Both forms play their skill's clips (SkillPre, Skill, SkillEnd), the first and last with an effect the code
+            // shows (one step over the SkillPre clip, one over the Skill clip); they keep their size; the robot poses after
+            // 5 s idle.
+            foreach (var form in new[] { forms.playerCar, forms.playerRobort })
+            {
+                form.BePlayerTransform = form.IsHaveSkillAnima = form.GoldSkillPre.isSkillPre = true;
+                foreach (var effect in new[] { form.GoldSkillPre, form.GoldSkillEnd })
+                {
+                    effect.SkillSteps = new[] { new Skill.SkillStep { skillStepTF = Make("Step", effect.transform, false).transform, isAutoHide = true, HideWithAnim = 1 } };
+                    effect.gameObject.SetActive(false);
+                }
+                form.initScale_Car = form.initScale_Robot = Vector3.one;
+                form.MaxSpecialPoseDelayTM = 5;
+            }
+            forms.playerRobort.BeTransformRobot = true;
             return root;
         });
         planes = Rows(Data.MaxFollowC, i =>
@@ -59,6 +85,17 @@ public static partial class Scenes
             Spawner(plane.skillEffect, planeBullet);
             plane.followCskill.gameObject.SetActive(false);  // shown to fire the missile
             plane.followCskill.bullet = missile.gameObject;
+            // Its attack, shown on each Attack (one a second; every third also fires the missile): three volleys 0.2 s
+            // apart of a bullet from each wing at the target, then it hides.
+            plane.shootpoint = Array.ConvertAll(Kids<Transform>(plane, "ShootPoint", 2), t => t.gameObject);
+            plane.shootpoint[0].transform.localPosition = Vector3.left / 2;
+            plane.shootpoint[1].transform.localPosition = Vector3.right / 2;
+            plane.perShootTime = 1;
+            plane.ShootNumToMissile = 3;
+            plane.normalAttack.bullet = planeShot.gameObject;
+            plane.normalAttack.shootNum = 3;
+            plane.normalAttack.shootCD = 0.2f;
+            plane.normalAttack.gameObject.SetActive(false);
             return plane;
         });
         var e = Body<Enemy>("Enemy");
@@ -136,12 +173,22 @@ public static partial class Scenes
         player.WalkSpeed = 4;
         player.RunSpeed = 8;
         player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
-        // The tank hides neither: the skill fires its three and hides after a second, the attack fires while it is shown.
-        Spawner(player.MySkill[0].SkillTF.gameObject, tankBullet).isHideByOther = true;
-        player.MySkill[0].SkillTF.gameObject.AddComponent<DealyHide>().delayHideTm = 1;
+        // The tank hides neither: a skill fires its three and hides after a second (the second slot is the transforming
+        // tank's robot's), the attack fires while it is shown.
+        foreach (var skill in i == (int)PlayerEnum.Tank5 ? player.MySkill : new[] { player.MySkill[0] })
+        {
+            Spawner(skill.SkillTF.gameObject, tankBullet).isHideByOther = true;
+            skill.SkillTF.gameObject.AddComponent<DealyHide>().delayHideTm = 1;
+        }
+        // At full anger (its shells' hits fill it) the special attack fires three bullets from 0.3 of its clip, played at
+        // its own speed; the tank hides it when the clip ends.
+        player.IsHaveSpecialAttack = true;
+        player.MySpecialAttack = new Player.SpecialAttack { SpecialAttackTF = Make("SpecialAttack", player.transform, false).transform,
+            SpecialAttackAnima = 0.3f, curve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1)) };
+        Spawner(player.MySpecialAttack.SpecialAttackTF.gameObject, tankBullet).isHideByOther = true;
         player.NormalAttackTF.gameObject.SetActive(false);
         var fire = player.NormalAttackTF.gameObject.AddComponent<PlayerFire>();
-        fire.Bullets = new[] { new PlayerFire.BulletType { BulletObj = tankBullet.gameObject, creatMutiple = 1 } };
+        fire.Bullets = new[] { new PlayerFire.BulletType { BulletObj = tankShell.gameObject, creatMutiple = 1 } };
         fire.CurFireCD = 0.2f;
         Wire(fire);
         player.reviveAC = player.DeadAudio = Blanks<AudioClip>(1);

@@ -127,7 +127,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Held_attack_button_fires_the_tanks_bullets_forward_and_one_touching_the_rooms_enemy_takes_its_HP()
+    public void Held_attack_button_fires_the_tanks_shells_forward_and_one_reaching_the_rooms_enemy_takes_its_HP()
     {
         var enemy = FirstRoom();
         Assert.True(GamePanel.self.attackBtn.gameObject.activeSelf); // the attack lesson has opened
@@ -135,15 +135,14 @@ public class LevelTests : GameTest
         Frames(31); // the HUD passes the button on once a second
         Player.self.myAnimator.Play("Attack"); // the animator follows the attack state
         Frames(10);
-        var bullets = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Bullet0>(), b => b.selfType == Bullet.SelfType.Player);
-        Assert.True(bullets.Length >= 2);
-        var bullet = bullets.OrderBy(b => b.transform.position.z).First(); // the last fired
-        float z = bullet.transform.position.z;
+        var shells = UnityEngine.Object.FindObjectsOfType<FlyBullet0>();
+        Assert.True(shells.Length >= 2);
+        var shell = shells.OrderBy(b => b.transform.position.z).First(); // the last fired
+        float z = shell.transform.position.z;
         Frames(1);
-        Assert.True(bullet.transform.position.z > z);
-        for (int i = 0; i < 30 && bullet.transform.position.z < enemy.transform.position.z; i++) Frames(1);
-        Hit(bullet, enemy);
-        Assert.InRange(enemy.maxHp - enemy.curHp, 10, 14);
+        Assert.True(shell.transform.position.z > z);
+        for (int i = 0; i < 30 && enemy.curHp == enemy.maxHp; i++) Frames(1);
+        Assert.InRange(enemy.maxHp - enemy.curHp, 12, 17); // the first: the tank's 12 (10 +2 a level), rolled x1 to x1.5
     }
 
     [Fact]
@@ -264,6 +263,129 @@ public class LevelTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         hud.continueGame();
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    // The plane's animator controller as Unity runs it (none runs here), frame by frame until `until` holds: it plays the
+    // state the code sets and runs that state's behaviour (with the controller's speeds), entering it on a change.
+    static readonly System.Collections.Generic.Dictionary<FollowC.StateEnum, StateMachineBehaviour> planeStates = new()
+    {
+        [FollowC.StateEnum.Stand] = new StandFollowC(), [FollowC.StateEnum.SpecialStand] = new SpecialStandFollowC(),
+        [FollowC.StateEnum.Follow] = new FollowFollowC(), [FollowC.StateEnum.Rotate] = new RotateFollowC { rotateSpeed = 10 },
+        [FollowC.StateEnum.MoveToAttack] = new MoveToAttackFollowC { toAttackSpeed = 10 },
+        [FollowC.StateEnum.AttackStay] = new AttackStayFollowC(), [FollowC.StateEnum.Attack] = new AttackFollowC(),
+    };
+
+    static void Fly(Func<bool> until)
+    {
+        var a = FollowC.self.myAnimator;
+        for (int i = 0; i < 90 && !until(); i++)
+        {
+            Frames(1);
+            string state = FollowC.self.curStateType.ToString();
+            var behaviour = planeStates[FollowC.self.curStateType];
+            if (!a.GetCurrentAnimatorStateInfo(0).IsName(state))
+            {
+                a.Play(state, -1, 0);
+                behaviour.OnStateEnter(a, a.GetCurrentAnimatorStateInfo(0), 0);
+            }
+            behaviour.OnStateUpdate(a, a.GetCurrentAnimatorStateInfo(0), 0);
+        }
+        Assert.True(until());
+    }
+
+    [Fact]
+    public void Plane_attacks_the_rooms_enemy_in_volleys_from_its_wings_that_fly_to_it_and_take_its_damage_then_again()
+    {
+        var enemy = FirstRoom();
+        var plane = FollowC.self;
+        var attack = plane.normalAttack.gameObject;
+        GamePanel.self.AttackBtnDown(); // the attack lesson's tap, let go at once: the lesson ends
+        GamePanel.self.AttackBtnUp();
+        Frames(15); // the room's camera settles and hands back the controls
+        Drive(true, 5); // on, till the enemy is in the plane's sight
+        Assert.Equal("", Errors(() =>
+        {
+            Fly(() => attack.activeSelf); // it closes in and attacks
+            Assert.Equal(FollowC.StateEnum.Attack, plane.curStateType);
+            Fly(() => UnityEngine.Object.FindObjectsOfType<FollowCBullet>().Length > 0);
+            // A bullet from each wing, toward the target.
+            var bullets = UnityEngine.Object.FindObjectsOfType<FollowCBullet>();
+            Assert.Equal(plane.shootpoint.Select(p => p.transform.position).OrderBy(p => p.x), bullets.Select(b => b.transform.position).OrderBy(p => p.x));
+            Assert.All(bullets, b => Assert.InRange(Vector3.Angle(b.transform.forward, plane.shootTargetPos - plane.transform.position), 0, 1));
+            Fly(() => enemy.curHp < enemy.maxHp);
+            Assert.Equal(12, enemy.maxHp - enemy.curHp); // both hit: the plane's 5 +1 a level, each
+            Fly(() => !attack.activeSelf); // its third volley fired, it hides; the Attack clip plays on
+            Assert.Equal(FollowC.StateEnum.Attack, plane.curStateType);
+            Fly(() => plane.curStateType == FollowC.StateEnum.AttackStay);
+            Assert.Equal(36, enemy.maxHp - enemy.curHp);
+            Fly(() => attack.activeSelf); // a second on, the next Attack
+            Fly(() => enemy.maxHp - enemy.curHp > 36);
+            Assert.Equal(48, enemy.maxHp - enemy.curHp);
+        }));
+    }
+
+    [Fact]
+    public void Shell_hits_fill_the_tanks_anger_then_its_special_attack_fires_bullets_that_take_HP()
+    {
+        Play(15); // a last room, whose enemy (HP 260) outlasts the hits that fill the anger
+        var enemy = Spawned();
+        var tank = Player.self;
+        var special = tank.MySpecialAttack.SpecialAttackTF.gameObject;
+        Assert.Equal("", Errors(() =>
+        {
+            GamePanel.self.AttackBtnDown();
+            for (int i = 0; i < 150 && tank.curAngry < 100; i++)
+            {
+                Frames(1);
+                if (tank.curStateType == Player.StateEnum.Attack) tank.myAnimator.Play("Attack"); // the animator follows
+            }
+            // +10 a hit: ten shells of the tank's 12 (10 +2 a level), rolled x1 to x1.5.
+            Assert.Equal(Player.StateEnum.Attack, tank.curStateType);
+            Assert.InRange(enemy.maxHp - enemy.curHp, 120, 170);
+            Frames(1);
+            Assert.Equal((Player.StateEnum.SpecialAttack, 0), (tank.curStateType, tank.curAngry));
+            tank.myAnimator.Play("SpecialAttack", -1, 0);
+            Frames(10);
+            Assert.True(special.activeSelf); // at 0.3 of its clip
+            Frames(21);
+            Assert.False(special.activeSelf); // past the clip's end
+            Assert.NotEqual(Player.StateEnum.SpecialAttack, tank.curStateType);
+        }));
+        var shots = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Bullet0>(), b => b.selfType == Bullet.SelfType.Player);
+        Assert.Equal(3, shots.Length);
+        int hp = enemy.curHp;
+        Hit(shots[0], enemy);
+        Assert.InRange(hp - enemy.curHp, 10, 14);
+    }
+
+    [Fact]
+    public void Trial_transforming_tank_turns_robot_whose_skill_fires_from_the_robots_slot()
+    {
+        Play(1);
+        Assert.Equal("", Errors(() =>
+        {
+            PanelTryUseRole.self.BtnTry();
+            Hit(Find<CreatNewPlayer>(), GameObject.Find("Ground").transform); // it lands
+            Frames(2);
+            var car = Player.self;
+            for (int i = 0; i < 40 && car.curStateType != Player.StateEnum.Transform; i++) Frames(1); // 0.8 s on, by itself
+            car.myAnimator.Play("Transform", -1, 0);
+            Frames(31); // its clip played through
+            var robot = Player.self;
+            Assert.True(robot.BeTransformRobot && robot.gameObject.activeSelf && !car.gameObject.activeSelf);
+            GamePanel.self.SetReleaseSkills(0);
+            Assert.Equal(Player.StateEnum.SkillPre, robot.curStateType);
+            Clip(robot, "SkillPre", new Ani_Robot6_SkillPre()); // its end starts the skill
+            Frames(20);
+            Assert.Equal((false, true), (robot.MySkill[0].SkillTF.gameObject.activeSelf, robot.MySkill[1].SkillTF.gameObject.activeSelf));
+            Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Bullet0>().Count(b => b.selfType == Bullet.SelfType.Player));
+            robot.myAnimator.Play("Skill");
+            Frames(1);
+            Assert.Equal(Player.StateEnum.SkillEnd, robot.curStateType);
+            robot.myAnimator.Play("SkillEnd");
+            Frames(31);
+            Assert.Equal(Player.StateEnum.Move, robot.curStateType);
+        }));
     }
 
     // Enters the scene's room; returns what its first wave spawned.
