@@ -14,7 +14,8 @@ public static partial class Scenes
     static Bullet0 tankBullet;
     static FlyBullet0 tankShell;
     static FollowC[] planes;
-    static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer;
+    static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer, skyEnemy;
+    static Transform skyPath;
 
     /// <summary>
     /// The level prefabs: the bullets (the tank's 10 attack, the plane's 5; 30 a second for a second, hitting until spent),
@@ -44,6 +45,17 @@ public static partial class Scenes
         missile.movedownspeed = 5;
         missile.skilldowndis = 1;
         missile.a = 0.3f;
+        // Fly mode: the plane's shot flies 30 a second along +z for 1.5 s with the plane's damage; its skill plane's
+        // bullets 30 a second, 10 each; their hit effect.
+        var flyHit = Asset("FlyHit");
+        var flyShot = Asset("FlyShootBullet", typeof(BoxCollider), typeof(FlyShootBullet), typeof(DealyHide));
+        flyShot.GetComponent<FlyShootBullet>().isSelfDamege = true;
+        flyShot.GetComponent<FlyShootBullet>().movePath.moveSpeed = 30;
+        flyShot.GetComponent<DealyHide>().delayHideTm = 1.5f;
+        var skillShot = Asset("FlySkillBullet", typeof(BoxCollider), typeof(FlySkillBullet)).GetComponent<FlySkillBullet>();
+        skillShot.moveSpeed = 30;
+        skillShot.attackDamage = 10;
+        skillShot.deathTF = flyHit;
         tanks = Rows(Data.MaxPlayer, i =>
         {
             if (i != (int)PlayerEnum.Tank5) return Tank("Tank" + i, assets, i).gameObject;
@@ -96,6 +108,28 @@ public static partial class Scenes
             plane.normalAttack.shootNum = 3;
             plane.normalAttack.shootCD = 0.2f;
             plane.normalAttack.gameObject.SetActive(false);
+            // In the sky it follows the pointer at 20 a second (+10 each second) and shoots from itself each 0.1 s; its fly
+            // skill brings a skill plane in at the view's left edge, which flies on for 1 s at 10, fires for 2 s (a bullet
+            // each 0.2 s), then 0.5 s later homes on a sky enemy at 20 and hits it for 20 (+5 a level).
+            plane.flyMoveSpeed = 20;
+            plane.flyMoveASpeed = 10;
+            var shoot = plane.flyShoot.AddComponent<FlyShoot>();
+            shoot.Bullets = new[] { new FlyShoot.BulletType { BulletObj = flyShot, creatMutiple = 1 } };
+            shoot.FirePoint = new[] { shoot.transform };
+            shoot.CurFireCD = 0.1f;
+            plane.flySkill.addFlySkills = new[] { new FollowCFlySkill.AddFlySkill { CreatPositionOfViewY = 0.5f, TrackDelayTime = 0.5f } };
+            var skillPlane = plane.flySkill.flySkillObj;
+            skillPlane.gameObject.SetActive(false);  // the pool shows its copies
+            skillPlane.gameObject.AddComponent<BoxCollider>();
+            skillPlane.bulletObj = skillShot.gameObject;
+            skillPlane.moveSpeed = 10;
+            skillPlane.moveTime = 1;
+            skillPlane.ShootBulletAllTime = 2;
+            skillPlane.shootBulletDelayTime = 0.2f;
+            skillPlane.moveTrackSpeed = 20;
+            skillPlane.attack = 20;
+            skillPlane.addAttack = 5;
+            skillPlane.DeadEffect = flyHit;
             return plane;
         });
         var e = Body<Enemy>("Enemy");
@@ -137,6 +171,16 @@ public static partial class Scenes
         b0.attackConfigs = new[] { new AttackConfig() };
         bossFly = fly.gameObject;
         boss0 = b0.gameObject;
+        // The fly waves' sky enemy (HP 20, +2 a chapter level), which the fly shots know by its tag; it flies its path,
+        // straight 40 to the left at 5 a second.
+        var sky = Asset("SkyEnemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(SpecialEnemy), typeof(MovePathControl)).GetComponent<SpecialEnemy>();
+        Make("Model", sky.transform, true, typeof(Animator));
+        sky.tag = "FlyEnemy";
+        sky.objEnum = ObjectEnum.OBJ_Enemy;
+        sky.baseHp = 20;
+        sky.baseHpAdd = 2;
+        skyEnemy = sky.gameObject;
+        skyPath = Path("SkyPath", false, new Vector3(0, 0, -40)).transform;
         biontHp = Asset("BiontHp", typeof(BiontHp));
         biontHp.GetComponent<BiontHp>().HpSprite = Blanks<Sprite>(3);
         hurtNum = Asset("HurtNum", typeof(UINumber));
@@ -231,6 +275,18 @@ public static partial class Scenes
         return biont;
     }
 
+    // A path prefab from its start (where the mover is) straight to `end`, at 5 a second; a loop comes back to its start.
+    static PathController Path(string name, bool loop, Vector3 end)
+    {
+        var path = Asset(name, typeof(PathInterpolator), typeof(PathController)).GetComponent<PathController>();
+        path.pathEnum = PathEnum.直线;
+        path.AutoClose = loop;
+        path.WrapMode = loop ? eWrapMode.LOOP : eWrapMode.ONCE;
+        Make("Start", path.SplineRoot.transform, true);
+        Make("End", path.SplineRoot.transform, true, typeof(PathPointItem)).transform.localPosition = end;
+        return path;
+    }
+
     // Saved inactive, as the bosses are enabled only when spawned (Boss0_0 counts itself then).
     static T Boss<T>() where T : Biont
     {
@@ -294,6 +350,7 @@ public static partial class Scenes
         hud.bossHp.nameImg = Blanks<Sprite>(8);
         hud.bossHp.hpImgs = Blanks<Sprite>(6);
         hud.stopPanel.gameObject.SetActive(false);
+        Wire(hud.flyShootPanel.AddComponent<FlyRunPanel>());  // the fly mode's start and boss tips
         // The goal banner: a boss picture each, two lines of words a goal (two a boss for the boss goal).
         hud.taskShow.resuceBossImg = Blanks<Sprite>(6);
         hud.taskShow.taskTip.waveType = Rows<Texture>(2, i => new Texture2D(1, 1));  // a wave, the last wave
@@ -389,11 +446,36 @@ public static partial class Scenes
         }
         if (goal == ChapterTargetType.FlyDistance)
         {
-            var model = Make("FlyShootModel", null, false, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
-            Wire(model.flyEnemyWave.AddComponent<FlyEnemyWave>());
-            model.gameObject.SetActive(true);
+            // Passing 10 sends the plane up; its wave is eight sky enemies 3 s apart, and the flight counts its distance.
+            Make("StartFly", null, true, typeof(BoxCollider), typeof(StartFly)).transform.position = new Vector3(0, 0, 10);
+            var waves = FlyMode(Rows(8, i => Sky(skyEnemy, 0.9f, 3, skyPath)));
+            waves.gameObject.AddComponent<ReachEndFlyMode>();
         }
     }
+
+    // The fly mode, 100 up: its camera 20 off looking along -x, the plane taken up to 10 left of the view's centre; its
+    // one wave comes a second after the flight starts.
+    static FlyEnemyWave FlyMode(EnemyInitial[] enemies)
+    {
+        var model = Make("FlyShootModel", null, false, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
+        model.transform.position = new Vector3(0, 100, 0);
+        model.thisCamera.tag = "MainCamera";
+        model.thisCamera.transform.localPosition = new Vector3(20, 0, 0);
+        model.thisCamera.transform.rotation = Quaternion.Euler(0, -90, 0);
+        model.targetPos.localPosition = new Vector3(0, 0, -10);
+        var waves = model.flyEnemyWave.AddComponent<FlyEnemyWave>();
+        var wave = Make("Wave", waves.transform, false, typeof(FlyEnemyWaveCreat)).GetComponent<FlyEnemyWaveCreat>();
+        wave.waitTime = 1;
+        wave.enemyCreats = enemies;
+        waves.enemyCreatWaves = new[] { wave };
+        model.gameObject.SetActive(true);
+        return waves;
+    }
+
+    // A fly wave's entry: the prefab comes in at x of the view's width (at half its height) on its path; the next `next` s later.
+    static EnemyInitial Sky(GameObject obj, float x, float next, Transform path) => new EnemyInitial { enemyObj = obj,
+        CreatPositionOfViewX = x, CreatPositionOfViewY = 0.5f, NextTime = next,
+        movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path } } };
 
     // A fighting room: two open doors, one wave of the given prefab (none for a boss room).
     static EnemyCreat Room(Transform parent, bool last, GameObject spawn)

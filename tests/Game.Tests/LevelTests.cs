@@ -41,25 +41,31 @@ public class LevelTests : GameTest
 
     static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    // Tap start, then the tank's, the plane's and the chapter map's start: the next chapter's goal panel.
-    static void Goal()
+    // Tap start, then the tank's, the plane's (turned to the given one, owned) and the chapter map's start: the next
+    // chapter's goal panel, the one after the `passed` first.
+    static void Goal(int passed = 0, int plane = 0)
     {
         Boot();
+        GameDataSave.AddPassChapterI(passed + 1, true);
+        if (plane > 0) GameDataSave.BuyRole(RoleType.T_Plane, plane);
         PanelMainMenu.self.BtnStart();
         PanelSelectTank.self.BtnStart(true);
+        for (int i = 0; i < plane; i++) PanelSelectPlane.self.BtnRight();
         PanelSelectPlane.self.BtnStart(true);
         PanelSelectChapter.self.BtnStart();
         Assert.True(PanelLevelGoal.bePanelActive());
     }
 
-    // The first chapter, started by taps from the main menu and entered.
-    static void FirstChapter()
+    // The chapter after the `passed` first, started by taps from the main menu (which close the garage) and entered.
+    static void Chapter(int passed, int plane = 0)
     {
-        Goal();
+        Goal(passed, plane);
         PanelLevelGoal.self.BtnStart(true, true);
         Frames(70);
         Enter();
     }
+
+    static void FirstChapter() => Chapter(0);
 
     static float Z => Player.self.transform.position.z;
 
@@ -662,17 +668,51 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Fly_mode_takes_the_plane_up_and_clearing_the_fly_waves_wins()
+    public void Fly_chapter_takes_the_plane_up_at_its_trigger_where_the_pointer_steers_it_its_shots_and_skill_fire_and_the_distance_wins()
     {
-        Play(11);
-        ChapterMgr.self.ShowFlyShootModel();
-        Assert.True(Data.self.beFlyModel);
-        Assert.Equal(FollowC.StateEnum.FlyShoot_Fly, FollowC.self.curStateType);
-        Frames(2);
-        Assert.False(Data.self.isGameWin);
-        FlyShootModel.self.SetFlyModel(FlyModelState.Fly_Run); // its waves: none left
-        Frames(2);
-        Assert.True(Data.self.isGameWin);
+        Chapter(5, 1); // the second plane: the first has no fly skill
+        var plane = FollowC.self;
+        Assert.Equal("", Errors(() =>
+        {
+            Drive(true, 20);
+            Hit(Find<StartFly>(), Player.self); // reached at 10
+            Engine.Step(2f); // the plane's line, then the fly mode
+            Frames(1);
+            Assert.Equal(FollowC.StateEnum.ToSky, plane.curStateType);
+            Clip(plane, "ToSky", new ToSkyFollowC());
+            Clip(plane, "FlyShoot_Fly", new FlyShoot_FlyFollowC());
+            Clip(plane, "FlyShoot_Ready", new FlyShoot_ReadyFollowC());
+            Assert.Equal((FlyModelState.Fly_Run, FollowC.StateEnum.FlyShoot_Attack), (FlyShootModel.self.curFlyModelState, plane.curStateType));
+            Frames(45); // its wave comes in from the right
+            var enemy = Assert.IsType<SpecialEnemy>(Assert.Single(Data.self.curSkyEnemyBionts));
+            float z = enemy.transform.position.z;
+            Frames(1);
+            Assert.True(enemy.transform.position.z < z);
+            // A finger held and moved right takes the plane right.
+            var at = new Vector2(480, 270);
+            z = plane.transform.position.z;
+            Input.PressPointer(at);
+            Frames(3);
+            Input.MovePointer(at + new Vector2(96, 0));
+            Frames(15);
+            Input.ReleasePointer();
+            Assert.InRange(plane.transform.position.z - z, 3, 5);
+            // Its shot reaches the enemy.
+            var shot = UnityEngine.Object.FindObjectsOfType<FlyShootBullet>().OrderBy(b => b.transform.position.z).First();
+            for (int i = 0; i < 30 && shot.transform.position.z < enemy.transform.position.z; i++) Frames(1);
+            Hit(shot, enemy);
+            Assert.Equal(11, enemy.maxHp - enemy.curHp); // the plane's damage: 10, +1 at level 1
+            // The fly skill's plane comes in and fires.
+            Assert.True(GamePanel.self.playerSkillBtn[2].gameObject.activeSelf);
+            GamePanel.self.SetFlySkill();
+            Frames(1);
+            Assert.True(Find<FlySkillObj>());
+            Frames(40);
+            Assert.True(Find<FlySkillBullet>());
+            // The distance (5 a second) wins at 100, not before.
+            for (int i = 0; i < 100 && !Data.self.isGameWin; i++) Engine.Step(0.5f);
+            Assert.InRange(FlyShootModel.self.showDis, 100, 103);
+        }));
     }
 
     [Fact]
