@@ -73,8 +73,9 @@ public class BossFly : ObjectBase
     {
         BeFlyInSky = inSky;
         myRigidbody.useGravity = !inSky;
-        // Counted as a boss being fought until it is disabled (killed or escaped).
-        if (!beAddBossNum)
+        // Counted as a boss being fought until it is disabled, except by its escape: a fly wave brings it back still
+        // counted. On the ground it is a new fight.
+        if (!beAddBossNum || !inSky)
         {
             beAddBossNum = true;
             Data.self.curAttackBossNum++;
@@ -110,7 +111,7 @@ public class BossFly : ObjectBase
     protected override void OnDispose()
     {
         BeFlyInSky = false;
-        if (beAddBossNum)
+        if (beAddBossNum && curStateType != StateEnum.Escape)
         {
             beAddBossNum = false;
             Data.self.curAttackBossNum--;

@@ -15,7 +15,7 @@ public static partial class Scenes
     static FlyBullet0 tankShell;
     static FollowC[] planes;
     static GameObject enemy, cage, bossFly, boss0, biontHp, hurtNum, critNum, cloud, dialogue, newPlayer, skyEnemy;
-    static Transform skyPath;
+    static Transform skyPath, bossPath;
 
     /// <summary>
     /// The level prefabs: the bullets (the tank's 10 attack, the plane's 5; 30 a second for a second, hitting until spent),
@@ -108,6 +108,7 @@ public static partial class Scenes
             plane.normalAttack.shootNum = 3;
             plane.normalAttack.shootCD = 0.2f;
             plane.normalAttack.gameObject.SetActive(false);
+            plane.gameObject.layer = LayerMask.NameToLayer("Player");  // enemy bullets hit it
             // In the sky it follows the pointer at 20 a second (+10 each second) and shoots from itself each 0.1 s; its fly
             // skill brings a skill plane in at the view's left edge, which flies on for 1 s at 10, fires for 2 s (a bullet
             // each 0.2 s), then 0.5 s later homes on a sky enemy at 20 and hits it for 20 (+5 a level).
@@ -153,6 +154,29 @@ public static partial class Scenes
         var fly = Boss<BossFly>();
         fly.objEnum = ObjectEnum.OBJ_Boss;
         fly.baseHp = 100;
+        // Below half its HP (its default) BossFly takes off, its gas played once. In the sky the fly shots know it by its
+        // tag; it flies its path, 6 to the left and back over and over, and at the far end stops for its two attacks in
+        // turn, each throwing three pieces of garbage (enemy bullets of 10) back at the plane.
+        fly.tag = "Enemy";
+        fly.GasAniLoops = 1;
+        fly.SkyGasAniObj = Asset("SkyGas");
+        Wire(fly.gameObject.AddComponent<MovePathControl>());
+        var garbage = Shot(Bullet.SelfType.Enemy, 10);
+        garbage.name = "Garbage";  // the pool knows a prefab by its name
+        fly.attacks = Rows(2, i =>
+        {
+            var attack = Make("Attack" + i, fly.transform, false, typeof(NormalSkill)).GetComponent<NormalSkill>();
+            var step = Make("Throw", attack.transform, false).transform;
+            step.localRotation = Quaternion.Euler(0, 180, 0);
+            Spawner(step.gameObject, garbage).isHideByOther = true;
+            attack.SkillSteps = new[] { new Skill.SkillStep { StartWithAnim = 0.2f, HideWithAnim = 0.9f, isAutoHide = true, skillStepTF = step } };
+            return attack;
+        });
+        var path = Path("BossFlyPath", true, new Vector3(0, 0, -6));
+        var stop = path.GetComponentInChildren<PathPointItem>(true);
+        stop.BeChangeAni = true;
+        stop.changeAnimaType.bossState = ObjectBase.StateEnum.Attack;
+        bossPath = path.transform;
         var b0 = Boss<Boss0_0>();
         b0.isBoss = true;
         b0.baseBlood = 100;
@@ -435,6 +459,8 @@ public static partial class Scenes
         room.transform.position = new Vector3(0, 0, 20);
         if (goal == ChapterTargetType.Resuce_Boss)
             room.EnemyWaves[0].BossEnemys = new[] { new EnemyCreat.BossClass { Obj = row.bossEnum == ChapterBossEnum.Boss_垃圾大王 ? bossFly : boss0, enemyCreatPosition = room.transform } };
+        // BossFly, taken off, comes back as the fly mode's wave.
+        if (goal == ChapterTargetType.Resuce_Boss && row.bossEnum == ChapterBossEnum.Boss_垃圾大王) FlyMode(new[] { Sky(bossFly, 0.8f, 0, bossPath) });
         if (goal == ChapterTargetType.Reach_End) Make("WinPoint", null, true, typeof(BoxCollider), typeof(WinPoint)).transform.position = new Vector3(0, 0, 60);
         // The first chapter's tutorial: passing 12 ends the moving lesson and opens the attacking one a second later.
         if (row.chapterLv == 1)

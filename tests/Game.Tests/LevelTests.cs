@@ -457,7 +457,7 @@ public class LevelTests : GameTest
     // Chapter i's boss room (a boss chapter's last): entered, the boss after its 2.5 s warning.
     static T Boss<T>(int chapter) where T : Biont
     {
-        Play(chapter);
+        Chapter(chapter);
         var room = Find<EnemyCreat>();
         Hit(room, Player.self);
         Frames(2);
@@ -499,27 +499,73 @@ public class LevelTests : GameTest
     static void Hurt(Biont b, int damage) => b.SetReceiveAttack(damage, Vector3.zero, false);
 
     [Fact]
-    public void Ground_BossFly_is_invincible_until_its_taunt_ends_and_its_death_ends_the_boss_fight_and_wins()
+    public void BossFly_taunts_invincible_takes_off_below_half_its_HP_and_in_the_fly_mode_flies_its_path_hits_the_plane_and_falls_to_its_shots_which_wins()
     {
         var boss = Boss<BossFly>(10);
-        Assert.Equal(1f, Data.self.curAttackBossNum);
-        Assert.Equal(ObjectBase.StateEnum.Transform, boss.curStateType);
-        Hurt(boss, 30);
-        Assert.Equal(100, boss.curHp);
-        Clip(boss, "Transform", new TransformBossFly());
-        Assert.Equal(ObjectBase.StateEnum.Provocation, boss.curStateType);
-        Clip(boss, "Provocation", new ProvocationBossFly());
-        Assert.Equal(ObjectBase.StateEnum.Idle, boss.curStateType);
-        Assert.False(Data.self.beBtnDisable);
-        Hurt(boss, 30);
-        Assert.Equal(70, boss.curHp);
-        Hurt(boss, 9999);
-        Assert.Equal(ObjectBase.StateEnum.Dead, boss.curStateType);
-        boss.myAnimator.Play("Dead", -1, 1); // its death clip played through
-        Frames(3);
-        Assert.False(boss.gameObject.activeSelf);
-        Assert.Equal(0f, Data.self.curAttackBossNum);
-        Assert.True(Data.self.isGameWin);
+        var plane = FollowC.self;
+        Assert.Equal("", Errors(() =>
+        {
+            Assert.Equal(1f, Data.self.curAttackBossNum);
+            Assert.Equal(ObjectBase.StateEnum.Transform, boss.curStateType);
+            Hurt(boss, 30);
+            Assert.Equal(100, boss.curHp);
+            Clip(boss, "Transform", new TransformBossFly());
+            Assert.Equal(ObjectBase.StateEnum.Provocation, boss.curStateType);
+            Clip(boss, "Provocation", new ProvocationBossFly());
+            Assert.Equal(ObjectBase.StateEnum.Idle, boss.curStateType);
+            Assert.False(Data.self.beBtnDisable);
+            Hurt(boss, 30);
+            Assert.Equal((70, ObjectBase.StateEnum.Idle), (boss.curHp, boss.curStateType));
+            Hurt(boss, 30); // below half: it taunts again, then sprays gas and takes off
+            var taunt = new ProvocationBossFly();
+            Clip(boss, "Provocation", taunt);
+            taunt.OnStateUpdate(boss.myAnimator, boss.myAnimator.GetCurrentAnimatorStateInfo(0), 0);
+            Assert.Equal(ObjectBase.StateEnum.LandGas, boss.curStateType);
+            boss.myAnimator.Play("LandGas", -1, 1); // its clips played through
+            Frames(1);
+            boss.myAnimator.Play("LandSky", -1, 1);
+            Frames(1);
+            Assert.Equal((ObjectBase.StateEnum.SkyIdle, FollowC.StateEnum.FlyShoot_Fly), (boss.curStateType, plane.curStateType));
+            Clip(plane, "FlyShoot_Fly", new FlyShoot_FlyFollowC());
+            Frames(31); // the cloud's clip that carries it up
+            Clip(boss, "SkyIdle", new SkyIdleBossFly());
+            var gas = new SkyGasBossFly();
+            foreach (var clip in new[] { "SkyGas_01", "SkyGas_02", "SkyGas_03" }) Clip(boss, clip, gas);
+            boss.myAnimator.Play("Escape", -1, 1);
+            Frames(3);
+            Assert.Equal((false, false), (boss.gameObject.activeSelf, Data.self.isGameWin)); // escaped, not beaten
+            Assert.True(PanelTeach.bePanelActive());
+            PanelTeach.self.SetDrag(null); // the fly lesson's drag
+            Clip(plane, "FlyShoot_Ready", new FlyShoot_ReadyFollowC());
+            Assert.Equal(FlyModelState.Fly_Run, FlyShootModel.self.curFlyModelState);
+            // Back in the sky, it flies its path to its attack.
+            Frames(40);
+            Assert.True(boss.gameObject.activeSelf && boss.BeFlyInSky);
+            float z = boss.transform.position.z;
+            for (int i = 0; i < 60 && boss.curStateType != ObjectBase.StateEnum.Attack; i++) Frames(1);
+            Assert.True(boss.transform.position.z < z);
+            new AttackBossFly().OnStateEnter(boss.myAnimator, boss.myAnimator.GetCurrentAnimatorStateInfo(0), 0);
+            Bullet0 garbage = null;
+            for (int i = 0; i < 30 && garbage == null; i++, Frames(1))
+                garbage = Array.Find(UnityEngine.Object.FindObjectsOfType<Bullet0>(), b => b.selfType == Bullet.SelfType.Enemy);
+            for (int i = 0; i < 30 && garbage.transform.position.z > plane.transform.position.z; i++) Frames(1);
+            int hp = plane.curHp;
+            Hit(garbage, plane);
+            Assert.Equal(10, hp - plane.curHp);
+            // The plane's shots bring it down.
+            for (int i = 0; i < 150 && !boss.isDead; i++)
+            {
+                Frames(1);
+                foreach (var shot in UnityEngine.Object.FindObjectsOfType<FlyShootBullet>())
+                    if (!boss.isDead && shot.transform.position.z >= boss.transform.position.z) Hit(shot, boss);
+            }
+            Assert.Equal(ObjectBase.StateEnum.Dead, boss.curStateType);
+            boss.myAnimator.Play("Dead", -1, 1);
+            Frames(3);
+            Assert.False(boss.gameObject.activeSelf);
+            Assert.Equal(0f, Data.self.curAttackBossNum);
+            Assert.True(Data.self.isGameWin);
+        }));
     }
 
     [Fact]
