@@ -73,9 +73,8 @@ public class BossFly : ObjectBase
     {
         BeFlyInSky = inSky;
         myRigidbody.useGravity = !inSky;
-        // Counted as a boss being fought until it is disabled, except by its escape: a fly wave brings it back still
-        // counted. On the ground it is a new fight.
-        if (!beAddBossNum || !inSky)
+        // Counted as a boss being fought until it is disabled (killed or escaped).
+        if (!beAddBossNum)
         {
             beAddBossNum = true;
             Data.self.curAttackBossNum++;
@@ -111,7 +110,7 @@ public class BossFly : ObjectBase
     protected override void OnDispose()
     {
         BeFlyInSky = false;
-        if (beAddBossNum && curStateType != StateEnum.Escape)
+        if (beAddBossNum)
         {
             beAddBossNum = false;
             Data.self.curAttackBossNum--;

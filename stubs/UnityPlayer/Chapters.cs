@@ -197,8 +197,8 @@ public static partial class Scenes
         boss0 = b0.gameObject;
         // The fly waves' sky enemy (HP 20, +2 a chapter level), which the fly shots know by its tag; it flies its path,
         // straight 40 to the left at 5 a second.
-        var sky = Asset("SkyEnemy", typeof(Rigidbody), typeof(CapsuleCollider), typeof(SpecialEnemy), typeof(MovePathControl)).GetComponent<SpecialEnemy>();
-        Make("Model", sky.transform, true, typeof(Animator));
+        var sky = Body<SpecialEnemy>("SkyEnemy");
+        Wire(sky.gameObject.AddComponent<MovePathControl>());
         sky.tag = "FlyEnemy";
         sky.objEnum = ObjectEnum.OBJ_Enemy;
         sky.baseHp = 20;
@@ -454,13 +454,14 @@ public static partial class Scenes
         }
         var row = Array.Find(ChapterMgr.self.chaptersCtrl, c => c.chapterName == name);
         var goal = row.chapterType;
-        var room = Room(null, goal == ChapterTargetType.Resuce_Animal_Mode || goal == ChapterTargetType.Resuce_Boss,
-            goal == ChapterTargetType.SmashCage ? cage : goal == ChapterTargetType.Resuce_Boss ? null : enemy);
+        // BossFly's room is not the last: the boss escapes from it to the sky, where the fly mode's wave ends the chapter.
+        bool boss = goal == ChapterTargetType.Resuce_Boss, skyBoss = boss && row.bossEnum == ChapterBossEnum.Boss_垃圾大王;
+        var room = Room(null, goal == ChapterTargetType.Resuce_Animal_Mode || boss && !skyBoss,
+            goal == ChapterTargetType.SmashCage ? cage : boss ? null : enemy);
         room.transform.position = new Vector3(0, 0, 20);
-        if (goal == ChapterTargetType.Resuce_Boss)
-            room.EnemyWaves[0].BossEnemys = new[] { new EnemyCreat.BossClass { Obj = row.bossEnum == ChapterBossEnum.Boss_垃圾大王 ? bossFly : boss0, enemyCreatPosition = room.transform } };
+        if (boss) room.EnemyWaves[0].BossEnemys = new[] { new EnemyCreat.BossClass { Obj = skyBoss ? bossFly : boss0, enemyCreatPosition = room.transform } };
         // BossFly, taken off, comes back as the fly mode's wave.
-        if (goal == ChapterTargetType.Resuce_Boss && row.bossEnum == ChapterBossEnum.Boss_垃圾大王) FlyMode(new[] { Sky(bossFly, 0.8f, 0, bossPath) });
+        if (skyBoss) FlyMode(new[] { Sky(bossFly, 0.8f, 0, bossPath) });
         if (goal == ChapterTargetType.Reach_End) Make("WinPoint", null, true, typeof(BoxCollider), typeof(WinPoint)).transform.position = new Vector3(0, 0, 60);
         // The first chapter's tutorial: passing 12 ends the moving lesson and opens the attacking one a second later.
         if (row.chapterLv == 1)
