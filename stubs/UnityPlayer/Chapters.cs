@@ -21,10 +21,12 @@ public static partial class Scenes
     /// The level prefabs: the bullets (the tank's 10 attack, the plane's 5; 30 a second for a second, hitting until spent),
     /// five tanks (running 8, walking 4 while attacking; the attack fires a shell each 0.2 s, the first of two skill slots
     /// (both of the fifth, which transforms) and the special attack three bullets 0.2 s apart), five planes (the attack
-    /// fires volleys at the plane's target, the skill effect three bullets, the missile homes on the target), an
-    /// enemy (HP 100 +10 a chapter level), the cage with its squirrel (partner 2001), the two bosses (HP 100; the animator
-    /// on the "Model" child), the HP bar, the damage numbers, the fly-mode cloud, the start dialogue (one line of 1 s a
-    /// goal), the trial tank's effect; the weather and the "TestFor/" managers.
+    /// fires volleys at the plane's target, the skill effect three bullets, the missile homes on the target; in the sky
+    /// they follow the pointer, shoot and bring in a skill plane), an enemy (HP 100 +10 a chapter level; it walks up and
+    /// hits), the cage with its squirrel (partner 2001), the two bosses (HP 100; Boss0_0's attack, BossFly's take-off,
+    /// path and sky attacks), the sky enemy and the paths it and BossFly fly (the fighters' animators on their "Model"
+    /// child), the HP bar, the damage numbers, the fly-mode cloud, the start dialogue (one line of 1 s a goal), the trial
+    /// tank's effect; the weather and the "TestFor/" managers.
     /// </summary>
     static void LevelPrefabs()
     {
@@ -423,8 +425,8 @@ public static partial class Scenes
     /// <summary>
     /// A level scene's own objects, made when it loads: the camera (looking along -x at the z-scrolling level) with the
     /// level's gates at 0 and 70, the start point 5 on, a room with its wave at 20 (its doors at 20 and 25), and the goal's
-    /// objects: the win point at 60, the cage or the boss in the room (then the last), the fly mode; the first chapter's
-    /// lesson trigger. "EndLessMode": three stations 100 apart, each a last room of one enemy.
+    /// objects: the win point at 60, the cage or the boss in the room (then the last, but for BossFly, which ends in the
+    /// sky), the take-off trigger at 10 and the fly mode; the first chapter's lesson trigger. "EndLessMode": three stations 100 apart, each a last room of one enemy.
     /// </summary>
     static void BuildLevelScene(string name)
     {
