@@ -2,6 +2,7 @@
 // The chapters, prefabs and scenes are the start program's: chapter i's goal is Reach_End, Limit_Time, SmashCage, kill-all,
 // boss, fly by i % 6; the tests pick chapters past the tutorials' (0, 1) unless they play the first.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -272,8 +273,9 @@ public class LevelTests : GameTest
     }
 
     // The plane's animator controller as Unity runs it (none runs here), frame by frame until `until` holds: it plays the
-    // state the code sets and runs that state's behaviour (with the controller's speeds), entering it on a change.
-    static readonly System.Collections.Generic.Dictionary<FollowC.StateEnum, StateMachineBehaviour> planeStates = new()
+    // state the code sets and runs that state's behaviour (with the controller's speeds), entering it on a change; each
+    // test's plane has its own behaviours, as each animator has.
+    readonly Dictionary<FollowC.StateEnum, StateMachineBehaviour> planeStates = new()
     {
         [FollowC.StateEnum.Stand] = new StandFollowC(), [FollowC.StateEnum.SpecialStand] = new SpecialStandFollowC(),
         [FollowC.StateEnum.Follow] = new FollowFollowC(), [FollowC.StateEnum.Rotate] = new RotateFollowC { rotateSpeed = 10 },
@@ -281,7 +283,7 @@ public class LevelTests : GameTest
         [FollowC.StateEnum.AttackStay] = new AttackStayFollowC(), [FollowC.StateEnum.Attack] = new AttackFollowC(),
     };
 
-    static void Fly(Func<bool> until)
+    void Fly(Func<bool> until)
     {
         var a = FollowC.self.myAnimator;
         for (int i = 0; i < 90 && !until(); i++)
