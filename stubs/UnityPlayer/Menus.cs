@@ -211,4 +211,71 @@ public static partial class Scenes
         cam.transform.localPosition = new Vector3(0, 0, -6);
         port.SetActive(true);
     }
+
+    /// <summary>A button on a panel's own object.</summary>
+    static Button Btn(Component on) => on.gameObject.AddComponent<Button>();
+
+    /// <summary>A button router on its panel, given the buttons that are the panel's own objects (the others are plain buttons of their own).</summary>
+    static void Router<T>(Component panel, Action<T> buttons) where T : Component
+    {
+        var router = panel.gameObject.AddComponent<T>();
+        buttons(router);
+        Wire(router);
+    }
+
+    /// <summary>
+    /// The button routers on their panels, their buttons the panel's own objects where the panel names them too; the top bar
+    /// on the main menu and on tank selection; the pause panel's back-to-menu tip, hidden. The buttons the inspector points
+    /// at a panel's method (the main menu's start, the pause button, the pause panel's back) call it when clicked.
+    /// </summary>
+    static void Routers(Transform canvas)
+    {
+        var menu = canvas.Find("PanelMainMenu").GetComponent<PanelMainMenu>();
+        Make("BtnStart", menu.transform, true, typeof(Button)).GetComponent<Button>().onClick.AddListener(menu.BtnStart);
+        var tank = canvas.Find(PanelSelectTank.panelName).GetComponent<PanelSelectTank>();
+        foreach (var screen in new Component[] { menu, tank }) Make("TopCompent", screen.transform, true, typeof(TopCompent));
+        var t = tank.tanksBtnContrl;
+        Router<BtnControlSelectTank>(tank, r => (r.btnStart, r.btnUnLock, r.btnRepair, r.btnUpgrade, r.btnMaxLevel) =
+            (Btn(tank.btnStartTF), Btn(t.btnUnLock), Btn(t.btnRepair), Btn(t.btnUpdate), Btn(t.btnMaxLevel)));
+        var plane = canvas.Find(PanelSelectPlane.panelName).GetComponent<PanelSelectPlane>();
+        var p = plane.planeBtnContrl;
+        Router<BtnControlSelectPlane>(plane, r => (r.btnStart, r.btnUnLock, r.btnRepair, r.btnUpgrade, r.btnMaxLevel) =
+            (Btn(plane.btnStartTF), Btn(p.btnUnLock), Btn(p.btnRepair), Btn(p.btnUpdate), Btn(p.btnMaxLevel)));
+        var tankUp = canvas.Find(PanelTankUpdate.panelName).GetComponent<PanelTankUpdate>();
+        t = tankUp.tanksBtnCntrl;
+        Router<BtnControlTankUpdate>(tankUp, r => (r.btnBack, r.btnUnLock, r.btnUpLv, r.btnMaxLevel) =
+            (Btn(tankUp.btnBackTF), Btn(t.btnUnLock), Btn(t.btnUpdate), Btn(t.btnMaxLevel)));
+        var planeUp = canvas.Find(PanelPlaneUpdate.panelName).GetComponent<PanelPlaneUpdate>();
+        p = planeUp.planeBtnContrl;
+        Router<BtnControlPlaneUpdate>(planeUp, r => (r.btnBack, r.btnUnLock, r.btnUpLv, r.btnMaxLevel) =
+            (Btn(planeUp.btnBackTF), Btn(p.btnUnLock), Btn(p.btnUpdate), Btn(p.btnMaxLevel)));
+        var map = canvas.Find(PanelSelectChapter.panelName).GetComponent<PanelSelectChapter>();
+        Router<BtnControlSelectChapter>(map, r => (r.btnStart, r.btnLeft, r.btnRight, r.btnEndless) =
+            (Btn(map.btnStartTF), map.chapterMap.btnLeft, map.chapterMap.btnRight, Btn(map.btnEndLess)));
+        var goal = canvas.Find(PanelLevelGoal.panelName).GetComponent<PanelLevelGoal>();
+        var push = goal.goalPush.pushRoleShow.pushBtnContrl;
+        Router<BtnControlLevelGoal>(goal, r => (r.btnStart, r.btnBack, r.btnUnLock, r.btnUpLv, r.btnRepair) =
+            (Btn(goal.btnStartTF), Btn(goal.btnExitTF), Btn(push.unLockBtn), Btn(push.upLVBtn), Btn(push.repairBtn)));
+        var endlessGoal = canvas.Find(PanelLevelGoalEndLess.panelName).GetComponent<PanelLevelGoalEndLess>();
+        push = endlessGoal.goalPush.pushRoleShow.pushBtnContrl;
+        Router<BtnControlLevelGoalEndLess>(endlessGoal, r => (r.btnEndless, r.btnBack, r.btnUnLock, r.btnUpLv, r.btnRepair) =
+            (Btn(endlessGoal.btnStartTF), Btn(endlessGoal.btnExitTF), Btn(push.unLockBtn), Btn(push.upLVBtn), Btn(push.repairBtn)));
+        var success = canvas.Find(PanelGameSuccess.panelName).GetComponent<PanelGameSuccess>();
+        var s = success.settleBtnContrl;
+        Router<BtnControlGameSuccess>(success, r => (r.btnNext, r.btnUnLock, r.btnUpLV, r.btnRepair) =
+            (Btn(success.btnNextTF), Btn(s.btnUnLock), Btn(s.btnUpLv), Btn(s.btnRepair)));
+        var fail = canvas.Find(PanelGameFail.panelName).GetComponent<PanelGameFail>();
+        s = fail.settleBtnContrl;
+        Router<BtnControlGameFail>(fail, r => (r.btnUnLock, r.btnUpLV, r.btnRepair) = (Btn(s.btnUnLock), Btn(s.btnUpLv), Btn(s.btnRepair)));
+        var settle = canvas.Find(PanelEndLessSettle.panelName).GetComponent<PanelEndLessSettle>();
+        s = settle.settleBtnContrl;
+        Router<BtnControlEndLessSettle>(settle, r => (r.btnNext, r.btnUnLock, r.btnUpLV, r.btnRepair) =
+            (Btn(settle.btnNextTF), Btn(s.btnUnLock), Btn(s.btnUpLv), Btn(s.btnRepair)));
+
+        var hud = canvas.Find(GamePanel.panelName).GetComponent<GamePanel>();
+        hud.pauseObj.AddComponent<Button>().onClick.AddListener(hud.stopGame);
+        Make("BtnBack", hud.stopPanel, true, typeof(Button)).GetComponent<Button>().onClick.AddListener(hud.reStartGame);
+        hud.backMainMenuTip.gameObject.SetActive(false);
+        Wire(hud.backMainMenuTip.gameObject.AddComponent<BackMainMenuTip>());
+    }
 }

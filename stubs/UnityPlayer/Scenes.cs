@@ -175,6 +175,7 @@ public static partial class Scenes
         RosterPanels(canvas);
         MenuPanels(canvas);
         LevelPanels(canvas);
+        Routers(canvas);
     }
 
     /// <summary>A new object with the given components, their scene references filled, left inactive or made active.</summary>
