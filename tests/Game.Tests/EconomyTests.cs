@@ -11,9 +11,6 @@ public class EconomyTests : GameTest
 
     static T Panel<T>(string name) where T : Component => UiMgr.self.uiCanvas.transform.Find(name).GetComponent<T>();
 
-    // A press on a button the game listens to through EventTriggerListener; Data locks clicks for half a second after.
-    static void Click(Component button) { EventTriggerListener.Get(button.gameObject).OnPointerClick(null); Engine.Steps(3, 0.3f); }
-
     static void Restart() { Engine.Reset(); Boot(); }
 
     [Fact]

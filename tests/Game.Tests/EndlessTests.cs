@@ -54,4 +54,23 @@ public class EndlessTests : GameTest
         Assert.False(Data.self.endlessMode);
         Assert.True(PanelHeartTips.self.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void Endless_pause_its_back_and_the_tips_OK_open_the_settle_whose_back_returns_to_tank_selection()
+    {
+        Click(Goal().GetComponent<BtnControlLevelGoalEndLess>().btnEndless);
+        Frames(70);
+        LevelTests.Enter();
+        var hud = GamePanel.self;
+        Click(hud.pauseObj.transform);
+        Click(hud.stopPanel.Find("BtnBack"));
+        Click(hud.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK);
+        Assert.True(PanelEndLessSettle.bePanelActive());
+        Engine.Steps(5, 1f); // its reveal
+        Click(PanelEndLessSettle.self.GetComponent<BtnControlEndLessSettle>().btnBack);
+        Frames(70);
+        Assert.Equal("Clear", SceneManager.GetActiveScene().name);
+        Assert.True(PanelSelectTank.bePanelActive());
+        Assert.False(PanelEndLessSettle.bePanelActive());
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -46,6 +47,16 @@ public abstract class GameTest : IDisposable
         Frames(1);
         Input.ReleasePointer();
         Frames(1);
+    }
+
+    /// <summary>A click on a button as the event system sends it (to its EventTriggerListener, its Button) at the finger's
+    /// lifting a frame on, then 1.2 s in 8 frames: Data locks clicks for half a second after, a panel turns its roles for
+    /// 1.1 s, the level goal reveals its start in 5 frames.</summary>
+    protected static void Click(Component button)
+    {
+        Frames(1);
+        ExecuteEvents.PointerClick(button.gameObject);
+        Engine.Steps(8, 0.15f);
     }
 
     protected static int Count(int itemId) => LItemManager.Instance.GetItem(itemId).Count;

@@ -197,10 +197,22 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Level_start_loads_the_chapter_scene_with_tank_plane_and_HUD()
+    public void Taps_turn_the_tanks_and_each_screens_start_opens_the_next_up_to_the_goal_whose_start_loads_the_chapter_with_tank_plane_and_HUD()
     {
-        Goal();
-        PanelLevelGoal.self.BtnStart(true, true);
+        Boot();
+        Click(PanelMainMenu.self.transform.Find("BtnStart"));
+        var tanks = PanelSelectTank.self.GetComponent<BtnControlSelectTank>();
+        Click(tanks.btnRight);
+        Assert.Equal(1, Data.self.curPlayerI);
+        Click(tanks.btnLeft);
+        Assert.Equal(0, Data.self.curPlayerI);
+        Click(tanks.btnStart);
+        Assert.True(PanelSelectPlane.bePanelActive());
+        Click(PanelSelectPlane.self.GetComponent<BtnControlSelectPlane>().btnStart);
+        Assert.True(PanelSelectChapter.bePanelActive());
+        Click(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart);
+        Assert.True(PanelLevelGoal.bePanelActive());
+        Click(PanelLevelGoal.self.GetComponent<BtnControlLevelGoal>().btnStart);
         Frames(70);
         Assert.Equal("Chapter1", SceneManager.GetActiveScene().name);
         Assert.False(PanelLevelGoal.bePanelActive() || PanelSelectChapter.bePanelActive() || UiMgr.self.panelLoading.gameObject.activeSelf);
@@ -673,7 +685,7 @@ public class LevelTests : GameTest
         Assert.True(Data.self.isGameWin);
         Assert.Equal("1.拯救1只小动物", Settled().targetTexts[0].text);
         Engine.Steps(6, 1f); // the panel's buttons show
-        PanelGameSuccess.self.BtnNext(); // back at tank selection, its partners show the rescued one
+        Click(PanelGameSuccess.self.GetComponent<BtnControlGameSuccess>().btnNext); // back at tank selection, its partners show the rescued one
         Frames(70);
         PanelSelectTank.self.ShowPartnerPanel();
         Assert.True(PartnerPort.self.partnerObjList[0].activeInHierarchy);
@@ -764,6 +776,22 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void Pause_then_its_back_then_the_tips_OK_leave_the_chapter_for_Clear_and_tank_selection()
+    {
+        Play(6);
+        var hud = GamePanel.self;
+        Click(hud.pauseObj.transform);
+        Assert.Equal(0f, Time.timeScale);
+        Click(hud.stopPanel.Find("BtnBack"));
+        Click(hud.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK);
+        Frames(70);
+        Assert.Equal("Clear", SceneManager.GetActiveScene().name);
+        Assert.True(PanelSelectTank.bePanelActive());
+        Assert.False(GamePanel.bePanelActive() || hud.stopPanel.gameObject.activeSelf || hud.backMainMenuTip.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void Dead_tank_revives_for_the_last_repair_price_in_coins()
     {
         Play(6);
@@ -804,7 +832,7 @@ public class LevelTests : GameTest
         Frames(5);
         PanelGameRelive.self.BtnBack();
         Assert.True(PanelGameFail.bePanelActive());
-        PanelGameFail.self.BtnBack();
+        Click(PanelGameFail.self.GetComponent<BtnControlGameFail>().btnNext);
         Frames(70);
         Assert.Equal("Clear", SceneManager.GetActiveScene().name);
         Assert.True(PanelSelectTank.bePanelActive());

@@ -136,6 +136,20 @@ public class ShellTests : GameTest
     }
 
     [Fact]
+    public void Top_bar_shows_coins_and_diamonds_updated_after_the_online_reward_and_its_coin_button_opens_the_shops_gold_tab()
+    {
+        Boot();
+        var top = PanelMainMenu.self.GetComponentInChildren<TopCompent>();
+        Assert.Equal(("0", "0"), (top.coinsTX.text, top.diamondTX.text));
+        Frames(1);
+        PanelOnlineReward.self.BtnReward();
+        Assert.Equal(("100", "0"), (top.coinsTX.text, top.diamondTX.text));
+        Click(top.coinsBtn);
+        Assert.True(PanelGameShop.self.goldScrollView.gameObject.activeInHierarchy);
+        Assert.False(PanelGameShop.self.diamondScrollView.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void SevenLogin_first_day_grants_its_reward_once_a_day()
     {
         Boot();
