@@ -727,6 +727,54 @@ public class LevelTests : GameTest
         Assert.True(Data.self.isGameWin);
     }
 
+    // Drives the fly chapter's tank to its take-off trigger; the plane goes up and flies.
+    static void TakeOff()
+    {
+        var plane = FollowC.self;
+        Drive(true, 20);
+        Hit(Find<StartFly>(), Player.self); // reached at 10
+        Engine.Step(2f); // the plane's line, then the fly mode
+        Frames(1);
+        Assert.Equal(FollowC.StateEnum.ToSky, plane.curStateType);
+        Clip(plane, "ToSky", new ToSkyFollowC());
+        Clip(plane, "FlyShoot_Fly", new FlyShoot_FlyFollowC());
+        Clip(plane, "FlyShoot_Ready", new FlyShoot_ReadyFollowC());
+        Assert.Equal((FlyModelState.Fly_Run, FollowC.StateEnum.FlyShoot_Attack), (FlyShootModel.self.curFlyModelState, plane.curStateType));
+    }
+
+    [Fact]
+    public void Three_quick_kills_show_the_combo_popup_which_hides_when_its_clip_ends()
+    {
+        Play(5);
+        var popup = GamePanel.self.gameDoubleHit;
+        Assert.Equal("", Errors(() =>
+        {
+            TakeOff();
+            // The wave's enemies come in 3 s apart and leave the view 8 s on; the pool's making of a copy and an enemy's
+            // leaving count toward a combo as a kill does. 11.8 s on, three are in and no combo is counting.
+            Engine.Steps(118, 0.1f);
+            var enemies = Data.self.curSkyEnemyBionts.ToArray();
+            Assert.Equal(3, enemies.Length);
+            foreach (var enemy in enemies)
+            {
+                Assert.False(popup.gameObject.activeSelf);
+                Hurt(enemy, 9999);
+                var a = enemy.myAnimator;
+                a.Play("Dead", -1, 1); // its clip played through, at once
+                var dead = new DeadSpecialEnemy();
+                dead.OnStateEnter(a, a.GetCurrentAnimatorStateInfo(0), 0);
+                dead.OnStateUpdate(a, a.GetCurrentAnimatorStateInfo(0), 0);
+            }
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.Same(popup.aniImgs[0], popup.aniImg.sprite);
+            popup.myAnimator.Play("Hit1", -1, 0); // its clip, from the start
+            Engine.Step(0.5f);
+            Assert.True(popup.gameObject.activeSelf);
+            Engine.Step(0.6f); // past its clip's end
+            Assert.False(popup.gameObject.activeSelf);
+        }));
+    }
+
     [Fact]
     public void Fly_chapter_takes_the_plane_up_at_its_trigger_where_the_pointer_steers_it_its_shots_and_skill_fire_and_the_distance_wins()
     {
@@ -734,15 +782,7 @@ public class LevelTests : GameTest
         var plane = FollowC.self;
         Assert.Equal("", Errors(() =>
         {
-            Drive(true, 20);
-            Hit(Find<StartFly>(), Player.self); // reached at 10
-            Engine.Step(2f); // the plane's line, then the fly mode
-            Frames(1);
-            Assert.Equal(FollowC.StateEnum.ToSky, plane.curStateType);
-            Clip(plane, "ToSky", new ToSkyFollowC());
-            Clip(plane, "FlyShoot_Fly", new FlyShoot_FlyFollowC());
-            Clip(plane, "FlyShoot_Ready", new FlyShoot_ReadyFollowC());
-            Assert.Equal((FlyModelState.Fly_Run, FollowC.StateEnum.FlyShoot_Attack), (FlyShootModel.self.curFlyModelState, plane.curStateType));
+            TakeOff();
             Frames(45); // its wave comes in from the right
             var enemy = Assert.IsType<SpecialEnemy>(Assert.Single(Data.self.curSkyEnemyBionts));
             float z = enemy.transform.position.z;
