@@ -31,8 +31,8 @@ public class HeadIma : MonoBehaviour
         }
 
 
-        // Rage max comes from the XML player table at the current tank index.
-        tempFillAmount = (float)Player.self.curAngry / (ReadXml.All_Player_Datas[Data.self.curPlayerI].MaxAngle);
+        // Rage max comes from the XML player table, whose one row (role_1) serves every tank.
+        tempFillAmount = (float)Player.self.curAngry / (ReadXml.All_Player_Datas[0].MaxAngle);
         if (tempFillAmount != curAngleIma.fillAmount)
         {
             curAngleIma.fillAmount = tempFillAmount;

@@ -376,9 +376,13 @@ public static partial class Scenes
         hud.bossHp.nameImg = Blanks<Sprite>(8);
         hud.bossHp.hpImgs = Blanks<Sprite>(6);
         hud.stopPanel.gameObject.SetActive(false);
-        // The combo popup, saved hidden: a picture for each combo kind.
+        // The combo popup, saved hidden: a picture for each combo kind. The head portrait: a head for each tank, its HP and
+        // anger gauges.
         hud.gameDoubleHit.aniImgs = Blanks<Sprite>(Enum.GetValues(typeof(HitAniType)).Length);
         hud.gameDoubleHit.gameObject.SetActive(false);
+        var head = Make("HeadIma", hud.transform, false, typeof(HeadIma));
+        head.GetComponent<HeadIma>().headSprite = Blanks<Sprite>(Data.MaxPlayer);
+        head.SetActive(true);
         Wire(hud.flyShootPanel.AddComponent<FlyRunPanel>());  // the fly mode's start and boss tips
         // The goal banner: a boss picture each, two lines of words a goal (two a boss for the boss goal).
         hud.taskShow.resuceBossImg = Blanks<Sprite>(6);

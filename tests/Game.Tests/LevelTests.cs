@@ -408,6 +408,27 @@ public class LevelTests : GameTest
         }));
     }
 
+    [Fact]
+    public void Head_portrait_fills_to_the_tanks_HP_and_anger_fractions()
+    {
+        FirstRoom();
+        var tank = Player.self;
+        var head = GamePanel.self.GetComponentInChildren<HeadIma>();
+        Hurt(tank, 12);
+        Frames(1);
+        Assert.Equal(0.9f, head.curHpIma.fillAmount, 3); // 108 of 120
+        GamePanel.self.AttackBtnDown();
+        for (int i = 0; i < 90 && tank.curAngry < 20; i++)
+        {
+            Frames(1);
+            if (tank.curStateType == Player.StateEnum.Attack) tank.myAnimator.Play("Attack"); // the animator follows
+        }
+        GamePanel.self.AttackBtnUp();
+        Frames(31); // the shells in flight land or die
+        Assert.True(tank.curAngry >= 20);
+        Assert.Equal(tank.curAngry / 100f, head.curAngleIma.fillAmount); // +10 a shell's hit, of 100
+    }
+
     // Enters the scene's room; returns what its first wave spawned.
     static Biont Spawned()
     {
