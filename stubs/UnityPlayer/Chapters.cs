@@ -243,12 +243,13 @@ public static partial class Scenes
         player.WalkSpeed = 4;
         player.RunSpeed = 8;
         player.MySkill = Rows(2, s => new Player.TSkill { SkillTF = Make("Skill" + s, player.transform, false).transform });
-        // The tank hides neither: a skill fires its three and hides after a second (the second slot is the transforming
-        // tank's robot's), the attack fires while it is shown.
+        // A skill fires its three and, shown, holds the tank in it out of the player's control (its HP bars hidden) for a
+        // second, then hides (the second slot is the transforming tank's robot's); the attack fires while it is shown.
         foreach (var skill in i == (int)PlayerEnum.Tank5 ? player.MySkill : new[] { player.MySkill[0] })
         {
             Spawner(skill.SkillTF.gameObject, tankBullet).isHideByOther = true;
-            skill.SkillTF.gameObject.AddComponent<DealyHide>().delayHideTm = 1;
+            var hold = skill.SkillTF.gameObject.AddComponent<TankSkill>();
+            hold.SkillContinueTm = hold.CameraHideTm = 1;
         }
         // At full anger (its shells' hits fill it) the special attack fires three bullets from 0.3 of its clip, played at
         // its own speed; the tank hides it when the clip ends.

@@ -378,30 +378,51 @@ public class LevelTests : GameTest
         Assert.InRange(hp - enemy.curHp, 10, 14);
     }
 
+    // The second chapter's trial tank, landed, turned robot by itself; then its skill 1, through its SkillPre clip.
+    static Player TrialRobotSkill()
+    {
+        Play(1);
+        PanelTryUseRole.self.BtnTry();
+        Hit(Find<CreatNewPlayer>(), GameObject.Find("Ground").transform); // it lands
+        Frames(2);
+        var car = Player.self;
+        for (int i = 0; i < 40 && car.curStateType != Player.StateEnum.Transform; i++) Frames(1); // 0.8 s on, by itself
+        car.myAnimator.Play("Transform", -1, 0);
+        Frames(31); // its clip played through
+        var robot = Player.self;
+        Assert.True(robot.BeTransformRobot && robot.gameObject.activeSelf && !car.gameObject.activeSelf);
+        GamePanel.self.SetReleaseSkills(0);
+        Assert.Equal(Player.StateEnum.SkillPre, robot.curStateType);
+        Clip(robot, "SkillPre", new Ani_Robot6_SkillPre()); // its end starts the skill
+        return robot;
+    }
+
     [Fact]
     public void Trial_transforming_tank_turns_robot_whose_skill_fires_from_the_robots_slot()
     {
-        Play(1);
         Assert.Equal("", Errors(() =>
         {
-            PanelTryUseRole.self.BtnTry();
-            Hit(Find<CreatNewPlayer>(), GameObject.Find("Ground").transform); // it lands
-            Frames(2);
-            var car = Player.self;
-            for (int i = 0; i < 40 && car.curStateType != Player.StateEnum.Transform; i++) Frames(1); // 0.8 s on, by itself
-            car.myAnimator.Play("Transform", -1, 0);
-            Frames(31); // its clip played through
-            var robot = Player.self;
-            Assert.True(robot.BeTransformRobot && robot.gameObject.activeSelf && !car.gameObject.activeSelf);
-            GamePanel.self.SetReleaseSkills(0);
-            Assert.Equal(Player.StateEnum.SkillPre, robot.curStateType);
-            Clip(robot, "SkillPre", new Ani_Robot6_SkillPre()); // its end starts the skill
+            var robot = TrialRobotSkill();
             Frames(20);
             Assert.Equal((false, true), (robot.MySkill[0].SkillTF.gameObject.activeSelf, robot.MySkill[1].SkillTF.gameObject.activeSelf));
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Bullet0>().Count(b => b.selfType == Bullet.SelfType.Player));
+        }));
+    }
+
+    [Fact]
+    public void Skill_holds_the_tank_in_Skill_out_of_control_while_its_object_shows_then_goes_through_SkillEnd_to_Move()
+    {
+        Assert.Equal("", Errors(() =>
+        {
+            var robot = TrialRobotSkill();
+            var skill = robot.MySkill[1].SkillTF.gameObject;
             robot.myAnimator.Play("Skill");
-            Frames(1);
-            Assert.Equal(Player.StateEnum.SkillEnd, robot.curStateType);
+            Frames(27); // 0.9 s of the second it is shown
+            Assert.True(skill.activeSelf);
+            Assert.Equal((Player.StateEnum.Skill, true), (robot.curStateType, robot.IsDisControl));
+            Frames(4); // it hides at the second's end, and the tank ends its skill
+            Assert.False(skill.activeSelf);
+            Assert.Equal((Player.StateEnum.SkillEnd, false), (robot.curStateType, robot.IsDisControl));
             robot.myAnimator.Play("SkillEnd");
             Frames(31);
             Assert.Equal(Player.StateEnum.Move, robot.curStateType);
