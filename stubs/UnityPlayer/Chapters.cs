@@ -428,6 +428,11 @@ public static partial class Scenes
         box.showTreasureTM = 1;
         box.getRewardDelay = 0.2f;
         box.showRewardTM = 2;
+        // The supply panel: a picture for each tank's slot (0-5) and each plane, its three reward tips and repair words.
+        var supply = canvas.Find(PanelSupply.panelName).GetComponent<PanelSupply>();
+        supply.SupplyItemIMGs = Blanks<Sprite>(6 + Data.MaxFollowC);
+        supply.RewardTipWords = Kids<Transform>(supply, "Tip", 3);
+        supply.RepairTX = Kids<Text>(supply, "Repair", 3);
     }
 
     /// <summary>

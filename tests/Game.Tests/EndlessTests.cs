@@ -18,31 +18,67 @@ public class EndlessTests : GameTest
         return PanelLevelGoalEndLess.self;
     }
 
-    [Fact]
-    public void Endless_start_spends_a_heart_and_a_cleared_station_pays_its_treasure_with_the_gold_VIP_bonus()
+    // The endless mode started from its goal panel and entered; the first station's room entered: its enemy.
+    static Enemy FirstStation()
     {
         Goal().BtnStart(true, true);
-        Assert.Equal(4, Count(ItemID.G_Energy));
         Frames(70);
-        Assert.Equal("EndLessMode", SceneManager.GetActiveScene().name);
-        Assert.True(Data.self.endlessMode && GamePanel.bePanelActive());
         LevelTests.Enter();
-        PanelVip.beBuyVip1 = true; // gold VIP: +5 %
-
         var room = GameObject.Find("Station0").GetComponentInChildren<EnemyCreat>();
         LevelTests.Hit(room, Player.self);
         Frames(3);
-        var enemy = Assert.IsType<Enemy>(Assert.Single(room.biontCreated));
-        Assert.Equal(110, enemy.maxHp); // 100 + 10 x enemy level 1 (the start level, +1 a wave)
+        return Assert.IsType<Enemy>(Assert.Single(room.biontCreated));
+    }
+
+    static void Kill(Enemy enemy)
+    {
         enemy.SetReceiveAttack(9999, Vector3.zero, false);
         enemy.ShowDead(); // the death animation's end (an animation event)
         Frames(3);
+    }
+
+    [Fact]
+    public void Endless_start_spends_a_heart_and_a_cleared_station_pays_its_treasure_with_the_gold_VIP_bonus()
+    {
+        var enemy = FirstStation();
+        Assert.Equal(4, Count(ItemID.G_Energy));
+        Assert.Equal("EndLessMode", SceneManager.GetActiveScene().name);
+        Assert.True(Data.self.endlessMode && GamePanel.bePanelActive());
+        PanelVip.beBuyVip1 = true; // gold VIP: +5 %
+        Assert.Equal(110, enemy.maxHp); // 100 + 10 x enemy level 1 (the start level, +1 a wave)
+        Kill(enemy);
         Assert.Equal(1, EndLessModeMgr.Instance.waveNum);
         Engine.Steps(2, 1f); // the win banner
         Assert.True(PanelEndLessGetTreasure.bePanelActive());
         Engine.Steps(4, 1f); // the chest shows, opens, pays 100 coins a wave
         Assert.Equal(105, Count(Coin));
         Assert.Equal(105, Data.self.endLessRewardItemData[0]);
+    }
+
+    [Fact]
+    public void After_the_first_stations_treasure_the_supply_panel_repairs_the_tank_to_full_HP_for_its_coin_price()
+    {
+        var enemy = FirstStation();
+        PlayerPrefs.SetInt("BeHasRepairFree", 1); // the one free repair was had
+        LItemManager.Instance.AddItem(Coin, 3000);
+        Player.self.SetReceiveAttack(12, Vector3.zero, false); // 108 of 120, the plane's full: above half on average, 3000 coins
+        Assert.Equal("", Errors(() =>
+        {
+            Kill(enemy);
+            Engine.Steps(8, 1f); // the win banner, the treasure pays its 100 and closes
+            Assert.True(PanelSupply.bePanelActive());
+            var supply = PanelSupply.self;
+            Assert.True(supply.ShowRepairWord.activeSelf);
+            supply.BgAni.Play("Show", -1, 1); // its clip played through
+            Frames(30);
+            Assert.True(supply.BtnRepairTF.gameObject.activeSelf); // its buttons show
+            EventTriggerListener.Get(supply.btnRepair.gameObject).OnPointerClick(null);
+            Assert.Equal(100, Count(Coin)); // the treasure's 100 left
+            Assert.Equal((120, 120), (Player.self.curHp, (int)Data.self._savePlayers[0].Hp));
+            supply.repairRoleAni.Play("Repair", -1, 1); // its clip played through
+            Frames(1);
+            Assert.False(PanelSupply.bePanelActive());
+        }));
     }
 
     [Fact]
