@@ -72,7 +72,7 @@ public class EndlessTests : GameTest
             supply.BgAni.Play("Show", -1, 1); // its clip played through
             Frames(30);
             Assert.True(supply.BtnRepairTF.gameObject.activeSelf); // its buttons show
-            EventTriggerListener.Get(supply.btnRepair.gameObject).OnPointerClick(null);
+            Click(supply.btnRepair);
             Assert.Equal(100, Count(Coin)); // the treasure's 100 left
             Assert.Equal((120, 120), (Player.self.curHp, (int)Data.self._savePlayers[0].Hp));
             supply.repairRoleAni.Play("Repair", -1, 1); // its clip played through
