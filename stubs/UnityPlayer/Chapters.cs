@@ -431,6 +431,7 @@ public static partial class Scenes
         // The supply panel: a picture for each tank's slot (0-5) and each plane, its three reward tips and repair words.
         var supply = canvas.Find(PanelSupply.panelName).GetComponent<PanelSupply>();
         supply.SupplyItemIMGs = Blanks<Sprite>(6 + Data.MaxFollowC);
+        supply.BgAni.updateMode = supply.repairRoleAni.updateMode = AnimatorUpdateMode.UnscaledTime; // they play while it pauses the game
         supply.RewardTipWords = Kids<Transform>(supply, "Tip", 3);
         supply.RepairTX = Kids<Text>(supply, "Repair", 3);
     }

@@ -69,14 +69,12 @@ public class EndlessTests : GameTest
             Assert.True(PanelSupply.bePanelActive());
             var supply = PanelSupply.self;
             Assert.True(supply.ShowRepairWord.activeSelf);
-            supply.BgAni.Play("Show", -1, 1); // its clip played through
-            Frames(30);
+            Frames(40); // its intro clip (a second) plays through while the game is paused
+            Assert.Equal(0f, Time.timeScale);
             Assert.True(supply.BtnRepairTF.gameObject.activeSelf); // its buttons show
-            Click(supply.btnRepair);
+            Click(supply.btnRepair); // and 1.2 s on: the repair clip has ended
             Assert.Equal(100, Count(Coin)); // the treasure's 100 left
             Assert.Equal((120, 120), (Player.self.curHp, (int)Data.self._savePlayers[0].Hp));
-            supply.repairRoleAni.Play("Repair", -1, 1); // its clip played through
-            Frames(1);
             Assert.False(PanelSupply.bePanelActive());
         }));
     }

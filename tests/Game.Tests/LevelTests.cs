@@ -61,6 +61,7 @@ public class LevelTests : GameTest
     static void Chapter(int passed, int plane = 0)
     {
         Goal(passed, plane);
+        Frames(5); // its reveal
         PanelLevelGoal.self.BtnStart(true, true);
         Frames(70);
         Enter();
@@ -924,9 +925,9 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void First_win_at_the_first_chapters_end_pays_its_coins_and_diamonds_unlocks_the_next_chapter_and_saves_stars()
+    public void First_win_at_the_first_chapters_end_pays_its_coins_and_diamonds_unlocks_the_next_chapter_and_saves_stars_and_the_next_goal_starts_it()
     {
-        Play(0);
+        FirstChapter();
         Engine.Steps(45, 1f); // 45 s of play: within 60 s, not 30 s
         Hit(Find<WinPoint>(), Player.self);
         Frames(40);
@@ -935,6 +936,16 @@ public class LevelTests : GameTest
         Assert.Equal(3, Count(1));
         Assert.Equal(0, GameDataSave.GetPassChapterI());
         Assert.Equal(2, Data.self.chapterStars[0]);
+        // Back at tank selection, the taps to the goal panel, opened the second time: its start shows and loads chapter 2.
+        Engine.Steps(11, 1f); // the panel's buttons show
+        Click(PanelGameSuccess.self.GetComponent<BtnControlGameSuccess>().btnNext);
+        Frames(70);
+        Click(PanelSelectTank.self.GetComponent<BtnControlSelectTank>().btnStart);
+        Click(PanelSelectPlane.self.GetComponent<BtnControlSelectPlane>().btnStart);
+        Click(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart);
+        Click(PanelLevelGoal.self.GetComponent<BtnControlLevelGoal>().btnStart);
+        Frames(70);
+        Assert.Equal("Chapter2", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -121,6 +121,7 @@ namespace UnityEngine
             else
             {
                 Send(c, "OnDisable");
+                if (c is Animator animator) animator.Rewind();
                 if (!c.owner.activeInHierarchy && c is MonoBehaviour mb) mb.StopAllCoroutines();
             }
         }

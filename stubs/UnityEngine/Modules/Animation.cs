@@ -1,4 +1,5 @@
-// Stand-in for Unity's Animator, AnimatorStateInfo, AnimatorClipInfo and StateMachineBehaviour: parameters and a played state per layer; no controller runs.
+// Stand-in for Unity's Animator, AnimatorUpdateMode, AnimatorStateInfo, AnimatorClipInfo and StateMachineBehaviour: parameters and a
+// played state per layer, rewound when the animator is disabled, on scaled or unscaled time; no controller runs.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,14 +12,25 @@ namespace UnityEngine
         readonly Dictionary<int, State> layers = new Dictionary<int, State>();
         float speedValue = 1f;
 
+        public AnimatorUpdateMode updateMode { get; set; }
+
         // Changing speed keeps the normalized time reached so far and grows from there at the new rate.
         public float speed
         {
             get => speedValue;
-            set { foreach (var s in layers.Values) { s.n0 = Normalized(s); s.t0 = Time.time; } speedValue = value; }
+            set { foreach (var s in layers.Values) { s.n0 = Normalized(s); s.t0 = Now; } speedValue = value; }
         }
 
-        float Normalized(State s) => s.n0 + (Time.time - s.t0) * speedValue / DefaultLength;
+        float Now => updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time;
+
+        float Normalized(State s) => s.n0 + (Now - s.t0) * speedValue / DefaultLength;
+
+        // As Unity does when an animator is disabled: its states and parameters go, so the next enable plays afresh.
+        internal void Rewind()
+        {
+            layers.Clear();
+            parameters.Clear();
+        }
 
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
@@ -32,15 +44,17 @@ namespace UnityEngine
         {
             if (layer < 0) layer = 0;
             if (layers.TryGetValue(layer, out var cur) && cur.name == stateName && float.IsNegativeInfinity(normalizedTime)) return;
-            layers[layer] = new State { name = stateName, t0 = Time.time, n0 = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime };
+            layers[layer] = new State { name = stateName, t0 = Now, n0 = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (!layers.TryGetValue(layerIndex, out var s)) layers[layerIndex] = s = new State { name = "", t0 = Time.time };
+            if (!layers.TryGetValue(layerIndex, out var s)) layers[layerIndex] = s = new State { name = "", t0 = Now };
             return new AnimatorStateInfo(s.name, Normalized(s), DefaultLength);
         }
     }
+
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 
     public struct AnimatorStateInfo
     {
