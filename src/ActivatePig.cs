@@ -77,9 +77,8 @@ public class ActivatePig : MonoBehaviour {
 
         for (int i = 0; i < threePigList.Length; i++)
         {
-            // After sorting, threePigXPos[i] is no longer pig i's own x, so the rank given to pig
-            // i is only right when its x already sat at slot i.
-            threePigList[i].curPosition = threePigXPos.IndexOf(threePigXPos[i]);
+            // Each pig's rank is the index of its own x in the sorted list.
+            threePigList[i].curPosition = threePigXPos.IndexOf(threePigList[i].myTF.position.x);
 
         }
 
