@@ -56,7 +56,10 @@ public class AldeniaManager
     {
         LAldenia.OnChannelLoginListener += (success) =>
         {
-            LoginQHSuccess();
+            if (success)
+            {
+                LoginQHSuccess();
+            }
         };
 
     }
