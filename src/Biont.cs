@@ -141,10 +141,10 @@ public class Biont : MonoBehaviour
     {
         if (GetComponent<Enemy>())
         {
-            // An Enemy without an aim point returns the world origin, not its body centre.
+            // An Enemy without an aim point returns its body centre.
             if (((Enemy)this).shoottarpos == null)
             {
-                return Vector3.zero;
+                return bodyCenterV3;
             }
             return ((Enemy)this).shoottarpos.position;
         
