@@ -32,7 +32,7 @@ public class BubbleOrgan : MonoBehaviour {
         {
             // The length of the next phase is picked before isShow flips, so a visible phase is
             // followed by hideTm of hidden time.
-            ctlTm = (isShow ? showTm : hideTm) + Tool.time;
+            ctlTm = (isShow ? hideTm : showTm) + Tool.time;
 
             isShow = !isShow;
             effect.SetActive(isShow);
