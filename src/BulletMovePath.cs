@@ -88,9 +88,9 @@ public class BulletMovePath
     }
     private void MoveShootTrackAlways()
     {
-        // Re-aims every frame, but at the position snapshotted in SetStartMove, not at the live
-        // target.
-        parentTF.LookAt(targetPos);
+        // Re-aims every frame at the live target, falling back to the position snapshotted in
+        // SetStartMove when there is no target.
+        parentTF.LookAt(targetTF ? targetTF.position : targetPos);
         parentTF.Translate(Vector3.forward * curMoveSpeed * Tool.deltaTime);
     }
 
