@@ -62,9 +62,11 @@ public class CarTransformRobotAni : MonoBehaviour
                 if (!transAni.beCreatObj)//如果不动态生成
                 {
                     curObj = transAni.objTF[i].gameObject;
-                    // initScale is applied even when scaling is off, so it must be set for every
-                    // non-created entry.
-                    curObj.transform.localScale = transAni.initScale;//初始值
+                    // initScale is applied only when scaling is on.
+                    if (transAni.beScaleAni)
+                    {
+                        curObj.transform.localScale = transAni.initScale;//初始值
+                    }
 
                     // Copies the index for the completion callback, which runs after the loop has
                     // moved on.
