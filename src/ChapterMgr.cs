@@ -383,8 +383,9 @@ public class ChapterMgr : MonoBehaviour {
 	public void ShowFlyShootModel()
 	{
 		// GameObject.Find returns null when the object is absent, so a scene without FlyShootModel
-		// fails on GetComponent before the null check.
-		FlyShootModel model=GameObject.Find("FlyShootModel").GetComponent<FlyShootModel>();
+		// reaches the error branch below.
+		GameObject modelObj=GameObject.Find("FlyShootModel");
+		FlyShootModel model=modelObj!=null?modelObj.GetComponent<FlyShootModel>():null;
 		if(model)
 		{
 			model.gameObject.SetActive(true);
