@@ -107,6 +107,7 @@ public class ChaptersMap : MonoBehaviour
 		Vector3 pos = new Vector3 (chaptersTF.anchoredPosition3D.x + vec.x, chaptersTF.anchoredPosition3D.y, chaptersTF.anchoredPosition3D.z);
 		chaptersTF.DOAnchorPos3D (pos, 0.3f).SetEase (Ease.Linear).SetUpdate (true).OnComplete (() => {
 			canChaptersMapMove = false;
+			adjustChaptersMap ();
 		});
 	}
 
