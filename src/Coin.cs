@@ -52,9 +52,10 @@ public class Coin : MonoBehaviour,IAttract {
         {
             Data.self.AddToAttract(this);
             thisRigidbody.velocity = Vector3.zero;
+            // Update skips the explode wait and the attract distance in fly mode, so the coin
+            // flies to the plane at once.
+            SetCoinMoveToCollect();
         }
-        // Sets IsCanCoinMove on every enable, so the coin starts flying to the player at once.
-        SetCoinMoveToCollect();
     }
 
     void Update ()
@@ -140,9 +141,6 @@ public class Coin : MonoBehaviour,IAttract {
         IsCanCoinMove = true;
 
         if (Data.self.beFlyModel) Data.self.RemoveFromAttract(this);
-        // The pool return comes after removal from the attract list, so the list keeps no returned
-        // coin.
-        Pool.SetReturn(gameObject);
     }
 
     public Vector3 GetPos()
