@@ -29,7 +29,10 @@ public class DeadDaZui : StateMachineBehaviour
             target = animator.transform.parent.GetComponent<DaZuiEnemy>();
         }
         target.ball.SetActive(false);
-        target.ballBomEffect.gameObject.SetActive(true);
+        if (target.ballBomEffect)
+        {
+            target.ballBomEffect.gameObject.SetActive(true);
+        }
         target.myShowHpBar.SetDispose();
     }
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
