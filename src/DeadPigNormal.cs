@@ -41,11 +41,14 @@ public class DeadPigNormal : StateMachineBehaviour
             target.myTF.rotation = Quaternion.Slerp(target.myTF.rotation, target.lookQua, rotateSpeed * Tool.deltaTime);
         }
 
-        // This variant calls ShowDead every update, without waiting for the clip to end.
+        // This variant calls ShowDead once, without waiting for the clip to end.
         if (isJuMuFeJi)
         {
-            isAlreadyDead = true;
-            target.ShowDead();
+            if (isAlreadyDead == false)
+            {
+                isAlreadyDead = true;
+                target.ShowDead();
+            }
         }
         else
         {
