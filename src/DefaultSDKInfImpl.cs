@@ -72,6 +72,7 @@ public class DefaultSDKInfImpl : LSDKInf
         if (isBasicDataAlreadyChanged) //如果基础表处理了.
         {
             Debug.LogError("基础表已经处理完成了，不需要同步基础表");
+            return;
         }
 
         LItemManager.Instance.SynchronizeItem(itemId, 1, 1);
