@@ -19,7 +19,7 @@ public class DoMoveControl:MonoBehaviour {
 		// The start position is reset, so a tween cut off by disabling does not shift the next
 		// run.
 		ThisTF.localPosition =  InitLocalPositionV3;
-	  Tweener	tweener = ThisTF.DOLocalMove(ThisTF.localPosition + addLocalMoveV3, time).SetEase(Ease.InOutQuad);
+	  Tweener	tweener = ThisTF.DOLocalMove(ThisTF.localPosition + addLocalMoveV3, time).SetEase(ease == Ease.Unset ? Ease.InOutQuad : ease);
 		if (isLoop) {
 			tweener.SetLoops(-1,_looptype);
 		}
