@@ -22,5 +22,9 @@ public class DoParticle : MonoBehaviour {
             // too.
             particle.Simulate(delTime,true,false);
         }
+        else
+        {
+            lasttime = Time.realtimeSinceStartup;
+        }
     }
 }
