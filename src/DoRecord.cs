@@ -57,6 +57,7 @@ public class DoRecord : MonoBehaviour
             if (prefabPath == string.Empty)
             {
                 Debug.LogError(string.Format("___error prefabId = {0}", data.prefabId));
+                recordDataList.RemoveAt(i);
                 continue;
             }
 
