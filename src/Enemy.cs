@@ -615,7 +615,7 @@ public class Enemy : Biont
             DizzyEffect.gameObject.SetActive(false);
         }
 
-		if (curDebuffType == HurtType.Forzen)
+		if (curDebuffType == HurtType.Forzen && frozen)
 			frozen.SetTurnInit();
 		// Freeze and immobilize stop the Animator; it is always turned back on here.
 		myAnimator.enabled = true;
