@@ -50,11 +50,13 @@ public class EnemyCreat : MonoBehaviour
     private int CurBiontCreatI = 0;//当前的个体号数
     private int bossEnemyCreatLoopI = 0;//当前Boss号数
     private Vector3 creatPos;//生成的位置坐标
+    private float nextWaveElapsed = 0;//当前波已等待的时间
 
     //非预制体参数
     public List<Biont> biontCreated = new List<Biont>();//生成生物的列表
     bool recordDoor0;//记录门的最原始状态
     bool recordDoor1;//记录门的最原始状态
+    float recordWaitTime;//记录最原始的生成时间
     private bool isClosedDoor;//是否已经关闭了门
     private bool isCreated;//是否已经开始创怪物了
 
@@ -64,12 +66,15 @@ public class EnemyCreat : MonoBehaviour
         // them back to that state. DoorTFs needs at least two entries.
         recordDoor0 = DoorTFs[0].gameObject.activeSelf;//记录门的最原始状态
         recordDoor1 = DoorTFs[1].gameObject.activeSelf;//记录门的最原始状态
+        recordWaitTime = WaitTime;
     }
 
     private void OnEnable()
     {
         ishaveSpecialBiont = false; CurWaveI = 0; CurBiontCreatI = 0;
         isDeadCreat = false;
+        nextWaveElapsed = 0;
+        WaitTime = recordWaitTime;
         LastBiontOfWave = null;
         biontCreated = new List<Biont>();
         isClosedDoor = false;
@@ -278,12 +283,11 @@ public class EnemyCreat : MonoBehaviour
                 }
                 else
                 {
-                    // The countdown writes into the serialized wave data, and at the end it sets
-                    // the field to 0, so later the wave acts as kill-triggered.
-                    EnemyWaves[CurWaveI].CreatNextWaveTime -= Time.deltaTime;
-                    if (EnemyWaves[CurWaveI].CreatNextWaveTime <= 0)
+                    // The countdown uses a runtime timer, so the serialized wave gap stays as set.
+                    nextWaveElapsed += Time.deltaTime;
+                    if (nextWaveElapsed >= EnemyWaves[CurWaveI].CreatNextWaveTime)
                     {
-                        EnemyWaves[CurWaveI].CreatNextWaveTime = 0;
+                        nextWaveElapsed = 0;
                         CreatNextWaveEnemy();//生成下一波怪
                     }
                 }
