@@ -35,10 +35,10 @@ public class FindDic : MonoBehaviour {
 			string[] directory = Directory.GetFileSystemEntries(assetsPath);
 			for (int i = 0; i < directory.Length; i++)
 			{
-				// This expects each entry to contain "/Assets/" plus path plus a backslash before
-				// the entry name. If that separator is absent, splitArray has one element and [1]
-				// throws.
-				string[] splitArray=SplitWithString(directory[i],"/Assets/"+path+"\\");
+				// Backslashes in each entry are turned into forward slashes, so the entry contains
+				// "/Assets/" plus path plus a slash before the entry name. If that separator is
+				// absent, splitArray has one element and [1] throws.
+				string[] splitArray=SplitWithString(directory[i].Replace('\\','/'),"/Assets/"+path+"/");
 				if (splitArray[1].EndsWith(".meta"))
 				{ 
 					continue;
