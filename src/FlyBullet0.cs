@@ -5,7 +5,7 @@ public class FlyBullet0:FlyBullet {
 	protected override void LateUpdate(){
 	
 	  // After recycling, the rest of this frame still runs.
-	  if (curAutoDestroyDelayTime <= Tool.time || !IsInScreen() || !Data.self.beGameRunning){
+	  if ((isAutoDestroy && curAutoDestroyDelayTime <= Tool.time) || !IsInScreen() || !Data.self.beGameRunning){
 			Pool.SetRecycleOrDestroy(gameObject);
 		}
 		if (selfType == SelfType.Player) {
