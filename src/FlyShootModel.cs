@@ -11,8 +11,8 @@ using DG.Tweening;
 public class FlyShootModel : MonoBehaviour
 {
     /// <summary>
-    /// Set in Awake and cleared in OnDisable, so other scripts see null once this object is
-    /// disabled.
+    /// Set in Awake and OnEnable and cleared in OnDisable, so other scripts see null once this
+    /// object is disabled.
     /// </summary>
     public static FlyShootModel self;
 
@@ -72,6 +72,7 @@ public class FlyShootModel : MonoBehaviour
     //初始化
     private void OnEnable()
     {
+        self = this;
         // Reads the camera and target transforms, so it runs before the flight camera is switched
         // off. It still works on an inactive camera, because only positions are used.
         SetCameraArea();
