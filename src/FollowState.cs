@@ -159,7 +159,7 @@ public class AttackStayFollowC : StateMachineBehaviour
         {
             // Aim point: it sits on the plane's side of the enemy at half of (attack range plus
             // height gap). Range 10 with a height gap of 4 gives an offset of 7.
-            x = FollowC.self.existShootBiont.myTF.position.x + (FollowC.self.CanAttackDis + FollowC.self.myTF.position.y - FollowC.self.existShootBiont.myTF.position.y) / 2 * (FollowC.self.myTF.position.x < FollowC.self.existShootBiont.myTF.position.x ? 1 : -1);
+            x = FollowC.self.existShootBiont.myTF.position.x + (FollowC.self.CanAttackDis + FollowC.self.myTF.position.y - FollowC.self.existShootBiont.myTF.position.y) / 2 * (FollowC.self.myTF.position.x > FollowC.self.existShootBiont.myTF.position.x ? 1 : -1);
             return CameraMgr.self.IsInCameraViweX(x);
         }
         else
@@ -225,9 +225,8 @@ public class AwayEnemyFollowC : StateMachineBehaviour
         }
         else
         {
-            // Translate works in local space by default, so passing the world forward vector does
-            // not always mean straight ahead.
-            FollowC.self.myTF.Translate(FollowC.self.myTF.forward * awaySpeed * Tool.deltaTime);
+            // Moves straight ahead in world space.
+            FollowC.self.myTF.Translate(FollowC.self.myTF.forward * awaySpeed * Tool.deltaTime, Space.World);
         }
     }
 
