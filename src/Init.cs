@@ -151,7 +151,7 @@ public class Init : MonoBehaviour
         WDebug.WLog(ColorDebug.黄, "加载UIScene_LoadGame");
         SceneAsyncOperation = SceneManager.LoadSceneAsync("UIScene");
         yield return SceneAsyncOperation;
-
+        Destroy(gameObject);
     }
     /// <summary>
     /// Nothing in this class starts this coroutine.
