@@ -57,7 +57,9 @@ public  class ItemRewardWindow : MonoBehaviour
 
     void OnEnable()
     {
+        var showItem = isShowItem;
         ResetUI();
+        isShowItem = showItem;
         ShowUI();
     }
 
@@ -167,8 +169,8 @@ public  class ItemRewardWindow : MonoBehaviour
     private void ResetUI()
     {
         
-        // isShowItem is cleared on every enable and disable, so callers must set it again before
-        // each open.
+        // isShowItem is kept on enable and cleared on every disable, so callers must set it again
+        // before each open.
         isShowItem = false;
         itemObj.SetActive(false);
         cardObj.SetActive(false);
