@@ -27,7 +27,7 @@ public class MonsterKingCar : MonoBehaviour
 
     private void OnEnable()
     {
-        carDriverAni.transform.SetParent(carDriverAni.transform);
+        carDriverAni.transform.SetParent(transform);
         carDriverAni.transform.localEulerAngles = Vector3.zero;
     }
     public void SetAniState(bool isCar,AniState state)
