@@ -25,14 +25,31 @@ public class MonthPanel : MonoBehaviour
     [CNName("内容说明提示文字")]
     public Text infoTextUI;
 
+    private System.Action backAction;
+
 
     void OnEnable()
     {
-        // Each enable pushes a back action; BuyMonthGift pops it, while closing by other routes
-        // does not.
+        // Each enable pushes a back action; BuyMonthGift pops it, and OnDisable removes it
+        // if it is still present.
         UiMgr.self.PanelAction.Add(() => { ClosePanel(); });
+        backAction = UiMgr.self.PanelAction[UiMgr.self.PanelAction.Count - 1];
         ShowBtn();
         ShowUI();
+    }
+
+    void OnDisable()
+    {
+        var list = UiMgr.self.PanelAction;
+        for (int i = list.Count - 1; i >= 0; i--)
+        {
+            if (ReferenceEquals(list[i], backAction))
+            {
+                list.RemoveAt(i);
+                break;
+            }
+        }
+        backAction = null;
     }
 
     /// <summary>
