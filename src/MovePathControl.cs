@@ -233,7 +233,7 @@ public class MovePathControl : MonoBehaviour
             {
                 // Attack-type states pause the path. Resuming is up to whoever later calls
                 // SetStop(false).
-                curPathCon.SetStop(true);
+                SetStop(true);
             }
             return;
         }
@@ -246,7 +246,7 @@ public class MovePathControl : MonoBehaviour
                 animaType.bossState == ObjectBase.StateEnum.Happy ||
                 animaType.bossState == ObjectBase.StateEnum.Attack)
             {
-                curPathCon.SetStop(true);
+                SetStop(true);
             }
             return;
         }
