@@ -37,9 +37,8 @@ public class MoveToAnotherSideFollowC : StateMachineBehaviour
 			else
 			{
 				WDebug.WLog("FollowC.self.myTF.forward"+FollowC.self.myTF.forward);
-				// Translate uses local space by default, so passing forward is applied again on
-				// top of the current rotation.
-				FollowC.self.myTF.Translate(FollowC.self.myTF.forward * moveSpeed * Tool.deltaTime);
+				// Translate in world space, since forward is already a world-space direction.
+				FollowC.self.myTF.Translate(FollowC.self.myTF.forward * moveSpeed * Tool.deltaTime, Space.World);
 			}
 	
 	}
