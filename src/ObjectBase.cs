@@ -192,7 +192,7 @@ public class ObjectBase : Biont
 		// Speed-up motion runs after UpdateLogic, so it adds to any subclass movement.
 		if(isAccelerate)
 		{
-			myTF.Translate(myTF.forward * accelerateSpeed * Tool.deltaTime);
+			myTF.Translate(myTF.forward * accelerateSpeed * Tool.deltaTime, Space.World);
 		}
 	
 	}
