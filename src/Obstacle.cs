@@ -37,6 +37,8 @@ public class Obstacle : ObjectBase
     {
         if (collision.gameObject.layer == Data.self.playerLayer)
         {
+            BeAttack = false;
+            attackTm = Tool.time + attackCD;
             AttackBiont(collision);
         }
     }
