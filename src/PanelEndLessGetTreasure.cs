@@ -317,9 +317,8 @@ public class PanelEndLessGetTreasure : MonoBehaviour
         {
             int _nums = _wave - rewardSuiPians[i].endLessWaveBase;
             // A fragment type pays out only when the wave is base, base+4, base+8 and so on;
-            // endLessWaveAdd is not read. A negative difference that is a multiple of 4 also
-            // passes.
-            if (_nums % 4 == 0)
+            // endLessWaveAdd is not read. Waves before base pay nothing.
+            if (_nums >= 0 && _nums % 4 == 0)
             {
                 // Example: base 3 and wave 11 give level 3, capped at MaxLV.
                 int _lv = _nums / 4 + 1;
