@@ -265,6 +265,7 @@ public class PanelEndLessSettle : MonoBehaviour
     /// </summary>
     IEnumerator StartGoBackCapter(bool next)
     {
+        canClick = false;
         Data.self.isGameOver = true;
         Data.self.objectPool.SetHideAll();
         Data.self.uiPool.SetHideAll();
