@@ -225,7 +225,7 @@ public class PanelGameRelive : MonoBehaviour
             // The || short-circuits, so during the forced free revive no item is spent.
             if (beFreeRepair || LItemManager.Instance.UseItem(2, costNum, LogData.Get(LPayReason.P_RoleOp, 40, 1)))
             {
-                if (PanelTeach.bePanelActive() || PanelTeach.self.teachEnum == TeachEnum.Teach_Relive_Free)
+                if (PanelTeach.bePanelActive() && PanelTeach.self.teachEnum == TeachEnum.Teach_Relive_Free)
                     PanelTeach.self.SetEndTeach(TeachEnum.Teach_Relive_Free);
                 RoleRelive();
             }
