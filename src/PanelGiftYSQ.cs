@@ -165,7 +165,7 @@ public class PanelGiftYSQ : MonoBehaviour
 
         btnGet.gameObject.SetActive(false);
 
-        RedLibAni.Play("readpacket", 1, 0);
+        RedLibAni.Play("readpacket", 0, 0);
 
         ShowDetials();
 
