@@ -139,9 +139,8 @@ public class PanelLevelGoal : MonoBehaviour
                     break;
             }
 
-            // Once the clip reaches 1, Update stops checking, so steps not yet reached stay
-            // hidden.
-            if(ainfo.normalizedTime>=1)
+            // Once the clip reaches 1 and every step has run, Update stops checking.
+            if(ainfo.normalizedTime>=1 && initAniIndex>3)
             {
                 beInitAni = false;
             }
