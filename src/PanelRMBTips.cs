@@ -238,8 +238,8 @@ public class PanelRMBTips : MonoBehaviour
         // The amount comes from the first reward only. GetRewards must return at least one entry.
         buyNums = payItem.GetRewards()[0].count;
 
-        // The direct-buy path skips the panel. Only success invokes buyBack; other results report
-        // nothing.
+        // The direct-buy path skips the panel. Success invokes buyBack; other results go through
+        // BtnBack.
         if (AldeniaManager.GetInstance.GetIsHaveInternet() && AldeniaManager.GetInstance.isShowCostConfirm == false && AldeniaManager.GetInstance.isCU_2000000 == false)
         {
             //直购模式
@@ -250,6 +250,10 @@ public class PanelRMBTips : MonoBehaviour
                     //补买道具后无返回按钮事件，为保证跳转
                     if (buyBackResult != null) { buyBackResult(result.code); }
                     exitPanel();
+                }
+                else
+                {
+                    BtnBack();
                 }
             }, forItemId, 1, LPayReason.付费直购, !isShopIn);
         }
