@@ -170,7 +170,7 @@ public class PanelSupply : MonoBehaviour {
 		
 		//修复
 		BeHasRepairFree=PlayerPrefs.GetInt("BeHasRepairFree",0)==1?true:false;
-		if(!BeHasRepairFree)
+		if(beSupplyRepair && !BeHasRepairFree)
 		{
 			BeHasRepairFree=true;
 			beRepairFree   =true;
