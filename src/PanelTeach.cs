@@ -242,7 +242,9 @@ public class PanelTeach : MonoBehaviour {
             // 显示教学按钮
             if (teachControl.beTeachBtn && teachBtn) {
                 teachControl.teachBtn = teachBtn;
-                teachControl.teachBtnParent = teachBtn.parent;
+                if (teachBtn.parent != teachParent) {
+                    teachControl.teachBtnParent = teachBtn.parent;
+                }
                 teachParent.gameObject.SetActive(true);
                 // The button is moved under the overlay so it stays clickable above the dim layer;
                 // its old parent is stored to put it back.
