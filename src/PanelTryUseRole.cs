@@ -322,7 +322,7 @@ public class PanelTryUseRole : MonoBehaviour
         }
         SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
 
-        if (go == btnBack.gameObject)
+        if (btnBack != null && go == btnBack.gameObject)
         {
             exitPanel();
         }
