@@ -37,7 +37,10 @@ public class ParticleMirror : MonoBehaviour
 
     private void OnEnable()
     {
-        // Assumes right on enable, so a left-facing player gets the left pose on the first Update.
+        // Applies the right pose on enable, so a left-facing player gets the left pose on the first
+        // Update.
+        transform.localPosition = origanlPt;
+        transform.localEulerAngles = origanlAngle;
         isLookRight = true;
         
     }
