@@ -121,7 +121,7 @@ public class PartnerPanel : MonoBehaviour
     /// </summary>
     private void UpdateUI()
     {
-        // Rebuilt on every refresh. One entry is added per owned partner, in slot order.
+        // Rebuilt on every refresh. One entry is added per partner, in slot order.
         recordPartnerTime.Clear();
 
 
@@ -148,6 +148,10 @@ public class PartnerPanel : MonoBehaviour
                         WDebug.WLog("显示时间：" + partnerIDList.Count);
                         recordPartnerTime.Add(MyDataSup.GetPartnerTime(UDataSupport.Instance, partnerIDList[i]));
                         partnerUIList[i].partnerTimeUI.text = WTimeManager.GetReduceTimeFormat(WTimeManager.GetReduceTime(recordPartnerTime[i], DateTime.Now));
+                    }
+                    else
+                    {
+                        recordPartnerTime.Add(default(DateTime));
                     }
 
 
