@@ -2143,7 +2143,7 @@ public class Player : Biont
             yield return tempWFS;
         }
         IsDisControl = true;
-        SetState(StateEnum.Move);
+        SetState(StateEnum.Win);
     }
     /// <summary>
     /// Revive resets stats and state through SetInit, then gives 5 s of shield, which blocks all
