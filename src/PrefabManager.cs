@@ -63,6 +63,7 @@ public class PrefabManager : MonoBehaviour
 	public void Awake()
 	{
 		instance = this;
+		isFirstIn = true;
 		
 	}
 		
