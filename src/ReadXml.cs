@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Loads all player, weapon and skill settings once in Awake into static lists that other scripts
@@ -65,7 +66,7 @@ public class ReadXml : MonoBehaviour {
             foreach (XmlElement _weaponLevelNode in levelNodeList)
             {
                  weaponData.Damage.Add( int.Parse(_weaponLevelNode.GetAttribute("hurt")));
-                 weaponData.AttackSpeed.Add(float.Parse(_weaponLevelNode.GetAttribute("attack_speed")));
+                 weaponData.AttackSpeed.Add(float.Parse(_weaponLevelNode.GetAttribute("attack_speed"), CultureInfo.InvariantCulture));
             }
 
             All_Weapon_Datas.Add(weaponData);
@@ -83,9 +84,9 @@ public class ReadXml : MonoBehaviour {
 
             PlayerSkillConfigue playerSkillConfigue = new PlayerSkillConfigue();
             playerSkillConfigue.costAngle = int.Parse(xe.GetAttribute("costAngle"));
-            // float.Parse uses the current culture, so a decimal comma locale can reject values
-            // written with a dot.
-            playerSkillConfigue.skillCD = float.Parse(xe.GetAttribute("skillCD"));
+            // float.Parse uses the invariant culture, so values written with a dot parse the same
+            // in every locale.
+            playerSkillConfigue.skillCD = float.Parse(xe.GetAttribute("skillCD"), CultureInfo.InvariantCulture);
             playerSkillConfigue.playerSkillType = int.Parse(xe.GetAttribute("SkillType"));
             levelNodeList = xe.SelectNodes("level");
 
