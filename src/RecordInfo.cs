@@ -89,12 +89,33 @@ public class RecordInfo : MonoBehaviour {
             return;
         }
           
-        ApplyRendererInfo(m_RendererInfo);
+        LightmapData[] sceneLightmaps = LightmapSettings.lightmaps;
+        List<LightmapData> combined = new List<LightmapData>(sceneLightmaps);
+        RendererInfo[] infos = (RendererInfo[])m_RendererInfo.Clone();
+        for (int i = 0; i < infos.Length; i++)
+        {
+            Texture2D lightmap = m_Lightmaps[infos[i].lightmapIndex];
+            int sceneIndex = combined.FindIndex(d => d != null && d.lightmapColor == lightmap);
+            if (sceneIndex == -1)
+            {
+                sceneIndex = combined.Count;
+                LightmapData data = new LightmapData();
+                data.lightmapColor = lightmap;
+                combined.Add(data);
+            }
+            infos[i].lightmapIndex = sceneIndex;
+        }
+        if (combined.Count != sceneLightmaps.Length)
+        {
+            LightmapSettings.lightmaps = combined.ToArray();
+        }
+
+        ApplyRendererInfo(infos);
     }
 
     /// <summary>
-    /// lightmapOffsetIndex is never used. The stored index is applied as-is, so it must already
-    /// match the scene's lightmap array.
+    /// lightmapOffsetIndex is never used. The index is applied as-is; SetLightInfo has already
+    /// mapped each stored index to the scene's lightmap array.
     /// </summary>
     static void ApplyRendererInfo(RendererInfo[] infos, int lightmapOffsetIndex = 0)
     {
