@@ -43,15 +43,24 @@ public class ShowGiftBox : MonoBehaviour {
         {
             string[] split = data.Split(',');
             showGiftBoxData = new int[split.Length][];
+            int count = 0;
             for (int i = 0; i < split.Length; i++)
             {
-                // A comma-separated entry without an underscore comes back null and is stored as a
-                // null row, which beShowGiftBox would then index.
+                // A comma-separated entry without an underscore comes back null and is skipped.
                 int[] index = getData(split[i]);
-                showGiftBoxData[i] = index;
+                if (index != null)
+                {
+                    showGiftBoxData[count++] = index;
+                }
             }
+            Array.Resize(ref showGiftBoxData, count);
 
-            // Set even when some rows are null; only the single-entry branch can leave this false.
+            // Only parsed rows are kept; with none there is nothing to show.
+            if (count == 0)
+            {
+                hasShowGiftBox = false;
+                return;
+            }
             hasShowGiftBox = true;
         }
         else
