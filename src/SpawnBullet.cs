@@ -83,9 +83,8 @@ public class SpawnBullet : MonoBehaviour
 
     void CheckSkillBut()
     {
-        // The timer is reloaded only when moving to the next entry. So the first entry fires at
-        // once, waves within one entry fire on consecutive frames, and WaveInterval is the pause
-        // before an entry's first wave.
+        // The timer is reloaded after every wave. So the first entry's first wave fires at once,
+        // and WaveInterval is the pause before each wave of an entry.
         CurWaveInterval -= Tool.deltaTime;
         if (CurWaveInterval <= 0)
         {
@@ -155,6 +154,10 @@ public class SpawnBullet : MonoBehaviour
                     CurSpawnWaveI = 0;
                     if (CurSpawnI < _Spawns.Length)
                         CurWaveInterval = _Spawns[CurSpawnI].WaveInterval;
+                }
+                else
+                {
+                    CurWaveInterval = _Spawns[CurSpawnI].WaveInterval;
                 }
             }
             else
