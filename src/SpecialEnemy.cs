@@ -42,7 +42,7 @@ public class SpecialEnemy : ObjectBase
         UpdateDialogAni();
         // The enemy must first be flagged by the camera check. Only then does leaving the camera
         // rect remove it, so enemies that spawn off-screen are not removed at once.
-        if (!BeHasInCamera && Tool.CheckIsOutOfCamera(myTF.position))
+        if (!BeHasInCamera && Tool.CheckInCameraRect(myTF, distanceCamera))
         {
             BeHasInCamera = true;
         }
