@@ -145,12 +145,12 @@ public class T3MissileCreat : MonoBehaviour
                 CreatBullet[3].GetComponent<T3Missile>().SetTarget(
                  enemyList[2].myTF.position, 3);
                 break;
-            // With four or more, missile i takes enemy i, one each.
+            // With four or more, missile i takes enemy i, wrapping round when missiles outnumber enemies.
             default:
                 for (int i = 0; i < CreatBullet.Count; i++)
                 {
                     CreatBullet[i].GetComponent<T3Missile>().SetTarget(
-                       enemyList[i].myTF.position, i);
+                       enemyList[i % enemyList.Count].myTF.position, i);
                 }
                 break;
         }
