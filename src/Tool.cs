@@ -401,7 +401,7 @@ public static class Tool
         //相机视野角
         float angle = (Camera.main.fieldOfView * 0.5f) * Mathf.Deg2Rad;
         //目标点与相机的高度
-        float screenDis = (length) * Mathf.Atan(angle) * Camera.main.aspect;
+        float screenDis = (length) * Mathf.Tan(angle) * Camera.main.aspect;
 
         // Returns true when the target lies within the widened span, even though the name says out
         // of camera.
