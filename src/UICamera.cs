@@ -42,6 +42,7 @@ public class UICamera : MonoBehaviour
 
     void Awake()
     {
+        if (null != self && self != this) Destroy(self.gameObject);
         self = this;
         myTF = transform;
         thisCamera = GetComponent<Camera>();
