@@ -78,7 +78,7 @@ public class WalkPathControl : MonoBehaviour {
             WDebug.WLog(speedSplitRoot.childCount);
             // Needs the sampled path from Start, so it only works in play mode. speedSplitIndex
             // must be below the sample count.
-            newPoint.transform.position = pathPoint[speedSplitIndex];
+            newPoint.transform.position = pointPath[speedSplitIndex];
             newPoint.transform.localScale = Vector3.one;
             speedSplit.splitPoint = newPoint.transform;
             speedSplit.splitIndex = speedSplitIndex;
@@ -105,20 +105,16 @@ public class WalkPathControl : MonoBehaviour {
     //返回当前路径速度分割点速度值
     public float GetSplitSpeed(int curIndex)
     {
-        // The loop only ever checks the first entry. A curIndex past that entry's index reads
-        // entry 1, which must exist.
+        // Returns the speed of the first entry whose index is not below curIndex. Past all
+        // entries, the last entry's speed is used.
         for (int i = 0; i < speedSplitPoint.Count; i++)
         {
-            if (curIndex > speedSplitPoint[i].splitIndex)
+            if (curIndex <= speedSplitPoint[i].splitIndex)
             {
-                return speedSplitPoint[i + 1].splitSpeed;
-            }
-            else
-            {
-                return speedSplitPoint[0].splitSpeed;
+                return speedSplitPoint[i].splitSpeed;
             }
         }
-        return 0;
+        return speedSplitPoint.Count > 0 ? speedSplitPoint[speedSplitPoint.Count - 1].splitSpeed : 0;
     }
     //得到贝塞尔点集
     Vector3[] GetBeiSaiErPoint(Vector3[] pointList, int precision)
@@ -258,13 +254,13 @@ public class WalkPathControl : MonoBehaviour {
     {
         int myIndex = curIndex - 1 < 0 ? 0 : curIndex - 1;
         bool b = targetT.position.x < pointPath[myIndex].x;
-        if (b)
+        if (b && curIndex < pointPath.Length - 1)
         {
             WDebug.WLog("超点位置:" + curIndex);
             curIndex++;
-            // The recursive result is discarded, so the caller gets curIndex+1 whenever the target
-            // is left of the previous point.
-            GetNextPosX(targetT, curIndex);
+            // Advances one point per call until the target is no longer left of the previous
+            // point, stopping at the last point.
+            return GetNextPosX(targetT, curIndex);
         }
         else
         {
