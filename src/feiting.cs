@@ -22,7 +22,7 @@ public class feiting : MonoBehaviour
 
 		void OnEnable()
 		{
-				isFaceRight = false;
+				isFaceRight = Player.self.myTF.position.z > myTF.position.z;
 				throwedNum = 0;
 				isCanThrow = false;
 				Tool.SetPositionY(myTF, myTF.position.y + flyHeight);
