@@ -495,7 +495,7 @@ public class FollowC : Biont {
             float increZ = existShootBiont.myTF.position.z + (CanAttackDis + myTF.position.y - existShootBiont.myTF.position.y) / 2 * ((myTF.position.z > existShootBiont.myTF.position.z) ? 1 : -1);
             centre = new Vector3(myTF.position.x, myTF.position.y, increZ);
         } else {
-            float increX = existShootBiont.myTF.position.x + (CanAttackDis + myTF.position.y - existShootBiont.myTF.position.y) / 2 * ((myTF.position.x < existShootBiont.myTF.position.x) ? 1 : -1);
+            float increX = existShootBiont.myTF.position.x + (CanAttackDis + myTF.position.y - existShootBiont.myTF.position.y) / 2 * ((myTF.position.x > existShootBiont.myTF.position.x) ? 1 : -1);
             centre = new Vector3(increX, myTF.position.y, myTF.position.z);
         }
         return centre;
