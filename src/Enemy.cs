@@ -725,7 +725,7 @@ public class Enemy : Biont
             float tDz = 2;
             // Damage numbers jitter up to 2 in y and z so stacked hits stay readable.
             Vector3 hurtPos = new Vector3(bodyCenterV3.x, bodyCenterV3.y + UnityEngine.Random.Range(-tDx, tDx),
-                bodyCenterV3.z + UnityEngine.Random.Range(-tDz, tDz)) + shoottarpos.localPosition;
+                bodyCenterV3.z + UnityEngine.Random.Range(-tDz, tDz)) + (shoottarpos ? shoottarpos.localPosition : Vector3.zero);
             if (!Data.self.isDirectStart)
             {
                 if (!isCrit)
