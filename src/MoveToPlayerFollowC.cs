@@ -39,7 +39,7 @@ public class MoveToPlayerFollowC : StateMachineBehaviour
 				thinkTm =  thinkCD +  Tool.time;
 				isToLeft = FollowC.self.GetFollowPos().z < FollowC.self.myTF.position.z;
 			}
-		FollowC.self.myTF.Translate((isToLeft ? Vector3.back : Vector3.forward) * moveSpeed * Tool.deltaTime);
+		FollowC.self.myTF.Translate((isToLeft ? Vector3.back : Vector3.forward) * moveSpeed * Tool.deltaTime, Space.World);
 	  }
 	}
 }
