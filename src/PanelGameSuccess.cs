@@ -295,6 +295,7 @@ public class PanelGameSuccess : PanelBase
     /// </summary>
     IEnumerator StartGoBackCapter()
     {
+        canClick = false;
         Data.self.isGameOver = true;
         Data.self.objectPool.SetHideAll();
         Data.self.uiPool.SetHideAll();
