@@ -184,9 +184,8 @@ public class PanelSelectChapter : MonoBehaviour
 
 	public void BtnEndLessGoal ()
 	{
-		// Ends the endless guide when any teach panel is showing or the current teach is the
-		// endless one.
-		if (PanelTeach.bePanelActive () || PanelTeach.self.teachEnum == TeachEnum.Teach_EndLess) {
+		// Ends the endless guide when the teach panel is showing it.
+		if (PanelTeach.bePanelActive () && PanelTeach.self.teachEnum == TeachEnum.Teach_EndLess) {
 			PanelTeach.self.SetEndTeach (TeachEnum.Teach_EndLess);
 		}
 		PanelLevelGoalEndLess.OpenPanel ();
