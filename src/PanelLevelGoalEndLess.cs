@@ -121,8 +121,8 @@ public class PanelLevelGoalEndLess : MonoBehaviour
                     break;
             }
 
-            // Ends the reveal when the clip finishes; steps whose threshold is above 1 never fire.
-            if (ainfo.normalizedTime >= 1)
+            // Ends the reveal once the clip has finished and every step has run.
+            if (ainfo.normalizedTime >= 1 && initAniIndex > 3)
             {
                 beInitAni = false;
             }
