@@ -92,9 +92,10 @@ public class EconomyTests : GameTest
         Boot();
         var sp = UDataSupport.Instance;
         MyDataSup.SetGetPartner(sp, 2001); // rescued, as Squirrel does
+        MyDataSup.SetGetPartner(sp, 2003); // and the third, past one not rescued
         string clock = MyDataSup.GatPartnerName(sp, 2001) + PartnerDataManager.SaveTimeKey;
         PanelMainMenu.self.BtnStart();
-        PanelSelectTank.self.ShowPartnerPanel();
+        Assert.Equal("", Errors(PanelSelectTank.self.ShowPartnerPanel));
         Assert.True(UiMgr.self.IsPanelOpen(PartnerPanel.PanelName));
         var partner = PartnerPort.self.partnerObjList[0].GetComponent<Partner>(); // the tapped model
         Assert.True(partner.gameObject.activeInHierarchy);
@@ -204,7 +205,7 @@ public class EconomyTests : GameTest
     public void Gift_box_parses_the_server_string_and_opens_the_offer_not_bought_once()
     {
         Boot();
-        ShowGiftBox.self.GetShowGiftBoxData("5_2_100_1,2_2_100_1"); // at tank select: QGLW pack, then gold VIP; 100 %, once each
+        ShowGiftBox.self.GetShowGiftBoxData("5_2_100_1,2_2_100_1,"); // at tank select: QGLW pack, then gold VIP; 100 %, once each; a trailing comma
         PanelGiftQGLW.beBuyGiftQGLW = true; // the pack is bought already
         Assert.True(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_SelectTank));
         Assert.True(PanelVip_Gold.self.gameObject.activeSelf);

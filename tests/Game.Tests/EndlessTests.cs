@@ -7,12 +7,14 @@ public class EndlessTests : GameTest
 {
     const int Coin = EItemType.TB;
 
-    // The endless goal panel once its reveal has shown the start button.
+    // The endless goal panel once its reveal, a long frame in it, has shown the start button.
     static PanelLevelGoalEndLess Goal()
     {
         Boot();
         PanelSelectChapter.OpenPanel(true);
         PanelSelectChapter.self.BtnEndLessGoal();
+        Engine.Step();
+        Engine.Step(1f);
         Frames(10);
         Assert.True(PanelLevelGoalEndLess.self.btnStartTF.gameObject.activeSelf);
         return PanelLevelGoalEndLess.self;
@@ -101,8 +103,8 @@ public class EndlessTests : GameTest
         Click(hud.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK);
         Assert.True(PanelEndLessSettle.bePanelActive());
         Engine.Steps(5, 1f); // its reveal
-        Click(PanelEndLessSettle.self.GetComponent<BtnControlEndLessSettle>().btnBack);
-        Frames(70);
+        var back = PanelEndLessSettle.self.GetComponent<BtnControlEndLessSettle>().btnBack;
+        Assert.Equal(1, Loads(() => { Click(back); Click(back); Frames(70); })); // a double tap: one return
         Assert.Equal("Clear", SceneManager.GetActiveScene().name);
         Assert.True(PanelSelectTank.bePanelActive());
         Assert.False(PanelEndLessSettle.bePanelActive());

@@ -71,5 +71,15 @@ public abstract class GameTest : IDisposable
         return errors.ToString();
     }
 
+    /// <summary>How many scenes load while run runs.</summary>
+    protected static int Loads(Action run)
+    {
+        int loads = 0;
+        UnityAction<Scene, LoadSceneMode> loaded = (scene, mode) => loads++;
+        SceneManager.sceneLoaded += loaded;
+        try { run(); } finally { SceneManager.sceneLoaded -= loaded; }
+        return loads;
+    }
+
     public void Dispose() => Engine.Reset();
 }

@@ -211,8 +211,12 @@ public class LevelTests : GameTest
         Assert.True(PanelSelectPlane.bePanelActive());
         Click(PanelSelectPlane.self.GetComponent<BtnControlSelectPlane>().btnStart);
         Assert.True(PanelSelectChapter.bePanelActive());
-        Click(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart);
+        Frames(1);
+        ExecuteEvents.PointerClick(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart.gameObject);
         Assert.True(PanelLevelGoal.bePanelActive());
+        Engine.Step();
+        Engine.Step(1f); // a long frame takes the goal's reveal clip past its end at once
+        Frames(15); // the reveal's last steps, its start scaling in
         Click(PanelLevelGoal.self.GetComponent<BtnControlLevelGoal>().btnStart);
         Frames(70);
         Assert.Equal("Chapter1", SceneManager.GetActiveScene().name);
@@ -938,8 +942,8 @@ public class LevelTests : GameTest
         Assert.Equal(2, Data.self.chapterStars[0]);
         // Back at tank selection, the taps to the goal panel, opened the second time: its start shows and loads chapter 2.
         Engine.Steps(11, 1f); // the panel's buttons show
-        Click(PanelGameSuccess.self.GetComponent<BtnControlGameSuccess>().btnNext);
-        Frames(70);
+        var next = PanelGameSuccess.self.GetComponent<BtnControlGameSuccess>().btnNext;
+        Assert.Equal(1, Loads(() => { Click(next); Click(next); Frames(70); })); // a double tap: one return
         Click(PanelSelectTank.self.GetComponent<BtnControlSelectTank>().btnStart);
         Click(PanelSelectPlane.self.GetComponent<BtnControlSelectPlane>().btnStart);
         Click(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart);

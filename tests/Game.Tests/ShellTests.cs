@@ -68,6 +68,14 @@ public class ShellTests : GameTest
         Frames(1);
         Assert.True(PanelGameOption.self == null); // closed and destroyed
         Assert.Single(UiMgr.self.PanelAction);
+        // The month card panel, closed by its own button, takes its back action with it.
+        PanelMainMenu.self.BtnStart();
+        int below = UiMgr.self.PanelAction.Count;
+        PanelSelectTank.self.OpenMonthGiftPanel();
+        UiMgr.self.GetPanel(MonthPanel.PanelName).GetComponent<MonthPanel>().ClosePanel();
+        Assert.Equal(below, UiMgr.self.PanelAction.Count);
+        Back();
+        Assert.False(PanelSelectTank.bePanelActive());
     }
 
     [Fact]
@@ -270,6 +278,7 @@ public class ShellTests : GameTest
         var home = btn.parent;
         Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 1)); // the table's step is in the third chapter
         Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 2));
+        PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, btn, 2); // opened again while it shows, as the revive panel can
         Assert.Same(PanelTeach.self.teachParent, btn.parent);
         PanelTeach.self.BtnTeach();
         Assert.False(PanelTeach.bePanelActive());
