@@ -1,4 +1,4 @@
-// Tests of the endless mode (job 26), in the start program's "EndLessMode" scene: three stations, each a last room.
+// Tests of the endless mode, in the start program's "EndLessMode" scene: three stations, each a last room.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of the level jobs 15-25: chapter map, level start, repair, HUD, combat, enemies, objectives, fly mode, revive, fail, win.
+// Tests of the level jobs: chapter map, level start, repair, HUD, combat, enemies, objectives, fly mode, revive, fail, win.
 // The chapters, prefabs and scenes are the start program's: chapter i's goal is Reach_End, Limit_Time, SmashCage, kill-all,
 // boss, fly by i % 6; the tests pick chapters past the tutorials' (0, 1) unless they play the first.
 using System;
@@ -12,7 +12,9 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    // Boots and starts chapter i through ChapterMgr.loadGameLevel (job 16's level start), as the goal panel does.
+    const int Diamond = EItemType.HC, Coin = EItemType.TB;
+
+    // Boots and starts chapter i through ChapterMgr.loadGameLevel, as the goal panel does.
     static void Play(int chapter)
     {
         Boot();
@@ -233,16 +235,16 @@ public class LevelTests : GameTest
     {
         Goal();
         Data.self._savePlayers[0].Hp = 0;
-        LItemManager.Instance.AddItem(2, 10);
+        LItemManager.Instance.AddItem(Coin, 10);
         PanelLevelGoal.self.BtnStart(true, true);
         Assert.True(PanelGameRepair.self.gameObject.activeSelf);
         PanelGameRepair.self.BtnRepair(); // 10 coins of 30: nothing repaired, the coin offer opens
-        Assert.Equal(10, Count(2));
+        Assert.Equal(10, Count(Coin));
         Assert.Equal(0, (int)Data.self._savePlayers[0].Hp);
         Assert.True(PanelRMBTips.bePanelActive());
-        LItemManager.Instance.AddItem(2, 20);
+        LItemManager.Instance.AddItem(Coin, 20);
         PanelGameRepair.self.BtnRepair();
-        Assert.Equal(0, Count(2));
+        Assert.Equal(0, Count(Coin));
         Assert.Equal(120, (int)Data.self._savePlayers[0].Hp);
         Frames(70);
         Assert.Equal("Chapter1", SceneManager.GetActiveScene().name);
@@ -253,10 +255,10 @@ public class LevelTests : GameTest
     {
         Boot();
         Data.self._savePlayers[0].Hp = 72; // 60 %: the 50 % bracket, 20 coins
-        LItemManager.Instance.AddItem(2, 25);
+        LItemManager.Instance.AddItem(Coin, 25);
         PanelRepairTips.OpenPanel(RoleType.T_Tank, 0);
         PanelRepairTips.self.BtnRepair();
-        Assert.Equal(5, Count(2));
+        Assert.Equal(5, Count(Coin));
         Assert.Equal(120, (int)Data.self._savePlayers[0].Hp);
         Assert.False(PanelRepairTips.self.gameObject.activeSelf);
     }
@@ -760,7 +762,7 @@ public class LevelTests : GameTest
     {
         Play(7);
         GameDataSave.AddPassChapterI(1, false);
-        LItemManager.Instance.AddItem(2, 30);
+        LItemManager.Instance.AddItem(Coin, 30);
         Engine.Steps(25, 1f);
         Assert.False(Data.self.isGameWin);
         FollowC.self.isDead = true;
@@ -769,7 +771,7 @@ public class LevelTests : GameTest
         Assert.False(Data.self.isGameWin);
         Assert.True(PanelGameRelive.bePanelActive());
         PanelGameRelive.self.BtnRelive();
-        Assert.Equal(0, Count(2));
+        Assert.Equal(0, Count(Coin));
         Frames(2);
         Assert.True(Data.self.isGameWin);
     }
@@ -883,13 +885,13 @@ public class LevelTests : GameTest
     {
         Play(6);
         GameDataSave.AddPassChapterI(1, false); // past the first clear's damage cap
-        LItemManager.Instance.AddItem(2, 40);
+        LItemManager.Instance.AddItem(Coin, 40);
         Hurt(Player.self, 1000);
         Frames(5);
         Assert.True(PanelGameRelive.bePanelActive());
         Assert.Equal(0f, Time.timeScale);
         PanelGameRelive.self.BtnRelive();
-        Assert.Equal(10, Count(2));
+        Assert.Equal(10, Count(Coin));
         Assert.False(Player.self.isDead);
         Assert.Equal(120, Player.self.curHp);
         Assert.False(PanelGameRelive.bePanelActive());
@@ -925,7 +927,7 @@ public class LevelTests : GameTest
         Assert.True(PanelSelectTank.bePanelActive());
         Assert.False(PanelGameFail.bePanelActive());
         Assert.Equal(0, GameDataSave.GetPassChapterI());
-        Assert.Equal(0, Count(2));
+        Assert.Equal(0, Count(Coin));
     }
 
     [Fact]
@@ -936,8 +938,8 @@ public class LevelTests : GameTest
         Hit(Find<WinPoint>(), Player.self);
         Frames(40);
         Assert.True(PanelGameSuccess.bePanelActive());
-        Assert.Equal(100, Count(2));
-        Assert.Equal(3, Count(1));
+        Assert.Equal(100, Count(Coin));
+        Assert.Equal(3, Count(Diamond));
         Assert.Equal(0, GameDataSave.GetPassChapterI());
         Assert.Equal(2, Data.self.chapterStars[0]);
         // Back at tank selection, the taps to the goal panel, opened the second time: its start shows and loads chapter 2.

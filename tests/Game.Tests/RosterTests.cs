@@ -5,6 +5,8 @@ using Xunit;
 /// <summary>The roster: choosing, upgrading and buying tanks and planes, the garage, pushed roles and trial roles.</summary>
 public class RosterTests : GameTest
 {
+    const int Diamond = EItemType.HC, Coin = EItemType.TB;
+
     static void Add(int itemId, int count) => LItemManager.Instance.AddItem(itemId, count);
 
     static int Level(int itemId) => LItemManager.Instance.GetItem(itemId).Level;
@@ -15,7 +17,7 @@ public class RosterTests : GameTest
         return PanelSelectTank.self;
     }
 
-    // ---- 6. Tank selection
+    // ---- Tank selection
 
     [Fact]
     public void Tank_selection_a_swipe_left_of_over_100_pixels_shows_the_next_tank_and_a_shorter_one_nothing()
@@ -54,7 +56,7 @@ public class RosterTests : GameTest
     public void Tank_selection_opens_on_the_best_owned_tank_and_backing_out_to_the_map_drops_a_locked_one()
     {
         Boot();
-        Add(11, 1); Add(12, 1);
+        Add(ItemID.Role2_T, 1); Add(ItemID.Role3_T, 1);
         Data.self.beChangeRole1 = true;  // what buying VIP2 sets
         PanelSelectTank.OpenPanel(true, false, false);
         Assert.Equal(2, Data.self.curPlayerI);
@@ -64,13 +66,13 @@ public class RosterTests : GameTest
         Assert.True(PanelSelectChapter.bePanelActive());
     }
 
-    // ---- 7, 9. Upgrade screens
+    // ---- Upgrade screens
 
     [Fact]
     public void Tank_upgrade_screen_shows_attack_and_hp_at_the_tank_level_and_the_next()
     {
         Boot();
-        LItemManager.Instance.UpgradeItemTo(10, 3);
+        LItemManager.Instance.UpgradeItemTo(ItemID.Role1_T, 3);
         OpenTanks().tanksBtnContrl.BtnLoadProperty();
         Assert.True(PanelTankUpdate.bePanelActive());
         var d = PanelTankUpdate.self.propertyDetials;
@@ -81,7 +83,7 @@ public class RosterTests : GameTest
     public void Upgrade_screen_at_max_level_shows_no_next_level_and_fight_power_weighs_attack_and_hp()
     {
         Boot();
-        LItemManager.Instance.UpgradeItemTo(10, 10);
+        LItemManager.Instance.UpgradeItemTo(ItemID.Role1_T, 10);
         OpenTanks().tanksBtnContrl.BtnLoadProperty();
         var d = PanelTankUpdate.self.propertyDetials;
         Assert.Equal((true, false), (d.maxLevelTF.gameObject.activeSelf, d.roleNextTF.gameObject.activeSelf));
@@ -92,7 +94,7 @@ public class RosterTests : GameTest
     public void Plane_upgrade_screen_shows_attack_and_hp_at_the_plane_level()
     {
         Boot();
-        LItemManager.Instance.UpgradeItemTo(20, 2);
+        LItemManager.Instance.UpgradeItemTo(ItemID.Role1_P, 2);
         OpenTanks().BtnStart(true);
         PanelSelectPlane.self.planeBtnContrl.BtnLoadProperty();
         Assert.True(PanelPlaneUpdate.bePanelActive());
@@ -100,7 +102,7 @@ public class RosterTests : GameTest
         Assert.Equal(new[] { "7", "100", "8", "110" }, new[] { d.nowAttackNum.text, d.nowWearNum.text, d.nextAttackNum.text, d.nextWearNum.text });
     }
 
-    // ---- 8. Plane selection
+    // ---- Plane selection
 
     [Fact]
     public void Plane_selection_saves_the_choice_and_only_an_owned_plane_goes_on_to_the_chapter_map()
@@ -116,16 +118,16 @@ public class RosterTests : GameTest
         Assert.Equal((false, true), (PanelSelectPlane.bePanelActive(), PanelSelectChapter.bePanelActive()));
     }
 
-    // ---- 10. Buying roles
+    // ---- Buying roles
 
     [Fact]
     public void Buying_a_tank_with_coins_spends_them_and_gives_the_tank_full_hp()
     {
         PlayerPrefs.SetInt("curPlayerI", 1);
         Boot();
-        Add(2, 1500);
+        Add(Coin, 1500);
         OpenTanks().tanksBtnContrl.BtnUnLock();
-        Assert.Equal(new[] { 1, 500, 170, 170 }, new[] { Count(11), Count(2), (int)Data.self._savePlayers[1].Hp, LPlayerUtils.GetInt("Player1MaxHp", 0) });
+        Assert.Equal(new[] { 1, 500, 170, 170 }, new[] { Count(ItemID.Role2_T), Count(Coin), (int)Data.self._savePlayers[1].Hp, LPlayerUtils.GetInt("Player1MaxHp", 0) });
     }
 
     [Fact]
@@ -133,14 +135,14 @@ public class RosterTests : GameTest
     {
         PlayerPrefs.SetInt("curPlayerI", 2);
         Boot();
-        Add(1, 500); Add(30, 20);
+        Add(Diamond, 500); Add(ItemID.SuiPian_RoleT_3, 20);
         var tanks = OpenTanks();
         tanks.tanksBtnContrl.BtnUnLock();
-        Assert.Equal(new[] { 1, 0, 500 }, new[] { Count(12), Count(30), Count(1) });
+        Assert.Equal(new[] { 1, 0, 500 }, new[] { Count(ItemID.Role3_T), Count(ItemID.SuiPian_RoleT_3), Count(Diamond) });
         tanks.BtnLeft();                        // tank 1: 1000 coins, none held
         Engine.Step(0.4f);
         tanks.tanksBtnContrl.BtnUnLock();
-        Assert.Equal(0, Count(11));
+        Assert.Equal(0, Count(ItemID.Role2_T));
         Assert.True(PanelRMBTips.self.gameObject.activeSelf);   // the coin-pack top-up offer instead
     }
 
@@ -150,48 +152,48 @@ public class RosterTests : GameTest
         Boot();
         PanelBuyRoleTips.OpenPanel(RoleType.T_Tank, 3);
         PanelBuyRoleTips.self.BtnBuy();
-        Assert.Equal((0, true), (Count(13), PanelBuyRoleTips.self.gameObject.activeSelf));
+        Assert.Equal((0, true), (Count(ItemID.Role4_T), PanelBuyRoleTips.self.gameObject.activeSelf));
         Payment.GetInstance.SetNextResultForTest(PayResultCode.SUCCESS);  // the LSDK stand-in's test hook: one paid answer
         PanelBuyRoleTips.self.BtnBuy();
-        Assert.Equal((1, false), (Count(13), PanelBuyRoleTips.self.gameObject.activeSelf));
+        Assert.Equal((1, false), (Count(ItemID.Role4_T), PanelBuyRoleTips.self.gameObject.activeSelf));
     }
 
-    // ---- 11. Level-up
+    // ---- Level-up
 
     [Fact]
     public void Level_up_spends_coins_and_raises_max_hp_and_hp_by_the_same_step()
     {
         Boot();
-        Add(2, 1000);
+        Add(Coin, 1000);
         OpenTanks().tanksBtnContrl.BtnUpdateLV();
-        Assert.Equal(new[] { 2, 900, 140, 140 }, new[] { Level(10), Count(2), (int)Data.self._savePlayers[0].MaxHp, (int)Data.self._savePlayers[0].Hp });
+        Assert.Equal(new[] { 2, 900, 140, 140 }, new[] { Level(ItemID.Role1_T), Count(Coin), (int)Data.self._savePlayers[0].MaxHp, (int)Data.self._savePlayers[0].Hp });
     }
 
     [Fact]
     public void Level_up_is_refused_when_short_one_click_max_is_refused_unpaid_and_a_free_upgrade_costs_nothing()
     {
         Boot();
-        Add(2, 50);
+        Add(Coin, 50);
         var btns = OpenTanks().tanksBtnContrl;
         btns.BtnUpdateLV();
-        Assert.Equal(1, Level(10));
+        Assert.Equal(1, Level(ItemID.Role1_T));
         Assert.True(PanelRMBTips.self.gameObject.activeSelf);
         btns.BtnMaxLv();
-        Assert.Equal(1, Level(10));
+        Assert.Equal(1, Level(ItemID.Role1_T));
         PanelUpdate.OpenPanel(RoleType.T_Plane, 0, true);
         PanelUpdate.self.BtnUpLv();
-        Assert.Equal(2, Level(20));
-        Assert.Equal(50, Count(2));
+        Assert.Equal(2, Level(ItemID.Role1_P));
+        Assert.Equal(50, Count(Coin));
     }
 
-    // ---- 12. Garage
+    // ---- Garage
 
     [Fact]
     public void Garage_shows_the_chosen_tank_turns_its_camera_for_the_upgrade_screen_and_switches_to_the_planes()
     {
         PlayerPrefs.SetInt("curPlayerI", 2);
         Boot();
-        Add(12, 1);
+        Add(ItemID.Role3_T, 1);
         var garage = PanelCarport.self;
         var tanks = OpenTanks();
         Assert.Equal((true, false), (garage.tankCarport.gameObject.activeSelf, garage.planeCarport.gameObject.activeSelf));
@@ -207,7 +209,7 @@ public class RosterTests : GameTest
         Assert.Equal((RoleType.T_Plane, false, true), (garage.curShwoType, garage.tankCarport.gameObject.activeSelf, garage.planeCarport.gameObject.activeSelf));
     }
 
-    // ---- 13. Pushed roles
+    // ---- Pushed roles
 
     [Fact]
     public void Level_goal_pushes_the_highest_unowned_tank_and_unlocking_it_there_makes_it_the_choice()
@@ -216,13 +218,13 @@ public class RosterTests : GameTest
         AldeniaManager.GetInstance.bePopRole = true;  // the server's switch (off offline)
         try
         {
-            Add(12, 1); Add(13, 1); Add(14, 1); Add(2, 1000);
+            Add(ItemID.Role3_T, 1); Add(ItemID.Role4_T, 1); Add(ItemID.Role5_T, 1); Add(Coin, 1000);
             PanelLevelGoal.OpenPanel(0);
             Frames(3);
             var push = PanelLevelGoal.self.goalPush.pushRoleShow;
             Assert.Equal((RoleType.T_Tank, 1), (push.roleType, push.roleI));
             push.pushBtnContrl.BtnUnLock();
-            Assert.Equal((1, 1), (Count(11), PlayerPrefs.GetInt("curPlayerI")));
+            Assert.Equal((1, 1), (Count(ItemID.Role2_T), PlayerPrefs.GetInt("curPlayerI")));
             Assert.Equal(4, push.roleI);    // all owned now: the highest below max level
         }
         finally { AldeniaManager.GetInstance.bePopRole = false; }
@@ -239,16 +241,16 @@ public class RosterTests : GameTest
         {
             role = Data.self.getSettlePushRole(3);
             Assert.Equal((RoleType.T_Plane, 4), (role.roleType, role.roleI));
-            Add(2, 2000);
+            Add(Coin, 2000);
             var settle = UiMgr.self.GetPanel(PanelGameFail.panelName).GetComponent<PanelGameFail>().settleBtnContrl;
             settle.showSettleBtn(role.roleType, role.roleI, false);
             settle.BtnUnLock();
-            Assert.Equal((1, 4), (Count(24), Data.self.curFollowCI));
+            Assert.Equal((1, 4), (Count(ItemID.Role5_P), Data.self.curFollowCI));
         }
         finally { AldeniaManager.GetInstance.bePopRole = false; }
     }
 
-    // ---- 14. Trial roles
+    // ---- Trial roles
 
     [Fact]
     public void Trial_offer_counts_each_offer_and_is_not_made_for_the_current_tank_or_again_once_owned()
@@ -262,7 +264,7 @@ public class RosterTests : GameTest
             Assert.Equal(n, LPlayerUtils.GetInt("Player4beTry", 0));
             PanelTryUseRole.self.exitPanel();
         }
-        Add(14, 1);
+        Add(ItemID.Role5_T, 1);
         PanelTryUseRole.OpenPanel(RoleType.T_Tank, 4, false, false);
         PanelTryUseRole.OpenPanel(RoleType.T_Tank, 0, false, false);
         Assert.False(PanelTryUseRole.bePanelActive());

@@ -5,7 +5,7 @@ using Xunit;
 
 public class ShellTests : GameTest
 {
-    const int Diamond = 1, Coin = 2;
+    const int Diamond = EItemType.HC, Coin = EItemType.TB;
 
     static Transform Canvas => UiMgr.self.uiCanvas.transform;
 
