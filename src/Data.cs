@@ -273,10 +273,10 @@ public class Data : MonoBehaviour {
         //解锁全部关卡和地图
         if (InitSet.self != null && InitSet.self.passAllChapter)
         {
-            // The count is reset to zero before adding, so item 4 ends at exactly ChapterMaxNum
+            // The count is reset to zero before adding, so it ends at exactly ChapterMaxNum
             // instead of growing on every launch.
-            LItemManager.Instance.GetItem(4).Count = 0;
-            LItemManager.Instance.AddItem(4, ChapterMaxNum);
+            LItemManager.Instance.GetItem(ItemID.G_PassChapterNum).Count = 0;
+            LItemManager.Instance.AddItem(ItemID.G_PassChapterNum, ChapterMaxNum);
         }
 
         SetLoadData();

@@ -258,9 +258,8 @@ public class PartnerPanel : MonoBehaviour
     /// </summary>
     private void ShowCurrencyUI()
     {
-        // Item 2 feeds the coin label and item 1 the diamond label.
-        showCoinUI.text = LItemManager.Instance.GetItem(2).Count + "";
-        ShowDiaUI.text = LItemManager.Instance.GetItem(1).Count + "";
+        showCoinUI.text = LItemManager.Instance.GetItem(EItemType.TB).Count + "";
+        ShowDiaUI.text = LItemManager.Instance.GetItem(EItemType.HC).Count + "";
     }
 
     public void ClosePanel()

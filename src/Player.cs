@@ -2014,7 +2014,7 @@ public class Player : Biont
 
     public void SetAddCoin(int num)
     {
-        LItemManager.Instance.AddItem(2, num);
+        LItemManager.Instance.AddItem(EItemType.TB, num);
         if (CoinEffectObj)
         {
             Data.self.objectPool.SetSpawn(CoinEffectObj, bodyCenterV3, Quaternion.identity, SpawnParentTF, true);

@@ -148,8 +148,8 @@ public class Props : ObjectBase, IAttract
                 // Shotgun is accepted but gives no effect here.
                 break;
             case PropType.Gem:
-                // Each gem adds one of item id 1.
-                LItemManager.Instance.AddItem(1, 1);
+                // Each gem adds one diamond.
+                LItemManager.Instance.AddItem(EItemType.HC, 1);
                 break;
         }
     }

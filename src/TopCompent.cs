@@ -54,9 +54,9 @@ public class TopCompent : MonoBehaviour
     }
     public void showTopData()
     {
-        // Item 1 is diamonds and 2 is coins, matching the shop view indexes 1 and 0 below.
-        int showDiaNum = LItemManager.Instance.GetItem(1).Count;
-        int showCoinsNum = LItemManager.Instance.GetItem(2).Count;
+        // Diamonds and coins match the shop view indexes 1 and 0 below.
+        int showDiaNum = LItemManager.Instance.GetItem(EItemType.HC).Count;
+        int showCoinsNum = LItemManager.Instance.GetItem(EItemType.TB).Count;
         if (diamondnum != showDiaNum)
         {
             diamondnum = showDiaNum;
@@ -87,8 +87,8 @@ public class TopCompent : MonoBehaviour
 
     public void BtnEnargy()
     {
-        // The energy panel opens only below MAX_NUM (item 3); a full bar shows a tip instead.
-        if (LItemManager.Instance.GetItem(3).Count < EnargyMgr.self.MAX_NUM)
+        // The energy panel opens only below MAX_NUM; a full bar shows a tip instead.
+        if (LItemManager.Instance.GetItem(ItemID.G_Energy).Count < EnargyMgr.self.MAX_NUM)
         {
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
             PanelHeartTips.OpenPanel();
