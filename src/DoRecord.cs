@@ -81,7 +81,7 @@ public class DoRecord : MonoBehaviour
     {
         Debug.Log("序列化预加载场景");
         // Without includeInactive, inactive children are not recorded.
-        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>() as RecordInfo[];
+        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>();
         if (recordInfos == null || recordInfos.Length <= 0)
         {
             return;
@@ -192,7 +192,7 @@ public class DoRecord : MonoBehaviour
     /// </summary>
     public void OutObjectsId()
     {
-        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>(true) as RecordInfo[];
+        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>(true);
         List<int> prefabIdList = new List<int>();
         foreach (var item in recordInfos)
         {
@@ -211,7 +211,7 @@ public class DoRecord : MonoBehaviour
 
     public void PreViewObj()
     {
-        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>(true) as RecordInfo[];
+        RecordInfo[] recordInfos = GetComponentsInChildren<RecordInfo>(true);
         for (int i = 0; i < recordInfos.Length; i++)
         {
             WDebug.WLog("yuzhi ",i);

@@ -2219,7 +2219,7 @@ public class Player : Biont
         switch (Data.self.selectChapterI)
         {
             case 0:
-                if (!PanelTeach.OpenPanel(TeachEnum.Teach_Move, GamePanel.self.joystick.transform, (int)Data.self.selectChapterI))
+                if (!PanelTeach.OpenPanel(TeachEnum.Teach_Move, GamePanel.self.joystick.transform, Data.self.selectChapterI))
                 {
                     GamePanel.self.setStartTaskAni();
                 }

@@ -99,7 +99,7 @@ public class SortCompent : MonoBehaviour
 
         // The gap is split into 50 steps, one per frame. For example going from 0 to 1000 adds 20
         // per frame; a gap under 50 gives a step of 0 and the value jumps at once.
-        disfightnum = (int)((nextfightnum - lastfightnum) / 50);
+        disfightnum = (nextfightnum - lastfightnum) / 50;
         if (tweenfightani != null)
         {
             // The old pulse is stopped before restarting so scale is reset to 1.
