@@ -143,8 +143,7 @@ namespace DG.Tweening
         internal override void Apply(float t)
         {
             float len = path.Length, d = Math.Clamp(t, 0f, 1f) * len;
-            Vector3 p = path.At(d);
-            tf.position = p;
+            tf.position = path.At(d);
             if (plugOptions.lookAt)
             {
                 float a = Math.Max(plugOptions.lookAhead, 0.0001f) * len, ahead = Math.Min(d + a, len);
