@@ -40,16 +40,7 @@ public class MonthPanel : MonoBehaviour
 
     void OnDisable()
     {
-        var list = UiMgr.self.PanelAction;
-        for (int i = list.Count - 1; i >= 0; i--)
-        {
-            if (ReferenceEquals(list[i], backAction))
-            {
-                list.RemoveAt(i);
-                break;
-            }
-        }
-        backAction = null;
+        UiMgr.self.PanelAction.Remove(backAction);
     }
 
     /// <summary>
