@@ -145,7 +145,8 @@ public class T3MissileCreat : MonoBehaviour
                 CreatBullet[3].GetComponent<T3Missile>().SetTarget(
                  enemyList[2].myTF.position, 3);
                 break;
-            // With four or more, missile i takes enemy i, wrapping round when missiles outnumber enemies.
+            // With four or more, missile i takes enemy i, wrapping round when missiles outnumber
+            // enemies.
             default:
                 for (int i = 0; i < CreatBullet.Count; i++)
                 {

@@ -213,7 +213,7 @@ public class LevelTests : GameTest
         Assert.True(PanelSelectPlane.bePanelActive());
         Click(PanelSelectPlane.self.GetComponent<BtnControlSelectPlane>().btnStart);
         Assert.True(PanelSelectChapter.bePanelActive());
-        Frames(1);
+        Frames(1); // a tap on the chapter map's start, as Click's but with a long frame after it
         ExecuteEvents.PointerClick(PanelSelectChapter.self.GetComponent<BtnControlSelectChapter>().btnStart.gameObject);
         Assert.True(PanelLevelGoal.bePanelActive());
         Engine.Step();
