@@ -64,9 +64,9 @@ public class ShowHpBar
     /// </summary>
     public void UpdateBloodBar()
     {
-        // A ShowTime of -1 hides the bar every update. Otherwise it hides ShowTime seconds after
-        // the last hit; showTime stays 0 until the first hit.
-        if ((showTime != 0 && Time.time - showTime >= ShowTime) || ShowTime == -1)
+        // A ShowTime of -1 keeps the bar shown after a hit. Otherwise it hides ShowTime seconds
+        // after the last hit; showTime stays 0 until the first hit.
+        if (showTime != 0 && Time.time - showTime >= ShowTime && ShowTime != -1)
         {
             if (MyHPTF && bh)
             {

@@ -471,6 +471,7 @@ public class LevelTests : GameTest
     {
         Play(6);
         var enemy = Assert.IsType<Enemy>(Spawned());
+        enemy.myShowHpBar.ShowTime = -1; // the inspector's setting for a bar that never hides
         // The tank's bullet: 10 attack, rolled at x1 to x1.5 (tank 0): 10-14, a crit above 10.
         var bullet = UnityEngine.Object.Instantiate(Player.self.MySkill[0].SkillTF.GetComponent<SpawnBullet>().SpawnObjs[0]).GetComponent<Bullet0>();
         Frames(1);
@@ -484,6 +485,8 @@ public class LevelTests : GameTest
         Frames(1);
         Hit(bullet, enemy);
         Assert.InRange(hp - enemy.curHp, 10, 12);
+        Frames(1);
+        Assert.True(enemy.myShowHpBar.bh.Hp.gameObject.activeSelf);
     }
 
     [Fact]
