@@ -407,6 +407,9 @@ public class ShowGiftBox : MonoBehaviour {
             case GiftBoxEnum.熊二支援礼包:
                 PanelGiftLHQ.OpenPanel(null);
                 break;
+            case GiftBoxEnum.熊大的开心红包:
+                PanelGiftYSQ.OpenPanel(null);
+                break;
             default:
                 break;
         }

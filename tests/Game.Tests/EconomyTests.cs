@@ -212,6 +212,9 @@ public class EconomyTests : GameTest
         Assert.False(PanelGiftQGLW.self != null && PanelGiftQGLW.self.gameObject.activeSelf);
         Assert.False(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_SelectTank)); // its one showing is spent
         Assert.False(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_Settle));
+        ShowGiftBox.self.GetShowGiftBoxData("11_2_100_1"); // the red packet at tank select
+        Assert.True(ShowGiftBox.self.beShowGiftBox(GiftBoxPathEnum.Path_SelectTank));
+        Assert.True(PanelGiftYSQ.self != null && PanelGiftYSQ.self.gameObject.activeSelf);
     }
 
     [Fact]
